@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DefenseTalendsPanel : MonoBehaviour 
+{
+
+	public Button[] leftButtons;
+
+	public Sprite[] backgroundsSpites;
+	public Image backGroundImage;
+
+	private void Awake()
+	{
+		// One listener per button with its own index, so leftButtons needs at least four entries
+		// and backgroundsSpites at least four sprites.
+		leftButtons[0].onClick.AddListener(()=>{OpenFirstPanel(0);});
+		leftButtons[1].onClick.AddListener(()=>{OpenFirstPanel(1);});
+		leftButtons[2].onClick.AddListener(()=>{OpenFirstPanel(2);});
+		leftButtons[3].onClick.AddListener(()=>{OpenFirstPanel(3);});
+	}
+
+	public void OnEnable()
+	{
+	}
+
+	private void OpenFirstPanel(byte index)
+	{
+		backGroundImage.sprite = backgroundsSpites[index];
+	}
+
+}

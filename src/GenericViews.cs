@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GenericViews : MonoBehaviour
+{
+
+	public string titleView;
+	public GameObject standardViewPrefab;
+	public Text viewTextName;
+	public Button closeButton;
+	public GameObject backgroundViewGO;
+
+	protected void Display(bool value)
+	{
+		gameObject.SetActive (value);
+	}
+
+	public virtual void Open()
+	{ 
+		Display (true);
+		if (backgroundViewGO != null) {
+			backgroundViewGO.SetActive (true);
+		}
+
+	}
+
+	public virtual void Close()
+	{
+		if (backgroundViewGO != null) {
+			backgroundViewGO.SetActive (false);
+		}
+		Display (false);
+	}
+
+	protected virtual void Awake()
+	{
+		Close ();
+	}
+
+
+	protected virtual void OnEnable()
+	{
+		if (closeButton != null) {
+			closeButton.onClick.AddListener (() => {
+				SoundManager.Instance.PlayInterfaceSound (InterfaceSoundCollection.ButtonExit);
+			});
+		}
+		if (viewTextName != null) {
+			viewTextName.text = titleView;
+		}
+	}
+
+	protected virtual void OnDisable()
+	{
+
+	}
+
+	protected virtual void Autologin()
+	{
+	string username = PlayerPrefs.GetString ("username");
+	string password = PlayerPrefs.GetString ("password");
+	string fbID = PlayerPrefs.GetString ("fbID");
+	string fbToken = PlayerPrefs.GetString ("fbToken");
+	
+	if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password)) {
+		GUIManager.StartWindowViewController.LoginButton (true,username, password);
+			
+	} else if(!string.IsNullOrEmpty(fbID) && !string.IsNullOrEmpty(fbToken)) {
+			
+			GUIManager.StartWindowViewController.LoginFBButton ();
+			
+	}
+	
+
+	}
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class LoadingController : Singleton<LoadingController>
+{
+    public GameObject loadingController;
+	public GameObject imageBlack;
+	public GameObject imageMap;
+	private bool localCanvas = false;
+	private List<Canvas> canvases = new List<Canvas>();
+	
+	/// <summary>
+	/// isBlack chooses between the black image and the map image. The game window's canvases are
+	/// hidden while loading and shown again when loading ends.
+	/// </summary>
+	public void IsLoading(bool value, bool isBlack = true)
+	{
+		if(loadingController != null)
+		{
+			loadingController.SetActive(value);
+			imageBlack.SetActive(isBlack);
+			imageMap.SetActive(!isBlack);
+
+			GameMenuWindowViewController gameWindow = FindObjectOfType<GameMenuWindowViewController>();
+			if(gameWindow != null)
+			{
+				SetCanvasOnOff(gameWindow, !value);
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Calls must alternate: the first call records the canvases it switches, and the next call
+	/// restores exactly those and clears the list.
+	/// </summary>
+	private void SetCanvasOnOff(GameMenuWindowViewController gameWindow,bool setOn )
+	{
+        if(!localCanvas)
+        {
+            LoseHordeView loseView = FindObjectOfType<LoseHordeView>();
+            // While the lose view is showing, nothing is recorded and localCanvas stays false.
+            if(loseView != null && loseView.isActiveAndEnabled)
+            {
+                return;
+            }
+            Canvas[] canvs = gameWindow.GetComponentsInChildren<Canvas>();
+            for (int i = 0; i < canvs.Length; i++)
+            {
+                canvs[i].enabled = setOn;
+                canvases.Add(canvs[i]);
+            }
+            localCanvas = true;
+        }
+        else
+        {
+            try
+            {
+                for (int i = 0; i < canvases.Count; i++)
+                {
+                    canvases[i].enabled = setOn;
+                }
+                canvases.Clear();
+                localCanvas = false;
+            }
+            catch (Exception )
+            {
+                // On failure the list is cleared but localCanvas stays true, so the next call
+                // takes the restore branch with an empty list.
+                canvases.Clear();
+            }
+        }
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class PolicyNotification : Notification
+{
+    [SerializeField]
+    protected Button confirmButton;
+
+    public override void Init()
+    {
+        base.Init();
+    }
+
+    /// <summary>
+    /// Old listeners are removed on each show, so only the latest action runs on confirm. This also
+    /// strips the close and sound listeners added by the base Init.
+    /// </summary>
+    public void ShowPolicyNotification(System.Action action = null)
+    {
+        confirmButton.onClick.RemoveAllListeners();
+        closeButton.onClick.RemoveAllListeners();
+
+        confirmButton.onClick.AddListener(() => Accept(action));
+        closeButton.onClick.AddListener(() => Refuse());
+        notificationPrefab.SetActive(true);
+        SoundManager.Instance.PlayInterfaceSound(InterfaceSoundCollection.ErrorMessage);
+        Show();
+    }
+    protected void Accept(System.Action action = null)
+    {
+        // The caller's action runs before acceptance is recorded on the server side.
+        if (action != null)
+            action();
+        notificationPrefab.SetActive(false);
+        Net.Net.Instance.AcceptedPrivacyPolicyAgreement();
+    }
+
+    protected void Refuse()
+    {
+        // Refusing drops the stored credentials. The player then lands in offline mode, or on the
+        // login view if connected.
+        Net.Net.Instance.DeleteUserCredentials();
+        if (!Net.Net.Instance.HasInternet)
+            GUIManager.Instance.GoToOfflineMode(true);
+        else
+        {
+            notificationPrefab.SetActive(false);
+            GUIManager.StartWindowViewController.Open(0);
+            GUIManager.StartWindowViewController.Anim.Play("LogInViewAnimation");
+        }
+    }
+    public enum PolicyCloseAction
+    {
+        SignUp,
+        Login
+    }
+}
