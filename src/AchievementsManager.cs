@@ -195,7 +195,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
         TowerController[] towerControllers = TowerManager.Instance.GetComponentsInChildren<TowerController>();
         for (int i = 0; i < towerControllers.Length; i++)
         {
-            if (towerControllers[i].TowerType == TowerName.Archer)
+            if (towerControllers[i].TowerType == TowerName.Arrow)
             {
                 hasArcher = true;
             }
@@ -214,7 +214,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
 
             // One tower at level2 or below ends the whole check, even if all four types were
             // already seen.
-            if (towerControllers[i].Level <= TowerLevel.level2)
+            if (towerControllers[i].Level <= TowerLevel.Level2)
             {
                 return;
             }
@@ -276,7 +276,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
 
     public void RandomTowerAchievement()
     {
-        if (GameManager.Instance.CurrentArenaLevel == ArenaBundle.ScottishPeasants)
+        if (GameManager.Instance.CurrentArenaLevel == ArenaBundle.RandomTowers)
         {
             if (!achievements[AchievementName.Scottish_Descent].IsUnlocked && TileRandomizer.contorRandomTowers <= achievements[AchievementName.Scottish_Descent].CountToUnlock)
             {
@@ -303,7 +303,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
                 TowerController[] towerControllers = TowerManager.Instance.GetComponentsInChildren<TowerController>();
                 for (int i = 0; i < towerControllers.Length; i++)
                 {
-                    if (towerControllers[i].TowerType != TowerName.Archer)
+                    if (towerControllers[i].TowerType != TowerName.Arrow)
                     {
                         hasTeslaOrPoisonOrCannon = false;
                         break;

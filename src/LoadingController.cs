@@ -12,21 +12,21 @@ public class LoadingController : Singleton<LoadingController>
 	private List<Canvas> canvases = new List<Canvas>();
 	
 	/// <summary>
-	/// isBlack chooses between the black image and the map image. The game window's canvases are
+	/// activate chooses between the black image and the map image. The game window's canvases are
 	/// hidden while loading and shown again when loading ends.
 	/// </summary>
-	public void IsLoading(bool value, bool isBlack = true)
+	public void IsLoading(bool createLoading, bool activate = true)
 	{
 		if(loadingController != null)
 		{
-			loadingController.SetActive(value);
-			imageBlack.SetActive(isBlack);
-			imageMap.SetActive(!isBlack);
+			loadingController.SetActive(createLoading);
+			imageBlack.SetActive(activate);
+			imageMap.SetActive(!activate);
 
 			GameMenuWindowViewController gameWindow = FindObjectOfType<GameMenuWindowViewController>();
 			if(gameWindow != null)
 			{
-				SetCanvasOnOff(gameWindow, !value);
+				SetCanvasOnOff(gameWindow, !createLoading);
 			}
 		}
 	}

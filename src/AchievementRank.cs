@@ -1,0 +1,6 @@
+public enum AchievementRank
+{
+	Rank0,
+	Rank1,
+	Rank2
+};

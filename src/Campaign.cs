@@ -1,0 +1,4 @@
+public enum Campaign
+{
+	Campaign1
+};

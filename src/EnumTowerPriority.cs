@@ -1,0 +1,6 @@
+public enum EnumTowerPriority
+{
+	LowestDistance,
+	HighestHealth,
+	LowestHealth
+};

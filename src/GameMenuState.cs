@@ -1,0 +1,4 @@
+public enum GameMenuState
+{
+	AdjustmentsMenu = 0
+};

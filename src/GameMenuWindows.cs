@@ -1,0 +1,8 @@
+/// <summary>
+/// View indexes of the game window (see GameViewsEnums).
+/// </summary>
+public enum GameMenuWindows
+{
+	MenuGame = 0,
+	Settings = 2
+};

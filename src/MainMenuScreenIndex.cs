@@ -1,0 +1,4 @@
+public enum MainMenuScreenIndex
+{
+	MainMenuView = 0
+};

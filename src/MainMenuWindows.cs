@@ -1,0 +1,4 @@
+public enum MainMenuWindows
+{
+	TapScreenForStart = 0
+};

@@ -1,0 +1,5 @@
+namespace ShopInfo
+{
+	// The views import this namespace; an empty namespace compiles to nothing, so it holds this.
+	internal static class ShopInfoNamespace { }
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class SpellCampaignUnlock
+{
+	public SpellUnlocked Spell;
+	public bool IsUnlocked;
+}
