@@ -167,6 +167,8 @@ public class AccountView : GenericViews
             messageText.text = "Username changed!";
         }
 
+        Singleton<GameManager>.Instance.UserGame.Username = newName;
+        Singleton<GameManager>.Instance.UserGame.Save();
         Singleton<GameManager>.Instance.UserGame.RefreshValues();
     }
 
@@ -271,6 +273,9 @@ public class AccountView : GenericViews
             _ld.GetChild(i).gameObject.SetActive(true);
         }
 
+        Singleton<GameManager>.Instance.LogOutUser();
+        ParseUser.LogOutAsync();
+
         // Without internet, logout goes to offline mode instead of the login screen, which would
         // need the network.
         if (!Singleton<Net.Net>.Instance.HasInternet)
@@ -308,7 +313,7 @@ public class AccountView : GenericViews
         var idText = SimpleJSON.JSON.Parse(result.RawResult);
         fb_Id = idText["id"].Value;
 
-        StartCoroutine(FBLink());
+        GUIManager.Instance.StartCoroutine(FBLink());
     }
 
     /// <summary>

@@ -219,12 +219,11 @@ public class AchievementsManager : Singleton<AchievementsManager>{
                 return;
             }
 
-            // Runs inside the loop, so it can fire on an early tower once all four types are seen;
-            // RegisterEvent ignores repeats because the flag is already set.
-            if (hasArcher && hasCannon && hasPoison && hasTesla)
-            {
-                RegisterEvent(AchievementName.Full_Decked);
-            }
+        }
+        // Checked after the loop, once every tower has been seen.
+        if (hasArcher && hasCannon && hasPoison && hasTesla)
+        {
+            RegisterEvent(AchievementName.Full_Decked);
         }
     }
 
@@ -460,17 +459,16 @@ public class AchievementsManager : Singleton<AchievementsManager>{
 
         int arenaMedals = GameManager.Instance.UserGame.ProgressArena.arenaMedallions;
 
-        // Strictly greater: with a threshold of 10, ten medallions are not enough; it takes
-        // eleven.
-        if (!achievements[AchievementName.Ten_Pieces].IsUnlocked && arenaMedals > tenPieces)
+        // A threshold of 10 unlocks at ten medallions.
+        if (!achievements[AchievementName.Ten_Pieces].IsUnlocked && arenaMedals >= tenPieces)
         {
             RegisterEvent(AchievementName.Ten_Pieces);
         }
-        if (!achievements[AchievementName.Twenty_Pieces].IsUnlocked && arenaMedals > twentyPieces)
+        if (!achievements[AchievementName.Twenty_Pieces].IsUnlocked && arenaMedals >= twentyPieces)
         {
             RegisterEvent(AchievementName.Twenty_Pieces);
         }
-        if (!achievements[AchievementName.Thirty_Pieces].IsUnlocked && arenaMedals > thirtyPieces)
+        if (!achievements[AchievementName.Thirty_Pieces].IsUnlocked && arenaMedals >= thirtyPieces)
         {
             RegisterEvent(AchievementName.Thirty_Pieces);
         }

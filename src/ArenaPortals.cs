@@ -27,8 +27,7 @@ public class ArenaPortals : MonoBehaviour
     private void FixedUpdate()
     {
         
-        // Runs on every fixed step while the state matches, so the Start case can fire several
-        // times.
+        // The manager holds Start for one fixed step per wave, so a portal opens once per wave.
         switch (Singleton<ArenaManager>.Instance.CurrentState)
         {
             case LevelState.Start:
@@ -39,10 +38,10 @@ public class ArenaPortals : MonoBehaviour
                     // placement.
                     CalculatePortalPosition();
                 }
-                HidePortal();
+                HidePortal(currentPortal - 1);
                 break;
             case LevelState.Finish:
-                HidePortal();
+                HidePortal(currentPortal);
                 break;
         }
     }
@@ -91,14 +90,14 @@ public class ArenaPortals : MonoBehaviour
         arenaWaypoints.AddRange(Singleton<ArenaManager>.Instance.WayPoints);
     }
 
-    void HidePortal()
+    void HidePortal(int portal)
     {
         int remainingEnemies = Singleton<ArenaManager>.Instance.enemiesRemaining;
-        // Closes the previous portal, found at currentPortal - 1, once its sprite is still shown.
-        if (currentPortal >= 1 && portalInstancesSprites[currentPortal - 1].enabled)
+        // Closes that portal (the previous one when a wave starts, the last one at Finish) while its sprite is shown.
+        if (portal >= 0 && portalInstancesSprites[portal].enabled)
         {
-            PortalAnimation portalAnimation = portalInstances[currentPortal - 1].GetComponentInChildren<PortalAnimation>();
-            StartCoroutine(portalAnimation.ClosePortal(portalInstancesSprites[currentPortal - 1]));
+            PortalAnimation portalAnimation = portalInstances[portal].GetComponentInChildren<PortalAnimation>();
+            StartCoroutine(portalAnimation.ClosePortal(portalInstancesSprites[portal]));
         }
     }
 

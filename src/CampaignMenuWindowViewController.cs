@@ -105,7 +105,7 @@ public class CampaignMenuWindowViewController : GenericViewController
 		}
 	}
 
-	void OnOpenTowerView(bool value)
+	public void OnOpenTowerView(bool value)
 	{
 		if(value)
         {

@@ -48,6 +48,7 @@ public class CompareUsersProgress
         double secondRank = SecurityNew.GetBijectiveValue(facebook.ProgressHorde.HighPosition.Score);
         
         // On a tie in medallions, parse's progress is kept.
+        var parseHorde = parse.ProgressHorde;
         if (medalionsForFirst < medalionsForSecond)
         {
             var tempUsername = parse.Username;
@@ -62,11 +63,8 @@ public class CompareUsersProgress
         parse.ProgressCampain.GrindersSlayer = (firstGrinder >= sencondGrinder) ? firstGrinder : sencondGrinder;
         parse.ProgressCampain.PaladinsSlayer = (firstPaladin >= sencondPaladin) ? firstPaladin : sencondPaladin;
 
-        if (firstRank < secondRank)
-        {
-            // The horde progress is taken whole from the account with the higher decoded score.
-            parse.ProgressHorde = facebook.ProgressHorde;
-        }
+        // The horde progress is taken whole from the account with the higher decoded score.
+        parse.ProgressHorde = firstRank < secondRank ? facebook.ProgressHorde : parseHorde;
 
     }
 

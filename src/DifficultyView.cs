@@ -89,18 +89,17 @@ public class DifficultyView : GenericViews
         var game = Singleton<GameManager>.Instance;
 
 
-        // Reopens the mode menu with the current game mode; any other mode leaves only the
-        // standard view hidden.
+        // Reopens the current mode's map; any other mode leaves only the standard view hidden.
         switch (game.gameMode)
         {
             case GameMode.CampaignMode:
-                GUIManager.CampaignMenuWindowViewController.Open((int)GameMode.CampaignMode);
+                GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
                 break;
             case GameMode.HordeMode:
-                GUIManager.CampaignMenuWindowViewController.Open((int)GameMode.HordeMode);
+                GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
                 break;
             case GameMode.ArenaMode:
-                GUIManager.CampaignMenuWindowViewController.Open((int)GameMode.ArenaMode);
+                GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
                 break;
             default:
                 break;

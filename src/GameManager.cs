@@ -148,6 +148,7 @@ public class GameManager : Singleton<GameManager>
         {
             DestroyCurrentLevel();
             CreateCampaignLevel();
+            background.SetActive(false);
         }
     }
 
@@ -161,6 +162,8 @@ public class GameManager : Singleton<GameManager>
         {
             DestroyImmediate(currentLevel);
         }
+        // Every way out of a level comes here first: the next window's views look for the background when built.
+        background.SetActive(true);
     }
 
     public void SetCampaignLevel(CampaignLevel campaignLevelValue)

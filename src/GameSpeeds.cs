@@ -13,10 +13,17 @@ public class GameSpeeds : Singleton<GameSpeeds>
     private Speeds menuSpeed;
     private bool menuPaused;
 
+    // The game view outlives a restart: its speed and go-now listeners are replaced, not added again (ResourcesManager,
+    // started after this, adds the go-now listener).
     void Start()
     {
         Time.timeScale = 1;
-        GameView.Instance.AddSpeedListeners();
+        GameView view = GameView.Instance;
+        foreach (Toggle toggle in new[] { view.StopToggle, view.PlayToggle, view.FastToggle, view.GoNowToggle })
+        {
+            toggle.onValueChanged.RemoveAllListeners();
+        }
+        view.AddSpeedListeners();
     }
 
     public void SetGameTimescale(Speeds speed, bool paused, bool normal, bool fast = false)

@@ -157,8 +157,7 @@ public class GameView : GenericViews
     }
 
     /// <summary>
-    /// Each call adds another set of listeners, so calling this twice makes every spell cast and
-    /// sound fire twice per toggle change.
+    /// Adds the spell and sound listeners; SpellManager clears the toggles' old listeners first.
     /// </summary>
     public void AddSpellListeners()
     {

@@ -232,7 +232,11 @@ public class LoreView : GenericViews {
 		towersButton.onClick.AddListener(()=>StartCoroutine (WaitTowersPage()));
 		campaignStoryButton.onClick.AddListener(()=>StartCoroutine (WaitStoryPage()));
 		creditsButton.onClick.AddListener(() =>StartCoroutine (WaitCreditsPage()));
-		// Paging arrows start hidden; nothing in this class shows them again.
+		// Paging arrows start hidden; CheckBackAndNextButton shows those of the open page.
+		NextEnemies.onClick.AddListener (ToNextLoreView);
+		NextTowers.onClick.AddListener (ToNextLoreView);
+		PreviousEnemies.onClick.AddListener (ToBackLoreView);
+		PreviousTowers.onClick.AddListener (ToBackLoreView);
 		NextEnemies.gameObject.SetActive (false);
 		PreviousEnemies.gameObject.SetActive (false);
 		NextTowers.gameObject.SetActive (false);
@@ -702,5 +706,9 @@ public class LoreView : GenericViews {
 			ToOrcopediaFirstPage();
 			ToTowersPage(false);
 		}
+		PreviousEnemies.gameObject.SetActive (currentItem > 0);
+		NextEnemies.gameObject.SetActive (currentItem < 4);
+		PreviousTowers.gameObject.SetActive (currentItem > 3);
+		NextTowers.gameObject.SetActive (currentItem < maxItemsLengt - 1);
 	}
 }

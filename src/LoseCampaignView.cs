@@ -133,7 +133,7 @@ public class LoseCampaignView : GenericViews
 
     protected override void OnEnable()
     {
-        // Pauses gameplay while the screen is visible; only OnRestart resumes it.
+        // Pauses gameplay while the screen is visible; OnRestart resumes it, leaving the level restores the speed.
         Singleton<GameSpeeds>.Instance.GameMenuPauseGame();
         closeButton.gameObject.SetActive(false);
         base.OnEnable();

@@ -36,13 +36,11 @@ public class MainMenuWindowViewController : GenericViewController {
        
         Singleton<AchievementsManager>.Instance.CreateAchivements();
 
-		Singleton<MusicManager>.Instance.SetMusicVolumeStartup ();
-		Singleton<SoundManager>.Instance.SetSoundVolumeStartup ();
-		// This runs after the volume startup calls, so on the first run the new on state is not
-		// applied by them.
 		if (!Singleton<GameManager>.Instance.UserGame.FirstTimeMusicAndSound) {
 			FirstTimeMusicAndSoundsOn ();
 		}
+		Singleton<MusicManager>.Instance.SetMusicVolumeStartup ();
+		Singleton<SoundManager>.Instance.SetSoundVolumeStartup ();
 
 
 		// Pending online rewards are only checked for a logged-in user; the check runs as a

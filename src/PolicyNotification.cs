@@ -29,11 +29,12 @@ public class PolicyNotification : Notification
     }
     protected void Accept(System.Action action = null)
     {
-        // The caller's action runs before acceptance is recorded on the server side.
+        // A sign-up action records the acceptance itself once the account exists.
         if (action != null)
             action();
         notificationPrefab.SetActive(false);
-        Net.Net.Instance.AcceptedPrivacyPolicyAgreement();
+        if (action == null)
+            Net.Net.Instance.AcceptedPrivacyPolicyAgreement();
     }
 
     protected void Refuse()
@@ -41,11 +42,11 @@ public class PolicyNotification : Notification
         // Refusing drops the stored credentials. The player then lands in offline mode, or on the
         // login view if connected.
         Net.Net.Instance.DeleteUserCredentials();
+        notificationPrefab.SetActive(false);
         if (!Net.Net.Instance.HasInternet)
             GUIManager.Instance.GoToOfflineMode(true);
         else
         {
-            notificationPrefab.SetActive(false);
             GUIManager.StartWindowViewController.Open(0);
             GUIManager.StartWindowViewController.Anim.Play("LogInViewAnimation");
         }

@@ -51,10 +51,12 @@ public class PoolNotification : Notification {
         GameManager.Instance.UserGame.IsPoll = true;
 
         var map = GameObject.FindObjectOfType<MapView>();
-        // Assumes the last map level marker holds the poll entry. It hides that marker's second
-        // Image and unhooks its button so the poll cannot reopen.
-        map.levelPositionGO[map.levelPositionGO.Length - 1].GetComponentsInChildren<Image>()[1].enabled = false;
-        map.levelPositionGO[map.levelPositionGO.Length - 1].GetComponentInChildren<Button>().onClick.RemoveAllListeners();
+        // The poll ship is the last child of the last map level marker. Its second Image is hidden
+        // and its button unhooked so the poll cannot reopen.
+        Transform poll = map.levelPositionGO[map.levelPositionGO.Length - 1].transform;
+        poll = poll.GetChild(poll.childCount - 1);
+        poll.GetComponentsInChildren<Image>()[1].enabled = false;
+        poll.GetComponent<Button>().onClick.RemoveAllListeners();
         GameManager.Instance.UserGame.Save();
         Close();
     }

@@ -9,7 +9,7 @@ public class PortalAnimation : MonoBehaviour
 {
     public Animator anim;
 
-    void Start()
+    void Awake()
     {
         if (anim == null)
         {

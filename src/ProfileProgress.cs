@@ -114,7 +114,7 @@ public class UserGame {
         foreach (AchievementUser achievementUser in AchievementsUser.Achievements) {
             if (achievementUser.Name != name) { continue; }
             achievementUser.IsUnlocked = isUnlocked;
-            return;
+            break;
         }
         //Update sorcerr progress
         Save();

@@ -126,7 +126,7 @@ public class TowerSkills
     }
 
     /// <summary>
-    /// Sums Percentage of locked skills, each truncated to int; e.g. 12.7 and 5.2 give 17.
+    /// Sums Cost of locked skills; e.g. costs 5 and 7 give 12.
     /// </summary>
     private int GetUnlockedCostSkill(List<TowerSkill> skills)
     {
@@ -136,7 +136,7 @@ public class TowerSkills
         {
             if (!skills[i].IsUnlocked)
             {
-                cost += (int)skills[i].Percentage;
+                cost += skills[i].Cost;
             }
         }
 
@@ -145,11 +145,11 @@ public class TowerSkills
 
     private void SetValues(List<TowerSkill> thisSkill, List<TowerSkill> skill)
     {
-        thisSkill = new List<TowerSkill>(skill);
-
+        // The default costs reach the player's entries, which keep their unlock and level state.
         for (int i = 0; i < thisSkill.Count; i++)
         {
-            skill[i].IsUnlocked = thisSkill[i].IsUnlocked;
+            thisSkill[i].Cost = skill[i].Cost;
+            thisSkill[i].CostPerLevel = skill[i].CostPerLevel;
         }
     }
 

@@ -24,8 +24,9 @@ using System.Text.RegularExpressions;
         /// <summary>
         /// Fields are cleared and the login button re-shown each time the form is enabled.
         /// </summary>
-        private void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             logInButton.gameObject.SetActive(true);
             usernameInput.text = string.Empty;
             passwordInput.text = string.Empty;

@@ -38,10 +38,10 @@ public class ResetPasswordView : GenericViews
 
     private void OnResetButtonPressed()
     {
-        // Only emptiness is checked; the address format is left to the server.
+        // Only emptiness is checked here; Net.ResetPassword checks the address format.
         if (string.IsNullOrEmpty(emailInputField.text))
         {
-            string message = Messages.errorMessages[EnumType.ErrorMessages.ResetPassword];
+            string message = Messages.errorMessages[EnumType.ErrorMessages.NotEmail];
 
             NotificationController.Instance.MessageNotification(message, string.Empty);
             return;

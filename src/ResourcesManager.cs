@@ -29,6 +29,8 @@ public class ResourcesManager : Singleton<ResourcesManager>
 
     void Start()
     {
+        // Found again: a restart builds the level while the game view is still hidden.
+        GameView = FindObjectOfType<GameView>();
         InitializeResources();
     }
 

@@ -6,8 +6,7 @@ public class RiverSound : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// The river sound is played when the object starts, and Play is called again when it is
-		// destroyed.
+		// The river sound is played when the object starts and stopped when it is destroyed.
 		SoundManager.Instance.PlayOtherSound(OtherSoundCollection.RiverFlow);
 	}
 
@@ -17,7 +16,7 @@ public class RiverSound : MonoBehaviour
 		// when the object is destroyed, for example at scene teardown.
 		try 
 		{
-			SoundManager.Instance.PlayOtherSound (OtherSoundCollection.RiverFlow);
+			GameObject.FindGameObjectWithTag ("Other_AudioPack").GetComponents<AudioSource> () [(int)OtherSoundCollection.RiverFlow].Stop ();
 		}
 		catch(System.Exception) 
 		{

@@ -62,7 +62,7 @@ public class SpellPrefab : MonoBehaviour {
 		{
 			rankRomanRepresentation = "III";
 		}
-		else
+		else if (Spell.Rank == 4)
 			rankRomanRepresentation = "IV";
 
 		return rankRomanRepresentation;

@@ -124,6 +124,7 @@ public class CompleteStory : Story
 	public override void Close()
 	{
 		InitStory();
+		Singleton<StoryController>.Instance.loreViewStory = false;
 		storyPrefab.SetActive(false);
 
 	}

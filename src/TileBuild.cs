@@ -79,6 +79,7 @@ public class TileBuild : MonoBehaviour
         BuildPanel.SetActive(false);
         ModifyPanel.SetActive(true);
         WireTowerView(TowerBuilt.GetComponent<TowerController>(), TowerBuilt.GetComponent<TowerView>());
+        ShowTowerRange(true);
         return true;
     }
 
@@ -120,7 +121,7 @@ public class TileBuild : MonoBehaviour
         }
     }
 
-    // The range ring and glow of the tower show while its tile menu is open.
+    // The range ring, glow and buttons (the parent of FiringButton) of the tower show while its tile menu is open.
     private void ShowTowerRange(bool show)
     {
         if (TowerBuilt == null)
@@ -130,5 +131,6 @@ public class TileBuild : MonoBehaviour
         TowerView view = TowerBuilt.GetComponent<TowerView>();
         view.RadiusObject.SetActive(show);
         view.EnableTowerGlow(show);
+        view.FiringButton.transform.parent.gameObject.SetActive(show);
     }
 }

@@ -16,6 +16,7 @@ public class TileTriggerEvent :  TriggerEventBase
 	public GameObject HighlightBuildTower;
 	private GameObject tilePanel;
 	private GameObject highlightInstance;
+	private Button eventButton;
 
 	void Start()
 	{
@@ -95,17 +96,16 @@ public class TileTriggerEvent :  TriggerEventBase
 		this.highlightInstance.transform.SetParent (towerButton.transform, false);
 		this.highlightInstance.transform.SetAsFirstSibling ();
 
-		towerButton.onClick.AddListener (() => {
-			this.AddButtonListener ();
-		});
+		this.eventButton = towerButton;
+		towerButton.onClick.AddListener (AddButtonListener);
 	}
 
 	private void AddButtonListener()
 	{
-		// After Destroy, the tutorial step and its highlight are gone, so a later click calls this
-		// again and the check on gameObject guards that repeat.
-		if(this.gameObject != null)
+		// The step ends once: its listener comes off the button and the step is destroyed.
+		if(this != null)
 		{
+			if (eventButton != null) eventButton.onClick.RemoveListener (AddButtonListener);
 			this.parentTutorial.NextEvent ();
 			SetTowerAmmoTutorial ();
 

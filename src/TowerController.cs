@@ -80,9 +80,9 @@ public abstract class TowerController : MonoBehaviour
         // have the same sign and neither is zero.
         if (targetTag.Equals(EnemyTag) && CurrentLevel.AttackTimer <= 0f && CurrentLevel.Ammo * CurrentLevel.AmmoConsumption > 0)
         {
-            // The target is chosen from the whole tracked list, not from the collider that raised
-            // this event.
-            Attack(TowerPriority.GetEnemy(Enemies));
+            // The target is chosen among the tracked enemies with the plain enemy tag, not only from
+            // the collider that raised this event.
+            Attack(TowerPriority.GetEnemy(Enemies.FindAll(e => e != null && e.tag.Equals(EnemyTag))));
         }
     }
     
@@ -191,8 +191,7 @@ public abstract class TowerController : MonoBehaviour
     
     protected virtual void Attack(EnemyController enemy)
     {
-        // A chosen target with the shielded or invisible tag is skipped without spending ammo or
-        // resetting the cooldown.
+        // Targets are chosen among plain enemy-tagged entries; any other tag is not shot.
         if (!enemy.tag.Equals(EnemyTag))
         {
             return;
@@ -360,6 +359,7 @@ public abstract class TowerController : MonoBehaviour
 
         if (isCustomAmmo) {
             CurrentLevel.Ammo = customAmmo;
+            isCustomAmmo = false;
         } else {
             // The copied level's own Ammo is increased by the gain in AmmoMax plus the ammo held
             // before the upgrade.
@@ -425,7 +425,8 @@ public abstract class TowerController : MonoBehaviour
     
     private void SetTalentBonus()
     {
-        TowerSkills arrowSkills = GameManager.Instance.UserGame.ArenaSkills.defenseSkill.ArrowSkill;
+        DefenseSkill defense = GameManager.Instance.UserGame.ArenaSkills.defenseSkill;
+        TowerSkills arrowSkills = TowerType == TowerName.Cannon ? defense.CannonSkill : TowerType == TowerName.Poison ? defense.PoisonSkill : TowerType == TowerName.Tesla ? defense.TeslaSkill : defense.ArrowSkill;
         List<TowerSkill> ammoSkill = arrowSkills.AmmoSkill;
         List<TowerSkill> damageSkill = arrowSkills.DamageSkill;
         List<TowerSkill> rangeSkill = arrowSkills.RangeSkill;

@@ -120,9 +120,9 @@ public class TowerManager : Singleton<TowerManager>
 
 	public void SellTower(int gold)
 	{
-		// Puts the collider back to the tower shape before the selection is cleared, because
+		// Puts the collider back to the empty-tile shape before the selection is cleared, because
 		// TileSelected is still the menu under the tile.
-		SetColliderScale (TileSelected.transform.parent.gameObject, true);
+		SetColliderScale (TileSelected.transform.parent.gameObject, false);
 		RemoveSelection ();
 		// The sale price is passed as the gold argument and added to the player's gold.
 		Singleton<ResourcesManager> .Instance.AddResources (gold);

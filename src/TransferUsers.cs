@@ -44,9 +44,7 @@ public class TransferUsers : MonoBehaviour {
 
             //Get the level achievements
             var achievements = code["achievements"];
-            // The count comes from SpellName, while the names and slots come from AchievementName
-            // by the same index.
-            int currAchievements = Enum.GetNames(typeof(SpellName)).Length;
+            int currAchievements = Enum.GetNames(typeof(AchievementName)).Length;
             for (int a = 0; a < currAchievements; a++) {
                 //Get the achievement saved in the old file
                 string nameSpell = ((AchievementName)a).ToString();

@@ -56,7 +56,7 @@ public class WinCampaignView : GenericViews
 
 	protected override void OnEnable()
 	{
-		// The game pauses when this screen is shown, and only Restart resumes it.
+		// The game pauses when this screen is shown; Restart resumes it, leaving the level restores the speed.
 		GameSpeeds.Instance.GameMenuPauseGame();
 
 		closeButton.gameObject.SetActive(false);//INFO: need to deactivate this

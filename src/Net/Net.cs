@@ -157,6 +157,7 @@ namespace Net
 
         public void LogIn(string username, string password)
         {
+            IsCompleted = false;
             StartCoroutine(LoginOperation(username, password));
         }
 
@@ -189,6 +190,7 @@ namespace Net
 
         public void LoginFB(string nameFB, string idFB, string tokenFB, DateTime experationToken)
         {
+            IsCompleted = false;
             StartCoroutine(LoginFBOperation(nameFB, idFB, tokenFB, experationToken));
         }
 
@@ -498,7 +500,6 @@ namespace Net
             {
                 if (t.IsFaulted || t.IsCanceled)
                 {
-                    GameManager.Instance.EnemiesValueDefault();
                 }
                 else
                 {
@@ -689,6 +690,7 @@ namespace Net
             {
                 if (t.IsFaulted || t.IsCanceled)
                 {
+                    IsErrorGettingBalacing = true;
                 }
                 else
                 {
@@ -757,6 +759,7 @@ namespace Net
             IsSocialCompleted = false;
             IsFBLogin = false;
             State = States.None;
+            title = null;
 
             usernameUser = null;
             passwordUser = null;

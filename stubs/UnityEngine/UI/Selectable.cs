@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && IsInteractable()) m_OnClick.Invoke();
+            // Dispatched on the frame loop, as the EventSystem does: continuations started by the handlers run there too.
+            if (isActiveAndEnabled && IsInteractable()) Engine.RunOnLoop(m_OnClick.Invoke, false);
         }
     }
 }

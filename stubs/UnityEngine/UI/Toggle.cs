@@ -48,7 +48,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && IsInteractable()) isOn = !isOn;
+            if (isActiveAndEnabled && IsInteractable()) Engine.RunOnLoop(() => isOn = !isOn, false);
         }
     }
 
