@@ -27,11 +27,11 @@ public class MenuCampaignView : GenericViews {
 
     public override void Open() {
         // The chains and drop-down run before base.Open. The toggles are synced from the saved
-        // settings first.
+        // settings once the view is active, where their Images are found.
         GUIManager.CampaignMenuWindowViewController.ActivateChains(true);
         GUIManager.CampaignMenuWindowViewController.PlayDropDownAnimation();
-        ActivateSound();
         base.Open();
+        ActivateSound();
     }
 
     protected override void Awake() {

@@ -161,6 +161,20 @@ public class CampaignTests
     }
 
     [Fact]
+    public void TogglesAreTabsOneOnAtATime()
+    {
+        Play();
+        Driver.Click("menuToggle");
+        Driver.Click("tutorialsViewToggle");
+        Driver.Click("spellViewToggle");
+        Assert.True(Showing("SpellView"));
+        Assert.Empty(Driver.Find("TutorialPanel"));
+        Assert.Equal(new[] { Window.spellViewToggle }, Window.GetComponentsInChildren<Toggle>().Where(t => t.isOn));
+        Driver.Click("spellViewToggle");
+        Assert.True(Showing("MapView"));
+    }
+
+    [Fact]
     public void TowersViewOpensFromItsButtonAndShowsTheUnlockedRanks()
     {
         Play(setUp: u => { u.ProgressCampain.Towers[0].Rank = 2; u.ProgressCampain.Towers[1].Rank = 1; });
@@ -189,6 +203,15 @@ public class CampaignTests
         Assert.Equal("Sounds OFF", Text("MenuCampaignView/soundText"));
         Driver.Click("mainMenuBUtton");
         Assert.Equal(Windows.MainMenuWindow, GUIManager.Instance.currWindow);
+    }
+
+    [Fact]
+    public void MenuViewShowsASettingChangedElsewhere()
+    {
+        Play(setUp: u => u.MusicOn = false);
+        Driver.Click("menuToggle");
+        Assert.Equal("Music OFF", Text("MenuCampaignView/musicText"));
+        Assert.False(Get<Toggle>("MenuCampaignView/musicToggle").isOn);
     }
 
     [Fact]

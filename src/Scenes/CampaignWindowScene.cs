@@ -13,6 +13,11 @@ public static class CampaignWindowScene
 		root.AddComponent<Animation>();
 		var window = root.AddComponent<CampaignMenuWindowViewController>();
 		Transform r = root.transform;
+		// The eight toggles are tabs: turning one on turns the others off; the one on can be turned off.
+		var toggles = new[] { "menuToggle", "shopToggle", "orcopediaViewToggle", "spellViewToggle", "achievementsViewToggle", "leaderboardsViewToggle", "tutorialsViewToggle", "talentsToggle" };
+		Put(window, r, toggles);
+		var tabs = SceneKit.Group(r, "Toggles", true);
+		foreach (var t in r.GetComponentsInChildren<Toggle>(true)) t.group = tabs;
 
 		// 0 campaign map: one slot per level plus the poll ship's slot.
 		var map = SceneKit.Add<MapView>("MapView", r);
@@ -34,7 +39,7 @@ public static class CampaignWindowScene
 		shop.RavensWins.ShopViewPanel = shop.ShopViewPanel;
 		Put(shop, shop.ShopViewPanel.transform, "shareThisGameButton", "inviteAFriendButton");
 
-		Lore(r).isCampaign = true;
+		Lore(r);
 
 		// 5 spells: one card per SpellName, saved inactive.
 		var spells = SceneKit.Add<SpellView>("SpellView", r);
