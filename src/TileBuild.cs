@@ -132,5 +132,9 @@ public class TileBuild : MonoBehaviour
         view.RadiusObject.SetActive(show);
         view.EnableTowerGlow(show);
         view.FiringButton.transform.parent.gameObject.SetActive(show);
+        if (show)
+        {
+            view.RefreshAllButtons(); // gold and ammo may have changed since the tile was last open
+        }
     }
 }

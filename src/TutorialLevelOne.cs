@@ -22,6 +22,14 @@ public class TutorialLevelOne : MonoBehaviour
         {
             StartCoroutine(Tutorial());
         }
+        else
+        {
+            // Without the tutorial the level has no ready-made towers.
+            foreach (TowerCatapultDestroyTrigger catapult in FindObjectsOfType<TowerCatapultDestroyTrigger>())
+            {
+                DestroyImmediate(catapult.gameObject);
+            }
+        }
     }
 
     public void NextEvent()
@@ -54,12 +62,12 @@ public class TutorialLevelOne : MonoBehaviour
         yield return new WaitForSeconds(MessageTime);
 
         NextEvent(); // TileHighlight; the trigger moves on to BuildTowerHighlight and GoNowButtonHighlight
-        PlaceTrigger(BuildTrigger);
+        yield return StartCoroutine(PlayerStep(BuildTrigger, () => TutorialTower() != null, EnumType.LevelOneTutorialMessages.GoNowButtonHighlight));
         yield return new WaitUntil(() => level.Wave >= 2 || level.CurrentState == LevelState.Finish);
         yield return new WaitUntil(() => WaveCleared(level, 2));
 
         NextEvent(); // ReloadButtonHighlight; the trigger moves on to GoNowButton2Highlight
-        PlaceTrigger(ReloadTrigger);
+        yield return StartCoroutine(PlayerStep(ReloadTrigger, () => TutorialTower() == null, EnumType.LevelOneTutorialMessages.GoNowButton2Highlight));
         yield return new WaitUntil(() => level.Wave >= 3 || level.CurrentState == LevelState.Finish);
 
         GameManager.Instance.UserGame.LevelTutorial = true;
@@ -81,11 +89,31 @@ public class TutorialLevelOne : MonoBehaviour
         return level.Wave >= wave && level.CurrentState != LevelState.Spawn && level.enemiesRemaining == 0;
     }
 
-    private void PlaceTrigger(GameObject prefab)
+    // A step on the tutorial tile: done when the player presses the trigger's button, or when the tile already is
+    // as the step would leave it (a tower built another way, or none left to reload); then the text is at last.
+    private IEnumerator PlayerStep(GameObject prefab, System.Func<bool> skip, EnumType.LevelOneTutorialMessages last)
+    {
+        GameObject trigger = PlaceTrigger(prefab);
+        yield return new WaitUntil(() => trigger == null || skip());
+        Destroy(trigger);
+        if (step < last)
+        {
+            step = last - 1;
+            NextEvent();
+        }
+    }
+
+    private TowerController TutorialTower()
+    {
+        return TowerManager.Instance.transform.GetChild(TutorialTile).GetComponentInChildren<TowerController>();
+    }
+
+    private GameObject PlaceTrigger(GameObject prefab)
     {
         GameObject trigger = Instantiate(prefab);
         trigger.transform.SetParent(TowerManager.Instance.transform.GetChild(TutorialTile), false);
         trigger.GetComponent<TriggerEventBase>().SetParentTutorial(this);
         trigger.SetActive(true);
+        return trigger;
     }
 }

@@ -89,7 +89,7 @@ public class WinArenaView : GenericViews
 
 	void ToArenaMenu()
 	{
-		// The level is torn down before the arena menu opens, and the game stays paused.
+		// The level is torn down (its GameSpeeds restores the time scale) before the arena menu opens.
 		GameManager.Instance.DestroyCurrentLevel();
 
 		GUIManager.CampaignMenuWindowViewController.Open(2);

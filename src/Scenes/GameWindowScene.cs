@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The game window prefab (Windows.GameWindow): the views in GameViewsEnums order, and the HUD (TopPanel: resources,
-/// village health, tutorial and menu toggles) that the win and lose views hide. Unnamed buttons are the placeholders.
+/// The game window prefab (Windows.GameWindow): the views in GameViewsEnums order; the HUD (TopPanel: resources,
+/// village health, tutorial and menu toggles) is the game view's, hidden with it. Unnamed buttons are the placeholders.
 /// </summary>
 public static class GameWindowScene
 {
@@ -12,13 +12,15 @@ public static class GameWindowScene
 		var root = SceneKit.Obj("GameWindow", prefabs, false);
 		var window = root.AddComponent<GameMenuWindowViewController>();
 		Transform r = root.transform;
-		var standard = SceneKit.Add<Image>("StandardView", r, false).gameObject;
+		// The pause menu's panel, shown with views 0..2 and hidden by the game view: outside the menu view, so the
+		// campaign button's label is found in the menu's Awake (after the view has closed itself).
+		var standard = SceneKit.Add<Image>("PauseMenu", r).gameObject;
 
-		// HUD
-		var top = SceneKit.Obj("TopPanel", r).transform;
+		// 0 GameView: the HUD, go now, speeds, spells (one group that may be all off) and the arena spell with its parent.
+		var game = SceneKit.Add<GameView>("GameView", r);
+		Transform g = game.transform, top = SceneKit.Obj("TopPanel", g).transform;
 		window.tutorialToggle = SceneKit.Toggle(top, "tutorialToggle");
 		window.menuToggle = SceneKit.Toggle(top, "menuToggle");
-		var game = SceneKit.Add<GameView>("GameView", r);
 		game.TopPanel = top.gameObject;
 		game.standardViewPrefab = standard;
 		game.GameGold = Stat(top, "Gold");
@@ -29,8 +31,6 @@ public static class GameWindowScene
 		SceneKit.Label(top, "HealthLabel", "Village");
 		game.VillageHealth = SceneKit.Add<Image>("VillageHealth", top);
 
-		// 0 GameView: go now, speeds, spells (one group that may be all off) and the arena spell with its parent.
-		Transform g = game.transform;
 		game.GoNowToggle = SceneKit.Toggle(g, "GoNowToggle");
 		var speeds = SceneKit.Group(g, "Speeds");
 		game.StopToggle = SceneKit.Toggle(speeds.transform, "StopToggle", speeds);
@@ -47,15 +47,18 @@ public static class GameWindowScene
 		game.ArenaReload = SceneKit.Add<Image>("ArenaReload", game.ArenaToggle.transform);
 		game.ArenaSliderObject = SceneKit.Obj("ArenaSliderObject", g, false);
 		game.ArenaSlidebar = SceneKit.Add<Image>("ArenaSlidebar", game.ArenaSliderObject.transform);
+		game.OutroStoryObj = SceneKit.Obj("OutroStoryObj", g, false);
+		game.ContinuuOutro = SceneKit.Button(game.OutroStoryObj.transform, "ContinuuOutro");
+		game.closeButton = SceneKit.Button(game.OutroStoryObj.transform, "closeButton");
 
-		// 1 pause menu: the campaign button's label sits on its parent.
+		// 1 pause menu: its buttons on the panel; the campaign button's label sits on the button's parent.
 		var menu = View<MenuGameView>(r, "MenuGameView", "Paused", standard);
-		menu.restartButton = SceneKit.Button(menu.transform, "restartButton", "Restart");
-		menu.settingsButton = SceneKit.Button(menu.transform, "settingsButton", "Settings");
-		var map = SceneKit.Obj("CampaignMap", menu.transform).transform;
+		menu.restartButton = SceneKit.Button(standard.transform, "restartButton", "Restart");
+		menu.settingsButton = SceneKit.Button(standard.transform, "settingsButton", "Settings");
+		var map = SceneKit.Obj("CampaignMap", standard.transform).transform;
 		SceneKit.Label(map, "Text");
 		menu.campaignButton = SceneKit.Button(map, "campaignButton");
-		menu.mainMenuButton = SceneKit.Button(menu.transform, "mainMenuButton", "Main Menu");
+		menu.mainMenuButton = SceneKit.Button(standard.transform, "mainMenuButton", "Main Menu");
 		menu.CampainToggleSprite = SceneKit.Arts("CampaignMap", 2);
 		menu.HordeToggleSprite = SceneKit.Arts("HordeMap", 2);
 		menu.ArenaToggleSprite = SceneKit.Arts("ArenaMap", 2);
@@ -67,18 +70,15 @@ public static class GameWindowScene
 		options.musicToggle = SceneKit.Toggle(options.transform, "musicToggle");
 		options.soundToggle = SceneKit.Toggle(options.transform, "soundToggle");
 
-		// 3..9 results
+		// 3..9 results; their TopPanel (hidden on show) is their own.
 		var win = View<WinCampaignView>(r, "WinCampaignView", "Victory!", null);
-		win.TopPanel = top.gameObject;
 		win.WinLosePanel = Panel(win.transform, "Mission", out win.nrMission, out win.winLoseImage);
 		win.winLoseSprites = SceneKit.Arts("Difficulty", 3);
 		View<GenericViews>(r, "WinIntermediate", "", null);
 		var winArena = View<WinArenaView>(r, "WinArenaView", "Arena cleared!", null);
-		winArena.TopPanel = top.gameObject;
 		winArena.WinLosePanel = Panel(winArena.transform, "", out winArena.nrMission, out winArena.winLoseImage);
 		View<GenericViews>(r, "WinArenaIntermediate", "", null);
 		var lose = View<LoseCampaignView>(r, "LoseCampaignView", "Defeat", null);
-		lose.TopPanel = top.gameObject;
 		lose.WinLosePanel = Panel(lose.transform, "Mission", out lose.nrMission, out lose.winLoseImage);
 		lose.HardAndYouTubeChannel = SceneKit.Label(lose.transform, "HardAndYouTubeChannel", "Too hard? Watch how this mission is won on our YouTube channel.");
 		SceneKit.Button(lose.WinLosePanel.transform, "youTubeButton", "Walkthrough video").onClick.AddListener(lose.OpenYouTubeChannel);
@@ -87,10 +87,8 @@ public static class GameWindowScene
 		lose.campaignButton = SceneKit.Button(SceneKit.Obj("Campaign", lose.transform).transform, "campaignButton", "Campaign Map");
 		lose.mainMenuButton = SceneKit.Button(SceneKit.Obj("MainMenu", lose.transform).transform, "mainMenuButton", "Main Menu");
 		var loseHorde = View<LoseHordeView>(r, "LoseHordeView", "The village has fallen", null);
-		loseHorde.TopPanel = top.gameObject;
 		loseHorde.colorTitle = Color.white;
 		var loseArena = View<LoseArenaView>(r, "LoseArenaView", "Defeat", null);
-		loseArena.TopPanel = top.gameObject;
 		loseArena.WinLosePanel = Panel(loseArena.transform, "", out loseArena.nrMission, out loseArena.winLoseImage);
 
 		// The level intro panel (OpenNotification).

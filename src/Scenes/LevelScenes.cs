@@ -6,7 +6,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The level prefabs (inactive, under prefabs) and the prefabs they use. One plain layout for every level: a straight
 /// road of waypoints every 4 units from (-12, 0) to the village at (12, 0), ten build tiles beside it at x -8, -4, 0,
-/// 4, 8 and y 2 (Tile0..4) and -2 (Tile5..9), the ammo factory at (0, -6). Inside a level the managers come first:
+/// 4, 8 and y 2 (Tile0..4) and -2 (Tile5..9), the ammo factory at (0, -6) (the host's "tap X Y" hits them at those
+/// points; arena portals open along the road's first half). Inside a level the managers come first:
 /// GameSpeeds clears the game view's speed and go-now listeners before ResourcesManager adds its go-now listener, and
 /// SpellManager sets its spell listeners before the arena items add theirs.
 /// </summary>
@@ -57,12 +58,14 @@ public static class LevelScenes
 		var portal = SceneKit.Add<PortalAnimation>("Portal", prefabs);
 		portal.gameObject.AddComponent<SpriteRenderer>();
 		portal.anim = portal.gameObject.AddComponent<Animator>();
+		var spellRandomizer = SceneKit.Add<SpellRandomizer>("SpellRandomizer", prefabs);
+		spellRandomizer.MinimumRank = SpellRank.Rank1;
+		spellRandomizer.MaximumRank = SpellRank.Rank4;
+		var randomizer = SceneKit.Add<ArenaRandomizer>("Randomizer", prefabs);
+		randomizer.SpellsRandomized = spellRandomizer.gameObject;
+		// The special item of each arena (ArenaBundle order); the giants have none to cast.
 		var items = new[] { Watcher(prefabs), ArenaItem<ArenaEnlargeEnemies>(prefabs, "Enlarge", 20).gameObject,
-			SceneKit.Obj("GiantItem", prefabs), Mallet(prefabs), SceneKit.Add<ArenaRandomizer>("Randomizer", prefabs).gameObject };
-		var randomizer = items[(int)ArenaBundle.RandomTowers].GetComponent<ArenaRandomizer>();
-		randomizer.SpellsRandomized = SceneKit.Add<SpellRandomizer>("SpellRandomizer", prefabs).gameObject;
-		randomizer.SpellsRandomized.GetComponent<SpellRandomizer>().MinimumRank = SpellRank.Rank1;
-		randomizer.SpellsRandomized.GetComponent<SpellRandomizer>().MaximumRank = SpellRank.Rank4;
+			SceneKit.Obj("GiantItem", prefabs), Mallet(prefabs), randomizer.gameObject };
 		var randomTile = Tile(prefabs, "RandomTile", towers, true);
 
 		gameManager.arenaModePrefab = new GameObject[5];
