@@ -28,5 +28,6 @@ while ((line = Console.ReadLine()) != null)
         }
     }
     catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+    Console.WriteLine("----");
     Console.Write(Driver.Screen());
 }

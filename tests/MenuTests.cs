@@ -260,7 +260,8 @@ public class MenuTests : IDisposable
         GameManager.Instance.gameMode = GameMode.CampaignMode;
         GameManager.Instance.currentCampaignLevel = CampaignLevel.Level_2;
         GUIManager.GameMenuWindowViewController.Open(0);
-        EngineHost.Wait(1f);
+        // The online level comes after a server reply whose continuation runs off the frame loop.
+        for (int i = 0; i < 100 && !Driver.Find("LevelNotification").Any(); i++) { Thread.Sleep(5); EngineHost.Wait(0.1f); }
         Driver.Click("LevelNotification/closeButton");
         Driver.Click("PlayToggle");
         EngineHost.Internet = false;
