@@ -54,9 +54,9 @@ public static class MainScene
 			CampaignWindowScene.Build(prefabs.transform), GameWindowScene.Build(prefabs.transform) };
 		Potato(gui.windowsGO[(int)Windows.MainMenuWindow].transform);
 		gui.LeaderboardsView = Leaderboards(gui.transform, prefabs.transform);
+		LevelScenes.Build(prefabs.transform, gameManager);
 		foreach (var c in roots) c.gameObject.SetActive(true);
 		roots.Clear();
-		LevelScenes.Build(prefabs.transform, gameManager);
 		EditorScene.Build(SceneKit.Obj("Editor").transform, gameManager);
 	}
 
