@@ -156,7 +156,7 @@ public class StartTests
         Assert.True((bool)row["privacyPolicyAgreement"]);
         Assert.Equal("carol_1", GameManager.Instance.UserGame.Username);
         Assert.Equal("carol_1", SavedGame(data, "carol_1").Username);
-        Assert.Equal("carol_1", SavedGame(data, "carol_1").Username);
+        Assert.Equal("carol_1", PlayerPrefs.GetString("username")); // kept for the next start's log-in
     }
 
     [Theory] // J6: the sign-up checks, first failure only; nothing is created

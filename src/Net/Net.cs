@@ -266,7 +266,6 @@ namespace Net
                 {
                     usernameUser = parameters["username"];
                     passwordUser = parameters["password"];
-                    State = States.LoginUser;
                     userCreated = true;
                 }
 
