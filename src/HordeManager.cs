@@ -22,7 +22,7 @@ public class HordeManager : WaveManager<HordeManager>
         levelHorde = GameManager.Instance.hordeLevelValues;
         wave = levelHorde.GetWave(1);
         TitleNotification = "Horde";
-        DescriptionLevel = "The invaders will not stop coming. Hold the village for as many waves as you can!";
+        DescriptionLevel = "The hoomans will not stop coming. Hold the village for as many waves as you can!";
         base.Awake();
     }
 
