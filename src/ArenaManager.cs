@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -14,11 +13,7 @@ public class ArenaManager : WaveManager<ArenaManager>
     public SpellCampaignUnlock[] Spells; // SpellName order
     public int RewardMedallions;         // paid for the first clear
 
-    protected override float WaveTimer { get { return Level.WaveTimer; } }
-    protected override int AmmoAddedVillage { get { return Level.AmmoAddedVillage; } }
-    protected override int AmmoTimerVillage { get { return Level.AmmoTimerVillage; } }
-    protected override EnemyWave CurrentWave { get { return Level.CurrentWave; } }
-    protected override int WavesTotal { get { return Level.Waves.Count; } }
+    protected override LevelWaves Waves { get { return Level; } }
 
     protected override void Awake()
     {
@@ -39,21 +34,6 @@ public class ArenaManager : WaveManager<ArenaManager>
         TileRandomizer.contorRandomTowers = 0;
         ArenaSpecialItems.contorTenTowers = 0;
         base.Awake();
-    }
-
-    protected override bool HasWaves()
-    {
-        return Level.HasWaves();
-    }
-
-    protected override void NextWave()
-    {
-        Level.SetNextEnemyWave();
-    }
-
-    protected override Queue<EnemyType> NextGroup()
-    {
-        return Level.GetNextEnemyGroup();
     }
 
     protected override void Win()

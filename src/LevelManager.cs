@@ -21,11 +21,7 @@ public class LevelManager : WaveManager<LevelManager>
     public TowerUnlocked[] Towers { get { return Level.Towers; } }
     public SpellCampaignUnlock[] Spells { get { return Level.Spells; } }
 
-    protected override float WaveTimer { get { return Level.WaveTimer; } }
-    protected override int AmmoAddedVillage { get { return Level.AmmoAddedVillage; } }
-    protected override int AmmoTimerVillage { get { return Level.AmmoTimerVillage; } }
-    protected override EnemyWave CurrentWave { get { return Level.CurrentWave; } }
-    protected override int WavesTotal { get { return Level.Waves.Count; } }
+    protected override LevelWaves Waves { get { return Level; } }
 
     protected override void Awake()
     {
@@ -39,21 +35,6 @@ public class LevelManager : WaveManager<LevelManager>
         TitleNotification = "Mission " + (level + 1);
         DescriptionLevel = texts != null && texts.Length > 0 ? texts[0] : string.Empty;
         base.Awake();
-    }
-
-    protected override bool HasWaves()
-    {
-        return Level.HasWaves();
-    }
-
-    protected override void NextWave()
-    {
-        Level.SetNextEnemyWave();
-    }
-
-    protected override Queue<EnemyType> NextGroup()
-    {
-        return Level.GetNextEnemyGroup();
     }
 
     protected override void Win()

@@ -27,14 +27,16 @@ public abstract class WaveManager<T> : Singleton<T> where T : MonoBehaviour
     private bool goNow, ended;
     private Queue<EnemyType> group = new Queue<EnemyType>();
 
-    protected abstract float WaveTimer { get; }
-    protected abstract int AmmoAddedVillage { get; }
-    protected abstract int AmmoTimerVillage { get; }
-    protected abstract EnemyWave CurrentWave { get; }
-    protected virtual int WavesTotal { get { return 0; } }
-    protected abstract bool HasWaves();
+    // Campaign and arena levels play the waves of their level data; the horde makes its own.
+    protected virtual LevelWaves Waves { get { return null; } }
+    protected virtual float WaveTimer { get { return Waves.WaveTimer; } }
+    protected virtual int AmmoAddedVillage { get { return Waves.AmmoAddedVillage; } }
+    protected virtual int AmmoTimerVillage { get { return Waves.AmmoTimerVillage; } }
+    protected virtual EnemyWave CurrentWave { get { return Waves.CurrentWave; } }
+    protected virtual int WavesTotal { get { return Waves == null ? 0 : Waves.Waves.Count; } }
+    protected virtual bool HasWaves() { return Waves.HasWaves(); }
     // Called once the current wave is out: moves to the next one.
-    protected abstract void NextWave();
+    protected virtual void NextWave() { Waves.SetNextEnemyWave(); }
     protected abstract void Win();
     protected abstract void Lose();
 
