@@ -10,18 +10,8 @@ public class ArrowTowerController : TowerController
         InitializeTower(TowerName.Arrow);
     }
 
-    protected override void Attack(EnemyController enemy)
+    protected override void DealDamage(EnemyController enemy)
     {
-        if (enemy == null || !enemy.tag.Equals(EnemyTag))
-        {
-            return;
-        }
-        base.Attack(enemy);
         enemy.Hit(CurrentLevel.Damage, TowerType);
-    }
-
-    protected override void SetTowerSpecialValues()
-    {
-        TowerView.AmmoConsumption = CurrentLevel.AmmoConsumption;
     }
 }

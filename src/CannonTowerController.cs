@@ -15,14 +15,8 @@ public class CannonTowerController : TowerController
         InitializeTower(TowerName.Cannon);
     }
 
-    protected override void Attack(EnemyController enemy)
+    protected override void DealDamage(EnemyController enemy)
     {
-        if (enemy == null || !enemy.tag.Equals(EnemyTag))
-        {
-            return;
-        }
-        base.Attack(enemy);
-
         Vector3 center = enemy.transform.position;
         foreach (EnemyController other in FindObjectsOfType<EnemyController>())
         {
@@ -36,7 +30,6 @@ public class CannonTowerController : TowerController
 
     protected override void SetTowerSpecialValues()
     {
-        TowerView.AmmoConsumption = CurrentLevel.AmmoConsumption;
         splashRadius = SplashRadius[(int)Level - 1];
     }
 }

@@ -15,13 +15,8 @@ public class PoisonTowerController : TowerController
         InitializeTower(TowerName.Poison);
     }
 
-    protected override void Attack(EnemyController enemy)
+    protected override void DealDamage(EnemyController enemy)
     {
-        if (enemy == null || !enemy.tag.Equals(EnemyTag))
-        {
-            return;
-        }
-        base.Attack(enemy);
         float damage = enemy.DamageTaken(CurrentLevel.Damage, TowerType);
         enemy.TakeDamage(damage);
         enemy.Poison(damage, poisonDuration);
@@ -29,7 +24,6 @@ public class PoisonTowerController : TowerController
 
     protected override void SetTowerSpecialValues()
     {
-        TowerView.AmmoConsumption = CurrentLevel.AmmoConsumption;
         poisonDuration = PoisonDuration[(int)Level - 1];
     }
 }

@@ -18,14 +18,8 @@ public class TeslaTowerController : TowerController
         InitializeTower(TowerName.Tesla);
     }
 
-    protected override void Attack(EnemyController enemy)
+    protected override void DealDamage(EnemyController enemy)
     {
-        if (enemy == null || !enemy.tag.Equals(EnemyTag))
-        {
-            return;
-        }
-        base.Attack(enemy);
-
         List<EnemyController> hit = new List<EnemyController> { enemy };
         EnemyController[] enemies = FindObjectsOfType<EnemyController>();
         float damage = CurrentLevel.Damage;
@@ -57,7 +51,6 @@ public class TeslaTowerController : TowerController
 
     protected override void SetTowerSpecialValues()
     {
-        TowerView.AmmoConsumption = CurrentLevel.AmmoConsumption;
         chainTargets = ChainTargets[(int)Level - 1];
     }
 }

@@ -206,7 +206,11 @@ public abstract class TowerController : MonoBehaviour
         ArenaSpecial(enemy);
 
         fireSource.Play();
+        DealDamage(enemy);
     }
+
+    // What each tower type does to the enemy it shot.
+    protected abstract void DealDamage(EnemyController enemy);
     
     protected virtual void FireEffect(float xEnemy, float yEnemy, GameObject enemy)
     {
@@ -377,6 +381,7 @@ public abstract class TowerController : MonoBehaviour
         UpgradeTowerSprites();
 
         TowerView.UpgradeCost = CurrentLevel.UpgradePrice;
+        TowerView.AmmoConsumption = CurrentLevel.AmmoConsumption;
         TowerView.UpdateTowerValues(Level, LevelRestrict, CurrentLevel.UpgradePrice, CurrentLevel.SellPrice, CurrentLevel.AmmoMax - CurrentLevel.Ammo);
 
         if (GameManager.Instance.gameMode == GameMode.HordeMode)
