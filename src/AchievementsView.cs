@@ -31,7 +31,8 @@ public class AchievementsView : GenericViews {
     public GameModeAchievement gameModeAchievement;
 
     /// <summary>
-    /// Rows are rebuilt on every open and destroyed in OnDisable. The rank table must be filled
+    /// Rows are rebuilt on every open (the old ones first deleted, since a share reopens the open view)
+    /// and destroyed in OnDisable. The rank table must be filled
     /// before the rows are built, since unlocked rows read their badge from it.
     /// </summary>
     public override void Open()
@@ -44,6 +45,7 @@ public class AchievementsView : GenericViews {
 
         DictRankAchievements();
         //Create ScrollView achivements according to the number of achievements in AchievementsManager
+        DeleteAchievementScrollView();
         CreateAchievementScrollView();
         // UpdateAchivement only redraws rows whose unlocked state has changed since they were
         // built, for example after VerifySpells.

@@ -89,7 +89,7 @@ public class CampaignTests
         Assert.True(Showing("DifficultyView"));
         Assert.Equal(1, (int)GameManager.Instance.currentCampaignLevel);
         Assert.True(Get<Toggle>("easyDifficultyToggle").interactable);
-        Assert.False(Get<Toggle>("mediumDifficultyToggle").interactable);
+        Assert.True(Get<Toggle>("mediumDifficultyToggle").interactable);
         Driver.Click("DifficultyView/closeButton");
         Assert.True(Showing("MapView"));
         Driver.Click("Level1/LevelButton(Clone)");

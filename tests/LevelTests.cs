@@ -418,7 +418,7 @@ public class LevelTests
         Driver.Click("settingsButton");
         Assert.True(Showing("OptionView"));
         Driver.Click("musicToggle");
-        Assert.Equal("Music OFF", Text("OptionView/musicText"));
+        Assert.Equal("Music OFF", Text("OptionView/musicToggle/musicText"));
         Driver.Click("OptionView/BackButton");
         Assert.True(Showing("MenuGameView"));
         Assert.Equal(0f, Time.timeScale);
@@ -504,6 +504,7 @@ public class LevelTests
         Assert.Single(Driver.Find("BuildArrow/BuildTriggerHighlight(Clone)"));
         Driver.Click("BuildArrow");
         Assert.Equal(6, TowerOn(0).CurrentLevel.Ammo);
+        Assert.Equal(1, User.ProgressCampain.UpgradedTowers); // the ready-made towers are no builds
         Assert.Equal(Messages.LevelOneTutorialMessages[EnumType.LevelOneTutorialMessages.GoNowButtonHighlight], Tip());
         CloseMenus();
         Driver.Click("GoNowToggle", 2);

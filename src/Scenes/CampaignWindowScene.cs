@@ -64,13 +64,12 @@ public static class CampaignWindowScene
 		var menu = SceneKit.Add<MenuCampaignView>("MenuCampaignView", r);
 		Sound(menu);
 
-		// 7 difficulty: Medium and Hard stay off unless the view's Open turns them on.
+		// 7 difficulty.
 		var difficulty = SceneKit.Add<DifficultyView>("DifficultyView", r);
 		var group = SceneKit.Group(difficulty.transform, "Difficulties");
 		difficulty.easyDifficultyToggle = SceneKit.Toggle(difficulty.transform, "easyDifficultyToggle", group);
 		difficulty.mediumDifficultyToggle = SceneKit.Toggle(difficulty.transform, "mediumDifficultyToggle", group);
 		difficulty.hardDifficultyToggle = SceneKit.Toggle(difficulty.transform, "hardDifficultyToggle", group);
-		difficulty.mediumDifficultyToggle.interactable = difficulty.hardDifficultyToggle.interactable = false;
 		SceneKit.Add<DifficultyHordeModeView>("DifficultyHordeModeView", r);
 
 		// 9 achievements: rows from the prefab; tab Images (child 0 an Image) and rank frames by enum.

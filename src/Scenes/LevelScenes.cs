@@ -275,7 +275,7 @@ public static class LevelScenes
 		return mallet.gameObject;
 	}
 
-	// Level 1: two ready-made towers the catapults knock down, and the build and reload steps on Tile0.
+	// Level 1: two ready-made (built, level-1) towers the catapults knock down, and the build and reload steps on Tile0.
 	static void Tutorial(Transform prefabs, Transform level)
 	{
 		var tutorial = SceneKit.Add<TutorialLevelOne>("TutorialLevelOne", level);
@@ -285,6 +285,7 @@ public static class LevelScenes
 		foreach (int y in new[] { 2, -2 })
 		{
 			var tower = Tower(level, TowerName.Arrow);
+			tower.Level = TowerLevel.Level1;
 			tower.transform.localPosition = new Vector3(-11, y, 0);
 			tower.gameObject.AddComponent<TowerCatapultDestroyTrigger>();
 		}
