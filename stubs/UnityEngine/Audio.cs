@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.Audio): audio sources, clips and mixers. Nothing is heard;
-// clips are blank, so a source counts as playing after Play() only while it loops (until Stop or Pause).
+// clips are blank, so a source counts as playing after Play() only while it loops (until Stop).
 using System.Collections.Generic;
 using UnityEngine.Audio;
 
@@ -16,13 +16,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public float volume { get; set; } = 1f;
         public bool isPlaying => playing && loop;
         public void Play() => playing = true;
         public void Stop() => playing = false;
-        public void Pause() => playing = false;
-        public void PlayOneShot(AudioClip clip) { }
     }
 }
 

@@ -45,8 +45,6 @@ namespace UnityEngine
 
         public static void Tap(float x, float y) { Input.taps.Enqueue(new Vector2(x, y)); }
         public static void PressKey(KeyCode key) { Input.keysNext.Add(key); }
-        // Sends OnApplicationPause(paused) to every active behaviour.
-        public static void ApplicationPause(bool paused) { Engine.RunOnLoop(() => Engine.Broadcast("OnApplicationPause", paused), false); }
     }
 
     // Runs queued tasks on the frame loop's thread: between frames, or inline when started there.
@@ -116,11 +114,6 @@ namespace UnityEngine
             try { m.Invoke(target, args); }
             catch (TargetInvocationException e) { Log(e.InnerException); }
             catch (Exception e) { Log(e); }
-        }
-        internal static void Broadcast(string name, object arg)
-        {
-            foreach (var b in behaviours.ToArray())
-                if (b.isActiveAndEnabled) Send(b, name, arg);
         }
 
         // ---- Lifecycle ----

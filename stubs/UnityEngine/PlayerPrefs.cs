@@ -11,8 +11,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
-            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
         }
 
         static readonly object gate = new object();
@@ -42,19 +40,10 @@ namespace UnityEngine
             lock (gate) return d(store).TryGetValue(key, out T v) ? v : defaultValue;
         }
 
-        static bool Remove(string key) => store.strings.Remove(key) | store.ints.Remove(key) | store.floats.Remove(key);
+        static bool Remove(string key) => store.strings.Remove(key);
 
         public static void SetString(string key, string value) => Set(s => s.strings, key, value);
-        public static void SetInt(string key, int value) => Set(s => s.ints, key, value);
-        public static void SetFloat(string key, float value) => Set(s => s.floats, key, value);
         public static string GetString(string key, string defaultValue = "") => Get(s => s.strings, key, defaultValue);
-        public static int GetInt(string key, int defaultValue = 0) => Get(s => s.ints, key, defaultValue);
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(s => s.floats, key, defaultValue);
-
-        public static bool HasKey(string key)
-        {
-            lock (gate) return store.strings.ContainsKey(key) || store.ints.ContainsKey(key) || store.floats.ContainsKey(key);
-        }
 
         public static void DeleteKey(string key)
         {

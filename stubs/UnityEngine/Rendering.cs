@@ -36,7 +36,6 @@ namespace UnityEngine
         public void Apply() { }
         // Blank images: just the format's signature bytes.
         public byte[] EncodeToJPG(int quality = 75) => new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0xFF, 0xD9 };
-        public byte[] EncodeToPNG() => new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
     }
 
     public class Canvas : Behaviour { }

@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : dt; } }
         public static float unscaledDeltaTime { get { return udt; } }
         public static float time { get { return (float)t; } }
-        public static float unscaledTime { get { return (float)ut; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; private set; }

@@ -38,7 +38,6 @@ namespace UnityEngine
             Engine.ActiveChanged(go, was);
         }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public void SetSiblingIndex(int index)
         {
             if (parentT is null) return;

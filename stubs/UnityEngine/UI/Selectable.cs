@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     public struct SpriteState
     {
         [SerializeField] private Sprite m_HighlightedSprite, m_PressedSprite, m_DisabledSprite;
-        public Sprite highlightedSprite { get => m_HighlightedSprite; set => m_HighlightedSprite = value; }
         public Sprite pressedSprite { get => m_PressedSprite; set => m_PressedSprite = value; }
         public Sprite disabledSprite { get => m_DisabledSprite; set => m_DisabledSprite = value; }
     }

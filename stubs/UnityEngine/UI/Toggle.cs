@@ -69,13 +69,5 @@ namespace UnityEngine.UI
 
         public bool AnyTogglesOn() => Members.Any(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => Members.Where(t => t.isOn);
-
-        public void SetAllTogglesOff()
-        {
-            bool old = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-            foreach (Toggle t in Members.ToArray()) t.isOn = false;
-            m_AllowSwitchOff = old;
-        }
     }
 }
