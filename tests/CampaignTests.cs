@@ -320,6 +320,7 @@ public class CampaignTests
     {
         Play(online: true);
         Driver.Click("achievementsViewToggle");
+        int rows = Driver.Find("AchievementRow(Clone)").Count();
         var social = Driver.Find("AchievementRow(Clone)").Select(g => g.GetComponent<AchievementGUI>()).Single(r => r.currentAchievement.Name == AchievementName.social);
         social.shareButton.onClick.Invoke();
         EngineHost.Wait(0.5f);
@@ -327,6 +328,7 @@ public class CampaignTests
         Driver.Click("facebookButton", 1);
         Assert.Equal(medallions + 1, User.Medallions);
         Assert.True(Showing("AchievementsView"));
+        Assert.Equal(rows, Driver.Find("AchievementRow(Clone)").Count()); // reopened, not doubled
     }
 
     // Eleven other players on the weekly board, scored 1100, 1000, ... 100; the player scores 50.
