@@ -367,7 +367,7 @@ public class LevelTests
     [InlineData("FrostnovaToggle", SpellName.FrostNova)]
     public void SpellIsCastAtTheTapAndCoolsDown(string toggle, SpellName spell)
     {
-        Campaign(2);
+        Campaign(12); // the first level with all four spells
         Driver.Click("GoNowToggle", 3);
         var enemy = Enemies.OrderByDescending(e => e.Distance).First();
         float health = enemy.Enemy.Health, x = enemy.transform.position.x;
@@ -519,7 +519,7 @@ public class LevelTests
     [Fact]
     public void TowerUpgradesStopAtTheRankTheLevelUnlocks()
     {
-        Campaign(1); // Prologue: Arrow rank 3, Tesla rank 1
+        Campaign(11); // Level 11: Arrow rank 3, Tesla rank 1
         ResourcesManager.Instance.AddResources(1000);
         Build(0, "BuildTesla");
         Open(0);
@@ -533,6 +533,22 @@ public class LevelTests
         Assert.Equal(TowerLevel.Level3, TowerOn(1).Level);
         Assert.Equal("Max", Text("UpgradeText"));
         Assert.False(Get<Button>("UpgradeButton").interactable);
+    }
+
+    [Fact]
+    public void LevelOneOffersOnlyTheArrowTowerAndHailOfArrows()
+    {
+        Campaign(1); // 220 gold: every tower would be affordable
+        Open(0);
+        Assert.True(Get<Button>("BuildArrow").interactable);
+        foreach (string locked in new[] { "BuildCannon", "BuildPoison", "BuildTesla" })
+            Assert.False(Get<Button>(locked).interactable);
+        Driver.Click("BuildCannon");
+        Assert.Null(TowerOn(0));
+        Driver.Click("BuildArrow");
+        Assert.Equal("Locked", Text("UpgradeText"));
+        Assert.Single(Driver.Find("HailOfArrowsToggle"));
+        Assert.Empty(new[] { "FireballToggle", "PoisonBottlesToggle", "FrostnovaToggle" }.SelectMany(Driver.Find));
     }
 
     [Fact]
@@ -640,7 +656,7 @@ public class LevelTests
     [InlineData("BuildTesla", 18, 12.6, 2, 0)]
     public void EachTowerTypeDealsItsOwnDamage(string button, float target, float neighbour, int ammo, float poisonPerSecond)
     {
-        Campaign(2);
+        Campaign(11); // the first level with all four towers
         User.ProgressCampain.Towers[3].Rank = 1;
         ResourcesManager.Instance.AddResources(200);
         Build(3, button);
