@@ -116,7 +116,9 @@ public class MainThreads : Singleton<MainThreads>
             }
             if (string.IsNullOrEmpty(rawJson))
             {
-                userGame = GameManager.Instance.CreateUser();
+                // A user from the old sign-up has only its legacy progress, which is converted.
+                string progress;
+                userGame = currentUser.TryGetValue("progress", out progress) ? TransferUsers.NewUser(progress) : GameManager.Instance.CreateUser();
             }
             else
             {

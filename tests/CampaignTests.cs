@@ -500,20 +500,6 @@ public class CampaignTests
         Assert.Empty(Driver.Find("PotatoObj"));
     }
 
-    [Fact]
-    public void TransferUsersConvertsALegacySaveWithAllItsAchievements()
-    {
-        Game.Start(false);
-        var user = TransferUsers.NewUser("{\"storySeen\":true,\"maxUnlockedLevel\":3,\"levels\":{\"level1\":{\"difficulty\":3},\"level2\":{\"difficulty\":1}}," +
-            "\"achievements\":{\"social\":true,\"paladinSlayer\":true,\"gag9\":true}}");
-        Assert.True(user.CampaignStorySeen);
-        Assert.Equal(3, user.ProgressCampain.MaxLevelUnlocked);
-        Assert.Equal(3, user.ProgressCampain.Levels[0].Stars);
-        Assert.Equal(4, user.Medallions);
-        var unlocked = user.AchievementsUser.Achievements.Where(a => a.IsUnlocked).Select(a => a.Name);
-        Assert.Equal(new[] { AchievementName.social, AchievementName.paladinSlayer, AchievementName.gag9 }, unlocked);
-    }
-
     // ---- rules ----
 
     [Theory]

@@ -295,6 +295,21 @@ public class StartTests
         Assert.Empty(Driver.Find("PotatoObj"));
     }
 
+    [Fact] // J16: a user of the old sign-up, with only legacy progress, logs in to that progress converted
+    public void LegacyProgressIsConvertedAtTheLogIn()
+    {
+        Game.Start(data: Server(db => db["_User"] = new JsonArray(new JsonObject { ["objectId"] = "0000000101", ["username"] = "carol",
+            ["password"] = "secret1", ["email"] = "carol@example.com", ["privacyPolicyAgreement"] = true,
+            ["progress"] = "{\"storySeen\":true,\"maxUnlockedLevel\":3,\"levels\":{\"level1\":{\"difficulty\":3},\"level2\":{\"difficulty\":1}},\"achievements\":{\"social\":true,\"paladinSlayer\":true}}" })));
+        LogIn("carol", "secret1");
+        var user = GameManager.Instance.UserGame;
+        Assert.True(InMainMenu && user.CampaignStorySeen);
+        Assert.Equal(3, user.ProgressCampain.MaxLevelUnlocked);
+        Assert.Equal(new byte[] { 3, 1, 0 }, user.ProgressCampain.Levels.Take(3).Select(l => l.Stars));
+        Assert.Equal(4, user.Medallions);
+        Assert.Equal(new[] { AchievementName.social, AchievementName.paladinSlayer }, user.AchievementsUser.Achievements.Where(a => a.IsUnlocked).Select(a => a.Name));
+    }
+
     [Theory] // J17: pending leaderboard rewards paid once, with the notice; only the best flag counts
     [InlineData("{\"Weekly\":{\"First\":true,\"Third\":true},\"Monthly\":{}}", 15)]
     [InlineData("{\"Weekly\":{\"Remaining\":true},\"Monthly\":{\"Second\":true}}", 17)]
