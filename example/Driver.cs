@@ -115,7 +115,7 @@ public static class Driver
         else if (image != null && image.fillAmount < 1f) line = $"{g.name} fill {image.fillAmount:0.##}";
         else if (tower != null) line = $"tower {g.name} {tower.Level} ammo {tower.CurrentLevel?.Ammo}";
         else if (enemy != null && enemy.Enemy != null) line = $"enemy {g.name} health {enemy.Enemy.Health:0.#} at ({g.transform.position.x:0.#},{g.transform.position.y:0.#})";
-        if (line != null) sb.Append(pad).AppendLine(line);
+        if (line != null) sb.Append(pad).Append(g == EventSystem.current?.currentSelectedGameObject ? "> " : "").AppendLine(line);
         else if (g.GetComponent<GenericViews>() != null || g.GetComponent<GenericViewController>() != null) sb.Append(pad).AppendLine(g.name + ":");
         foreach (Transform child in g.transform) Print(child.gameObject, depth + 1, sb);
     }

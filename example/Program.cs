@@ -23,8 +23,9 @@ while ((line = Console.ReadLine()) != null)
             case "wait": EngineHost.Wait(float.Parse(parts[1])); break;
             case "net": EngineHost.Internet = parts[1] == "on"; EngineHost.Wait(0.5f); break;
             case "call": var c = line.Split(' ', StringSplitOptions.RemoveEmptyEntries); Console.WriteLine("-> " + Driver.Call(c[1], c[2], c[3])); EngineHost.Wait(0.5f); break;
+            case "key": EngineHost.PressKey(Enum.Parse<KeyCode>(parts[1])); EngineHost.Frame(); break;
             case "screen": break;
-            default: Console.WriteLine("commands: click NAME | type NAME TEXT | tap X Y | wait SECONDS | net on|off | call OBJECT COMPONENT METHOD | screen | quit"); continue;
+            default: Console.WriteLine("commands: click NAME | type NAME TEXT | tap X Y | wait SECONDS | key KEY | net on|off | call OBJECT COMPONENT METHOD | screen | quit"); continue;
         }
     }
     catch (Exception e) { Console.WriteLine("error: " + e.Message); }

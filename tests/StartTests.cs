@@ -228,6 +228,20 @@ public class StartTests
         Assert.True(OnLoginScreen);
     }
 
+    [Fact] // keyboard focus: Tab picks the login view's default button, then moves down its buttons and fields, and wraps
+    public void TabMovesTheFocusDownTheLoginView()
+    {
+        Game.Start();
+        string Tab() { EngineHost.PressKey(KeyCode.Tab); EngineHost.Frame(); return UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name; }
+        Assert.Equal("offlineButton", Tab());
+        Assert.Equal("loginWithFaceBookButton", Tab());
+        for (int i = 0; i < 4; i++) Tab();
+        Assert.Equal("usernameInputField", Tab());
+        Tab();
+        Assert.Equal("closeButton", Tab());
+        Assert.Equal("offlineButton", Tab());
+    }
+
     [Fact] // J4: Facebook log-in (new account: policy first), the social achievement; the stored token at the next start
     public void FacebookLogIn()
     {

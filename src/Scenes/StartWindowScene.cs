@@ -1,4 +1,7 @@
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>The start window prefab (Windows.StartWindow) and its views.</summary>
 public static class StartWindowScene
@@ -12,8 +15,22 @@ public static class StartWindowScene
 		login.titleView = "LOG IN";
 		login.offlineButton = SceneKit.Button(login.transform, "offlineButton");
 		login.offlineButton.onClick.AddListener(() => GUIManager.Instance.GoToOfflineMode());
-		SceneKit.Add<RegistrationView>("RegistrationView", root.transform).titleView = "SIGN UP";
+		Focus(login, login.offlineButton);
+		var registration = SceneKit.Add<RegistrationView>("RegistrationView", root.transform);
+		registration.titleView = "SIGN UP";
+		registration.createAccountButton = SceneKit.Button(registration.transform, "createAccountButton");
+		Focus(registration, registration.createAccountButton);
 		SceneKit.Add<ResetPasswordView>("ResetPasswordView", root.transform).titleView = "RESET PASSWORD";
 		return root;
+	}
+
+	// Tab moves the keyboard focus down the view; set as in the inspector: the scene's event system, and the
+	// view's first button (the one SelectOnInput picks when none is tagged) as the default.
+	static void Focus(Component view, Button first)
+	{
+		var focus = view.gameObject.AddComponent<SelectOnInput>();
+		var flags = BindingFlags.Instance | BindingFlags.NonPublic;
+		typeof(SelectOnInput).GetField("eventSystem", flags).SetValue(focus, Object.FindObjectOfType<EventSystem>());
+		typeof(SelectOnInput).GetField("selectedObject", flags).SetValue(focus, first.gameObject);
 	}
 }
