@@ -46,9 +46,10 @@ public class CompareUsersProgress
         double firstRank = SecurityNew.GetBijectiveValue(parse.ProgressHorde.HighPosition.Score);
         // Both horde scores are stored in bijective form and are decoded before comparing.
         double secondRank = SecurityNew.GetBijectiveValue(facebook.ProgressHorde.HighPosition.Score);
+        // Read before parse may be replaced by facebook below.
+        var parseHorde = parse.ProgressHorde;
         
         // On a tie in medallions, parse's progress is kept.
-        var parseHorde = parse.ProgressHorde;
         if (medalionsForFirst < medalionsForSecond)
         {
             var tempUsername = parse.Username;
@@ -63,8 +64,15 @@ public class CompareUsersProgress
         parse.ProgressCampain.GrindersSlayer = (firstGrinder >= sencondGrinder) ? firstGrinder : sencondGrinder;
         parse.ProgressCampain.PaladinsSlayer = (firstPaladin >= sencondPaladin) ? firstPaladin : sencondPaladin;
 
-        // The horde progress is taken whole from the account with the higher decoded score.
-        parse.ProgressHorde = firstRank < secondRank ? facebook.ProgressHorde : parseHorde;
+        if (firstRank < secondRank)
+        {
+            // The horde progress is taken whole from the account with the higher decoded score.
+            parse.ProgressHorde = facebook.ProgressHorde;
+        }
+        else
+        {
+            parse.ProgressHorde = parseHorde;
+        }
 
     }
 

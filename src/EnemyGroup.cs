@@ -31,11 +31,4 @@ public class EnemyGroup
 		}
 		return new Queue<EnemyType>(enemies);
 	}
-
-	public int EnemiesCount()
-	{
-		int count = 0;
-		foreach (EnemyCount enemy in Enemies) { count += enemy.Count; }
-		return count;
-	}
 }

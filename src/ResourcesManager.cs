@@ -22,8 +22,7 @@ public class ResourcesManager : Singleton<ResourcesManager>
 	/// Awake this instance. Loads game view.
 	/// </summary>
 	void Awake(){
-		// Found in Awake so that InitializeResources in Start can use it; there must be a GameView
-		// in the scene.
+		// There must be a GameView in the scene; Start looks it up again.
 		GameView = FindObjectOfType<GameView>();
 	}
 

@@ -262,7 +262,9 @@ public class SpellManager : Singleton<SpellManager>
 
         // The game view outlives a restart: the last level's spell listeners go first.
         foreach (Toggle toggle in new[] { gameView.HailOfArrowsToggle, gameView.FireballToggle, gameView.PoisonBottlesToggle, gameView.FrostnovaToggle, gameView.ArenaToggle })
+        {
             toggle.onValueChanged.RemoveAllListeners();
+        }
         gameView.AddSpellListeners();
 
         int spellsLength = Enum.GetNames(typeof(SpellName)).Length;

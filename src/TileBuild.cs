@@ -112,7 +112,6 @@ public class TileBuild : MonoBehaviour
                 tower.Sell();
                 BuildPanel.SetActive(true);
                 ModifyPanel.SetActive(false);
-                TowerManager.Instance.SetColliderScale(transform.parent.gameObject, false);
                 TowerBuilt = null;
                 break;
             case TowerAction.Priority:

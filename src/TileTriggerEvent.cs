@@ -105,7 +105,7 @@ public class TileTriggerEvent :  TriggerEventBase
 		// The step ends once: its listener comes off the button and the step is destroyed.
 		if(this != null)
 		{
-			if (eventButton != null) eventButton.onClick.RemoveListener (AddButtonListener);
+			eventButton.onClick.RemoveListener (AddButtonListener);
 			this.parentTutorial.NextEvent ();
 			SetTowerAmmoTutorial ();
 

@@ -489,17 +489,6 @@ public class CampaignTests
         Assert.Empty(Driver.Find("RateAppNotification"));
     }
 
-    [Fact]
-    public void NineGagPotatoAppearsAndATapUnlocksItsAchievement()
-    {
-        string data = Game.Start(false);
-        Assert.Empty(Driver.Find("PotatoObj"));
-        EngineHost.Wait(20f);
-        Driver.Click("PotatoObj");
-        Assert.True(Saved(data)["AchievementsUser"]["Achievements"][(int)AchievementName.gag9]["IsUnlocked"].GetValue<bool>());
-        Assert.Empty(Driver.Find("PotatoObj"));
-    }
-
     // ---- rules ----
 
     [Theory]

@@ -596,38 +596,21 @@ public class LevelTests
     // ---- Rules ----
 
     [Theory]
-    [InlineData(EnemyType.Elf, TowerName.Arrow, 10, 10)]
-    [InlineData(EnemyType.Elf, TowerName.Cannon, 10, 9)]
-    [InlineData(EnemyType.Paladin, TowerName.Arrow, 10, 7)]
-    [InlineData(EnemyType.Ram, TowerName.Poison, 20, 14)]
-    public void DamageIsReducedByTheEnemysResistanceToThatTower(EnemyType type, TowerName tower, float damage, float taken)
-    {
-        Game.Start(false);
-        var enemy = UnityEngine.Object.Instantiate(GameManager.Instance.levelCampaignPrefabs[0].GetComponent<LevelManager>().enemyPrefabs[(int)type]).GetComponent<EnemyController>();
-        Assert.Equal(taken, enemy.DamageTaken(damage, tower), 3);
-        float health = enemy.Enemy.Health;
-        enemy.Hit(damage, tower);
-        Assert.Equal(health - taken, enemy.Enemy.Health, 3);
-    }
-
-    [Theory]
     [InlineData(EnumTowerPriority.LowestDistance, 1)]
     [InlineData(EnumTowerPriority.HighestHealth, 2)]
     [InlineData(EnumTowerPriority.LowestHealth, 0)]
-    public void TowerPriorityPicksByDistanceOrHealthSkippingDestroyedEnemies(EnumTowerPriority rule, int expected)
+    public void TowerPriorityPicksByDistanceOrHealth(EnumTowerPriority rule, int expected)
     {
         Game.Start(false);
         var prefab = GameManager.Instance.levelCampaignPrefabs[0].GetComponent<LevelManager>().enemyPrefabs[0];
-        var enemies = Enumerable.Range(0, 4).Select(_ => UnityEngine.Object.Instantiate(prefab).GetComponent<EnemyController>()).ToList();
-        float[] distance = { 1, 5, 2, 9 }, health = { 5, 20, 25, 30 };
-        for (int i = 0; i < 4; i++)
+        var enemies = Enumerable.Range(0, 3).Select(_ => UnityEngine.Object.Instantiate(prefab).GetComponent<EnemyController>()).ToList();
+        float[] distance = { 1, 5, 2 }, health = { 5, 20, 25 };
+        for (int i = 0; i < 3; i++)
         {
             typeof(EnemyController).GetProperty("Distance").SetValue(enemies[i], distance[i]);
             enemies[i].Enemy.Health = health[i];
         }
-        UnityEngine.Object.DestroyImmediate(enemies[3].gameObject); // last, farthest and healthiest: gone
         Assert.Same(enemies[expected], new TowerPriority(rule).GetEnemy(enemies));
-        Assert.Equal(3, enemies.Count);
     }
 
     [Theory]

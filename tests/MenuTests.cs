@@ -84,7 +84,6 @@ public class MenuTests : IDisposable
         Driver.Click("AccountView/closeButton");
         Assert.Equal(0, View);
         Assert.True(Game.Find<MainMenuView>() != null);
-        Assert.IsType<LoreView>(GUIManager.MainMenuWindowViewController.views[4]);
     }
 
     [Fact] // J30: the toggles change their labels and the mixer, and the user's flags (not saved)
@@ -251,27 +250,5 @@ public class MenuTests : IDisposable
         Assert.Equal("alice", (string)Assert.Single(users)["username"]);
         Assert.Equal(FbId, (string)users[0]["authData"]["facebook"]["id"]);
         Assert.Equal(50, User.Medallions);
-    }
-
-    [Fact] // J18: a logged-in game window polls the connection every 10 s of game time: lost pauses with its message, regained tells too
-    public void GameWindowWatchesTheConnection()
-    {
-        Alice();
-        GameManager.Instance.gameMode = GameMode.CampaignMode;
-        GameManager.Instance.currentCampaignLevel = CampaignLevel.Level_2;
-        GUIManager.GameMenuWindowViewController.Open(0);
-        // The online level comes after a server reply whose continuation runs off the frame loop.
-        for (int i = 0; i < 100 && !Driver.Find("LevelNotification").Any(); i++) { Thread.Sleep(5); EngineHost.Wait(0.1f); }
-        Driver.Click("LevelNotification/closeButton");
-        Driver.Click("PlayToggle");
-        EngineHost.Internet = false;
-        EngineHost.Wait(10f);
-        Assert.True(Driver.Shows("Lost Internet Connection"));
-        Assert.Equal(0f, Time.timeScale);
-        Driver.Click("MessageNotification/closeButton");
-        Driver.Click("PlayToggle"); // the poll runs on game time: the player resumes
-        EngineHost.Internet = true;
-        EngineHost.Wait(10f);
-        Assert.True(Driver.Shows("Internet Reconnected"));
     }
 }

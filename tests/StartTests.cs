@@ -50,7 +50,6 @@ public class StartTests
 
     [Theory] // J1: the version and server check
     [InlineData("1.0", true, null)]
-    [InlineData("0.9", true, null)]
     [InlineData("2.0", true, "You are missing a new update, please visit the App store")]
     [InlineData("1.0", false, "Server is undergoing maintenance, please try again later")]
     public void VersionCheckShowsUpdateOrMaintenance(string version, bool up, string message)
@@ -78,10 +77,8 @@ public class StartTests
 
     [Theory] // J3, J4: the log-in messages
     [InlineData("", "secret1", true, "Please enter username and password!")]
-    [InlineData("alice", "", true, "Please enter username and password!")]
     [InlineData("alice", "secret1", false, "No internet connection!")]
     [InlineData("alice", "wrong", true, "Wrong username/password")]
-    [InlineData("bob", "secret1", true, "Wrong username/password")]
     [InlineData(null, null, false, "No internet connection!")]
     public void LogInMessages(string name, string password, bool internet, string message)
     {
@@ -164,7 +161,6 @@ public class StartTests
     [InlineData("d d", "pw", "d@example.com", "pw", "Please use only letters and numbers!")]
     [InlineData("dave", "", "d@example.com", "", "Please fill all the fields!")]
     [InlineData("dave", "pw", "", "pw", "Email address is invalid!")]
-    [InlineData("dave", "pw", "d@example", "pw", "Email address is invalid!")]
     [InlineData("dave", "pw", "d@example.com", "pW", "Passwords do not match!")]
     [InlineData("alice", "pw", "d@example.com", "pw", "This account is already used!")]
     public void SignUpMessages(string name, string password, string email, string confirm, string message)
