@@ -418,7 +418,7 @@ public class LevelTests
         Driver.Click("settingsButton");
         Assert.True(Showing("OptionView"));
         Driver.Click("musicToggle");
-        Assert.Equal("Music OFF", Text("OptionView/musicToggle/musicText"));
+        Assert.Equal("Music OFF", Text("OptionView/musicText"));
         Driver.Click("OptionView/BackButton");
         Assert.True(Showing("MenuGameView"));
         Assert.Equal(0f, Time.timeScale);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,7 +61,7 @@ public static class CampaignWindowScene
 
 		// 6 menu (music, sound, main menu); the first Image of each toggle is its swapped graphic.
 		var menu = SceneKit.Add<MenuCampaignView>("MenuCampaignView", r);
-		Sound(menu);
+		SceneKit.Sound(menu);
 
 		// 7 difficulty.
 		var difficulty = SceneKit.Add<DifficultyView>("DifficultyView", r);
@@ -113,7 +112,7 @@ public static class CampaignWindowScene
 				descriptionMissionArena = Messages.arenaLevelTutorials[(ArenaBundle)i].Trim(), rewardMissionArena = 5 });
 
 		// 13 campaign options, then the views nothing opens.
-		Sound(SceneKit.Add<OptionView>("OptionView", r));
+		SceneKit.Sound(SceneKit.Add<OptionView>("OptionView", r));
 		SceneKit.Add<PoolWindowController>("PoolWindowController", r);
 		SceneKit.Add<SelectTowersView>("SelectTowersView", r);
 		SceneKit.Add<SelectSpellsView>("SelectSpellsView", r);
@@ -160,19 +159,12 @@ public static class CampaignWindowScene
 	}
 
 	/// <summary>Music and sound toggles, on with their ON labels: opening changes them only when the user's setting differs.</summary>
-	static void Sound(Component view)
-	{
-		Put(view, view.transform, "musicToggle", "soundToggle", "musicText", "soundText");
-		foreach (var t in view.GetComponentsInChildren<Toggle>(true)) t.isOn = true;
-		foreach (var t in view.GetComponentsInChildren<Text>(true)) t.text = t.name == "musicText" ? "Music ON" : "Sounds ON";
-	}
-
 	/// <summary>Sets c's engine-object fields to new children of parent named after them (Selectables get an Image).</summary>
 	static void Put(Component c, Transform parent, params string[] fields)
 	{
 		foreach (string n in fields)
 		{
-			var f = c.GetType().GetField(n, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+			var f = SceneKit.Field(c.GetType(), n);
 			var g = SceneKit.Obj(n, parent);
 			if (typeof(Selectable).IsAssignableFrom(f.FieldType)) g.AddComponent<Image>();
 			f.SetValue(c, f.FieldType == typeof(GameObject) ? g : (object)g.AddComponent(f.FieldType));

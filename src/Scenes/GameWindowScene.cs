@@ -67,10 +67,7 @@ public static class GameWindowScene
 		// 2 settings; the first Image of each toggle is its swapped graphic.
 		var options = View<OptionView>(r, "OptionView", "Settings", standard);
 		options.isGameMode = true;
-		options.musicToggle = SceneKit.Toggle(options.transform, "musicToggle", null, true);
-		options.musicText = SceneKit.Label(options.musicToggle.transform, "musicText", "Music ON");
-		options.soundToggle = SceneKit.Toggle(options.transform, "soundToggle", null, true);
-		options.soundText = SceneKit.Label(options.soundToggle.transform, "soundText", "Sounds ON");
+		SceneKit.Sound(options);
 
 		// 3..9 results; their TopPanel (hidden on show) is their own.
 		var win = View<WinCampaignView>(r, "WinCampaignView", "Victory!", null);

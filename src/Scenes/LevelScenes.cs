@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -103,7 +102,7 @@ public static class LevelScenes
 		var tiles = SceneKit.Obj("Tiles", root);
 		var towerManager = tiles.AddComponent<TowerManager>();
 		towerManager.gameLayer = 1 << TileLayer;
-		typeof(TowerManager).GetField("TileSelected", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(towerManager, SceneKit.Obj("NoTileSelected", root, false));
+		SceneKit.Wire(towerManager, "TileSelected", SceneKit.Obj("NoTileSelected", root, false));
 		tiles.AddComponent<LevelTiles>().tilePrefab = tile;
 		for (int i = 0; i < 10; i++) SceneKit.Obj("Slot" + i, tiles.transform).transform.localPosition = new Vector3(-8 + 4 * (i % 5), i < 5 ? 2 : -2, 0);
 
@@ -294,7 +293,7 @@ public static class LevelScenes
 	static GameObject Trigger(Transform prefabs, string name, int type)
 	{
 		var trigger = SceneKit.Add<TileTriggerEvent>(name, prefabs, false);
-		var field = typeof(TileTriggerEvent).GetField("tileTriggerType", BindingFlags.Instance | BindingFlags.NonPublic);
+		var field = SceneKit.Field(typeof(TileTriggerEvent), "tileTriggerType");
 		field.SetValue(trigger, Enum.ToObject(field.FieldType, type));
 		trigger.HighlightTile = SceneKit.Add<SpriteRenderer>("HighlightTile", trigger.transform);
 		trigger.HighlightBuildTower = SceneKit.Label(prefabs, name + "Highlight", "Tap here").gameObject;

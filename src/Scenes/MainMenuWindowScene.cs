@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -30,16 +29,12 @@ public static class MainMenuWindowScene
 		menu.notificationPanelForLinkingUser = panel;
 		menu.confirmLinkButton = SceneKit.Button(panel.transform, "confirmLinkButton", "Link");
 		menu.closeConfirmLinkButton = SceneKit.Button(panel.transform, "closeConfirmLinkButton", "Cancel");
-		typeof(MainMenuView).GetField("accountScript", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, account);
+		SceneKit.Wire(menu, "accountScript", account);
 
-		// The toggles start on, their labels ON: Open changes them only when the user's setting differs.
 		options.IsMainMenu = true;
 		options.BackButton = SceneKit.Button(options.transform, "BackButton");
 		options.BackButton.gameObject.SetActive(false);
-		options.musicToggle = SceneKit.Toggle(options.transform, "musicToggle", null, true);
-		options.musicText = SceneKit.Label(options.musicToggle.transform, "musicText", "Music ON");
-		options.soundToggle = SceneKit.Toggle(options.transform, "soundToggle", null, true);
-		options.soundText = SceneKit.Label(options.soundToggle.transform, "soundText", "Sounds ON");
+		SceneKit.Sound(options);
 
 		var modes = SceneKit.Group(mode.transform, "Modes");
 		mode.campaignToggle = SceneKit.Toggle(modes.transform, "campaignToggle", modes);

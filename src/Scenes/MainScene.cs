@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Invader.Net;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -75,23 +74,6 @@ public static class MainScene
 		for (int i = 0; i < count; i++) go.AddComponent<AudioSource>().loop = loop;
 	}
 
-	/// <summary>Sets fields (private ones too) of a plain serialized object: name, value, name, value...</summary>
-	static void Wire(object o, params object[] pairs)
-	{
-		for (int i = 0; i < pairs.Length; i += 2)
-			Field(o.GetType(), (string)pairs[i]).SetValue(o, pairs[i + 1]);
-	}
-
-	static FieldInfo Field(Type t, string name)
-	{
-		for (; t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f;
-		}
-		throw new MissingFieldException(name);
-	}
-
 	static void Loading(LoadingController loading)
 	{
 		var overlay = SceneKit.Add<Image>("Loading", loading.transform, false).gameObject;
@@ -105,26 +87,26 @@ public static class MainScene
 	{
 		Transform Panel(string field, string title = "", string message = "")
 		{
-			var n = Field(typeof(NotificationController), field).GetValue(nc);
+			var n = Of(field);
 			var p = SceneKit.Add<Image>(char.ToUpper(field[0]) + field.Substring(1), nc.transform, false).transform;
-			Wire(n, "notificationPrefab", p.gameObject, "titleText", SceneKit.Label(p, "titleText", title),
+			SceneKit.Wire(n, "notificationPrefab", p.gameObject, "titleText", SceneKit.Label(p, "titleText", title),
 				"messageText", SceneKit.Label(p, "messageText", message), "closeButton", SceneKit.Button(p, "closeButton"));
 			return p;
 		}
-		object Of(string field) => Field(typeof(NotificationController), field).GetValue(nc);
+		object Of(string field) => SceneKit.Field(typeof(NotificationController), field).GetValue(nc);
 
 		Panel("messageNotification");
 		var p = Panel("achievementNotification");
-		Wire(Of("achievementNotification"), "achievementImage", SceneKit.Add<Image>("achievementImage", p));
+		SceneKit.Wire(Of("achievementNotification"), "achievementImage", SceneKit.Add<Image>("achievementImage", p));
 		p = Panel("rateAppNotification", "Rate the game", "Do you like the game? Rate it!");
-		Wire(Of("rateAppNotification"), "confirmButton", SceneKit.Button(p, "confirmButton"));
+		SceneKit.Wire(Of("rateAppNotification"), "confirmButton", SceneKit.Button(p, "confirmButton"));
 		p = Panel("ravenNotification");
-		Wire(Of("ravenNotification"), "numberOfText", SceneKit.Label(p, "numberOfText"), "imageRaven", SceneKit.Add<Image>("imageRaven", p),
+		SceneKit.Wire(Of("ravenNotification"), "numberOfText", SceneKit.Label(p, "numberOfText"), "imageRaven", SceneKit.Add<Image>("imageRaven", p),
 			"spriteRaven", SceneKit.Art("Raven"), "spriteMedallions", SceneKit.Art("Medallions"),
 			"titleNotificationRaven", "Ravens", "messageNotificationRaven", "", "titleNotificationMedalions", "Medallions",
 			"messageNotificationMedalions", "You received medallions!");
 		p = Panel("shareNotification", "Share", "Share your achievement!");
-		Wire(Of("shareNotification"), "facebookButton", SceneKit.Button(p, "facebookButton"));
+		SceneKit.Wire(Of("shareNotification"), "facebookButton", SceneKit.Button(p, "facebookButton"));
 		Panel("levelNotification");
 		p = Panel("poolNotification", "Poll", "What should come next?");
 		var group = SceneKit.Group(p, "poolOptions");
@@ -132,10 +114,10 @@ public static class MainScene
 		for (int i = 0; i < 4; i++) options[i] = SceneKit.Toggle(group.transform, "Option" + (i + 1), group);
 		var vote = SceneKit.Button(p, "castVoteButton");
 		vote.interactable = false;
-		Wire(Of("poolNotification"), "castVoteButton", vote, "poolRadioButtons", options, "poolImage", SceneKit.Add<Image>("poolImage", p).gameObject);
+		SceneKit.Wire(Of("poolNotification"), "castVoteButton", vote, "poolRadioButtons", options, "poolImage", SceneKit.Add<Image>("poolImage", p).gameObject);
 		Panel("rewardNotification");
 		p = Panel("policyNotification", "Privacy Policy", "Please read and accept our privacy policy to continue.");
-		Wire(Of("policyNotification"), "confirmButton", SceneKit.Button(p, "confirmButton"));
+		SceneKit.Wire(Of("policyNotification"), "confirmButton", SceneKit.Button(p, "confirmButton"));
 	}
 
 	static void Stories(StoryController sc)
@@ -143,8 +125,8 @@ public static class MainScene
 		foreach (var field in new[] { "completeStory", "storyCampaign", "storyHorde", "storycampaignOutro", "storyArenaIntro" })
 		{
 			var p = SceneKit.Add<Image>(char.ToUpper(field[0]) + field.Substring(1), sc.transform, false).transform;
-			var story = Field(typeof(StoryController), field).GetValue(sc);
-			Wire(story, "storyPrefab", p.gameObject, "imageStory", SceneKit.Add<Image>("imageStory", p), "tapImage", SceneKit.Add<Image>("tapImage", p),
+			var story = SceneKit.Field(typeof(StoryController), field).GetValue(sc);
+			SceneKit.Wire(story, "storyPrefab", p.gameObject, "imageStory", SceneKit.Add<Image>("imageStory", p), "tapImage", SceneKit.Add<Image>("tapImage", p),
 				"nextButton", SceneKit.Button(p, "nextButton"), "skipButton", SceneKit.Button(p, "skipButton"),
 				"continuuButton", SceneKit.Button(p, "continuuButton"),
 				"spritesStory", new System.Collections.Generic.List<Sprite>(SceneKit.Arts(field, 3)));

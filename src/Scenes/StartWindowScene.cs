@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -28,9 +27,6 @@ public static class StartWindowScene
 	// view's first button (the one SelectOnInput picks when none is tagged) as the default.
 	static void Focus(Component view, Button first)
 	{
-		var focus = view.gameObject.AddComponent<SelectOnInput>();
-		var flags = BindingFlags.Instance | BindingFlags.NonPublic;
-		typeof(SelectOnInput).GetField("eventSystem", flags).SetValue(focus, Object.FindObjectOfType<EventSystem>());
-		typeof(SelectOnInput).GetField("selectedObject", flags).SetValue(focus, first.gameObject);
+		SceneKit.Wire(view.gameObject.AddComponent<SelectOnInput>(), "eventSystem", Object.FindObjectOfType<EventSystem>(), "selectedObject", first.gameObject);
 	}
 }
