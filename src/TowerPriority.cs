@@ -16,6 +16,8 @@ public class TowerPriority {
     /// Returns null for an empty or null list, and for any priority value not handled below.
     /// </summary>
     public EnemyController GetEnemy(List<EnemyController> enemies) {
+        // Destroyed entries go first, so none seeds or wins a pick.
+        enemies?.RemoveAll(e => e == null);
         switch (CurrentTowerPriority) {
             case EnumTowerPriority.LowestDistance:
                 return GetLowestDistanceEnemy(enemies);

@@ -599,18 +599,21 @@ public class LevelTests
     [InlineData(EnumTowerPriority.LowestDistance, 1)]
     [InlineData(EnumTowerPriority.HighestHealth, 2)]
     [InlineData(EnumTowerPriority.LowestHealth, 0)]
-    public void TowerPriorityPicksByDistanceOrHealth(EnumTowerPriority rule, int expected)
+    public void TowerPriorityPicksByDistanceOrHealthSkippingDestroyedEnemies(EnumTowerPriority rule, int expected)
     {
         Game.Start(false);
         var prefab = GameManager.Instance.levelCampaignPrefabs[0].GetComponent<LevelManager>().enemyPrefabs[0];
-        var enemies = Enumerable.Range(0, 3).Select(_ => UnityEngine.Object.Instantiate(prefab).GetComponent<EnemyController>()).ToList();
-        float[] distance = { 1, 5, 2 }, health = { 5, 20, 25 };
-        for (int i = 0; i < 3; i++)
+        var enemies = Enumerable.Range(0, 4).Select(_ => UnityEngine.Object.Instantiate(prefab).GetComponent<EnemyController>()).ToList();
+        float[] distance = { 1, 5, 2, 9 }, health = { 5, 20, 25, 30 };
+        for (int i = 0; i < 4; i++)
         {
             typeof(EnemyController).GetProperty("Distance").SetValue(enemies[i], distance[i]);
             enemies[i].Enemy.Health = health[i];
         }
+        UnityEngine.Object.DestroyImmediate(enemies[3].gameObject); // farthest and healthiest: gone
+        enemies.Add(null); // and an empty entry last
         Assert.Same(enemies[expected], new TowerPriority(rule).GetEnemy(enemies));
+        Assert.Equal(3, enemies.Count);
     }
 
     [Theory]
