@@ -158,13 +158,12 @@ public class ArenaMallet : ArenaSpellModel
             if (Charges > 0)
             {
                 Charges--;
+                // Each spent charge starts its own cooldown; the IsRunning wait below queues them
+                // so charges refill one at a time.
+                StartCoroutine(SpellCooldown());
             }
 
             TurnMalletOnOff(ToggleSpell.isOn);
-
-            // Each hit starts its own cooldown; the IsRunning wait below queues them so charges
-            // refill one at a time.
-            StartCoroutine(SpellCooldown());
         }
         else
         {

@@ -259,6 +259,9 @@ public class LevelTests
                 Driver.Tap(enemy.transform.position.x, enemy.transform.position.y, 1.2f);
                 Assert.Equal("enemy", enemy.tag);
                 Assert.Equal("4x", Text("Charges"));
+                for (int i = 0; i < 5; i++) Driver.Tap(enemy.transform.position.x, enemy.transform.position.y, 0.2f); // five taps before any lands
+                EngineHost.Wait(30); // every cooldown done: one charge back per charge spent
+                Assert.Equal("5x", Text("Charges"));
                 break;
             case ArenaBundle.RandomTowers: // a random tower for 1 gold, no gold for kills, 2 gold per wave from the second
                 Assert.Equal(249, gold);
