@@ -47,14 +47,13 @@ public class AmmoFactory : Singleton<AmmoFactory>
 
     public void UpgradeHealth()
     {
-        int  currentMoney = ResourcesManager.Instance.GetGold();
-        float currentHealtLost = ResourcesManager.Instance.GetHealthLost();
         ResourcesManager.Instance.RemoveResources(HealthUpgradeCost, 0);
         ResourcesManager.Instance.AddHealth(NumbersPointsOfHeal);
+        int  currentMoney = ResourcesManager.Instance.GetGold();
+        float currentHealtLost = ResourcesManager.Instance.GetHealthLost();
         // The price doubles after each purchase, for example 50, 100, 200.
         HealthUpgradeCost  += HealthUpgradeCost;
-        // The gold read before payment is checked against the new price, so the button can stay
-        // enabled after the gold ran short.
+        // The gold and health left after the purchase are checked against the new price.
         factoryMenu.HealthButton.interactable = currentMoney >= HealthUpgradeCost && currentHealtLost != 0;
         factoryMenu.HealthText.text = HealthUpgradeCost.ToString();
     }
