@@ -667,6 +667,22 @@ public class LevelTests
         Assert.Equal(30 - target - poisonPerSecond * 0.9f, enemies[0].Enemy.Health, 1);
     }
 
+    [Fact]
+    public void EachTowerTypeTakesItsOwnTalents()
+    {
+        Campaign(11, setUp: u =>
+        {
+            u.ArenaSkills.defenseSkill.CannonSkill.DamageSkill[0].IsUnlocked = true; // +5%
+            u.ArenaSkills.defenseSkill.ArrowSkill.DamageSkill[1].IsUnlocked = true; // +10%
+        });
+        ResourcesManager.Instance.AddResources(200);
+        Build(3, "BuildCannon");
+        Build(4);
+        var towers = GameManager.Instance.Towers;
+        Assert.Equal(towers.CannonTower.levels[0].Damage * 1.05f, TowerOn(3).CurrentLevel.Damage, 3);
+        Assert.Equal(towers.ArrowTower.levels[0].Damage * 1.1f, TowerOn(4).CurrentLevel.Damage, 3);
+    }
+
     [Theory]
     [InlineData(false, 5)]
     [InlineData(true, 3)]
