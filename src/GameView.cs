@@ -321,8 +321,8 @@ public class GameView : GenericViews
     public void DisplayTextRankClimbed(int rankIndex)
     {
         // Alpha is reset to fully opaque first, so each call makes the text visible again before
-        // it fades.
-        LeaderboardRank.color = new Color(LeaderboardRank.color.r, LeaderboardRank.color.g, LeaderboardRank.color.b, 1);
+        // it fades. The fade works on the rendered alpha, not on color, so the reset is a fade too.
+        LeaderboardRank.CrossFadeAlpha(1F, 0F, false);
 
         // With -1 the previous text stays but is shown again. The index is zero-based, so index 0
         // reads as rank 1.
