@@ -31,7 +31,8 @@ public class PortalAnimation : MonoBehaviour
     public IEnumerator ClosePortal(SpriteRenderer renderer)
     {
         anim.Play("Portal_Destroy");
-        // Waits for the length of the state now playing, read right after Play.
+        // Play takes effect at the animator's next update, so the state is read a frame later.
+        yield return null;
         yield return new WaitForSeconds(anim.GetCurrentAnimatorStateInfo(0).length);
         renderer.enabled = false;
     }
