@@ -163,7 +163,7 @@ public class TowerSkills
                 percentage += skill[i].Cost;
                 percentage += skill[i].ActualLevel * 2;
                 skill[i].ActualLevel = 0;
-                for(int j=0; j< skill[i].LevelBought.Length-1; j++)
+                for(int j=0; j< skill[i].LevelBought.Length; j++)
                 {
                     skill[i].LevelBought[j] = false;
                 }
