@@ -332,7 +332,7 @@ public class ArenaEnemyModifications : MonoBehaviour
             }
             if(skeletonAnimation != null)
             {
-                skeletonAnimation.timeScale = smallOrNormal > 0 ? 1.1f : 2f;
+                skeletonAnimation.timeScale = smallOrNormal > 0 ? enemyTimescale : enemyTimescale * 2;
             }
         }
     }
