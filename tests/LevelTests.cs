@@ -212,6 +212,24 @@ public class LevelTests
         Assert.Equal(medallions, User.Medallions);
     }
 
+    [Fact]
+    public void HordeFullDeckedNeedsEveryTileFilledWithLevelThreeTowersOfAllKinds()
+    {
+        Horde();
+        foreach (var tower in User.ProgressCampain.Towers) tower.Rank = 3;
+        ResourcesManager.Instance.AddResources(20000);
+        Driver.Click("StopToggle");
+        string[] kinds = { "BuildArrow", "BuildCannon", "BuildPoison", "BuildTesla" };
+        for (int tile = 0; tile < 10; tile++) Build(tile, kinds[tile % 4]);
+        void ToLevelThree(int tile) { Open(tile); Driver.Click("UpgradeButton"); Driver.Click("UpgradeButton"); CloseMenus(); }
+        bool FullDecked() => User.AchievementsUser.Achievements.Single(a => a.Name == AchievementName.Full_Decked).IsUnlocked;
+        for (int tile = 0; tile < 4; tile++) ToLevelThree(tile); // one of each kind first, the rest still at level 1
+        Assert.Equal(TowerLevel.Level3, TowerOn(3).Level);
+        Assert.False(FullDecked());
+        for (int tile = 4; tile < 10; tile++) ToLevelThree(tile);
+        Assert.True(FullDecked());
+    }
+
     [Theory]
     [InlineData(ArenaBundle.InvisibleHoomans)]
     [InlineData(ArenaBundle.LittleHoomans)]
