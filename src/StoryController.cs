@@ -77,19 +77,20 @@ public class StoryController : Singleton<StoryController>
 			Coroutine coroutine = StartCoroutine(eventEnum);
 
 			story.nextButton.onClick.RemoveAllListeners();
-			// Next is rebound for every step. It closes over the loop variable i, which the for
-			// loop shares across passes, so the index is read when Next is clicked.
+			// Next is rebound for every step. It keeps its own copy of the step index, as the for
+			// loop's i is shared across passes and ends at length once the loop is done.
+			int step = i;
 			story.nextButton.onClick.AddListener(() =>
 			{
-				if (i == length - 1)
+				if (step == length - 1)
 				{
 					// On the last step, marks the event as the final page.
-					typeWriting.textEventsAndTriggerStory[i].atLastPage = true;
+					typeWriting.textEventsAndTriggerStory[step].atLastPage = true;
 				}
 				story.NextImage();
 				// Setting the flag asks the running step to end early, so the Next tap moves the
 				// story along.
-				typeWriting.textEventsAndTriggerStory[i].InterruptCoroutine = true;
+				typeWriting.textEventsAndTriggerStory[step].InterruptCoroutine = true;
 			});
 
 			yield return coroutine;
