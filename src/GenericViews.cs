@@ -41,9 +41,7 @@ public class GenericViews : MonoBehaviour
 	protected virtual void OnEnable()
 	{
 		if (closeButton != null) {
-			closeButton.onClick.AddListener (() => {
-				SoundManager.Instance.PlayInterfaceSound (InterfaceSoundCollection.ButtonExit);
-			});
+			closeButton.onClick.AddListener (PlayExitSound);
 		}
 		if (viewTextName != null) {
 			viewTextName.text = titleView;
@@ -52,7 +50,14 @@ public class GenericViews : MonoBehaviour
 
 	protected virtual void OnDisable()
 	{
+		if (closeButton != null) {
+			closeButton.onClick.RemoveListener (PlayExitSound);
+		}
+	}
 
+	void PlayExitSound()
+	{
+		SoundManager.Instance.PlayInterfaceSound (InterfaceSoundCollection.ButtonExit);
 	}
 
 	protected virtual void Autologin()
