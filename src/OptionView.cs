@@ -96,10 +96,6 @@ public class OptionView : GenericViews
         {
             SoundManager.Instance.PlayInterfaceSound(InterfaceSoundCollection.Buttons);
         });
-        closeButton.onClick.AddListener(() =>
-        {
-            SoundManager.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
-        });
         base.Awake();
     }
 
@@ -110,16 +106,12 @@ public class OptionView : GenericViews
     }
 
     /// <summary>
-    /// These listeners are added on every enable, while OnDisable removes them only on the main
-    /// menu, so elsewhere each reopen adds one more call per click.
+    /// These listeners are added on every enable and removed in OnDisable; the close button's exit
+    /// sound is the one GenericViews adds.
     /// </summary>
     protected override void OnEnable()
     {
         closeButton.onClick.AddListener(ToClosePressed);
-        closeButton.onClick.AddListener(() =>
-        {
-            SoundManager.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
-        });
 
         // Back is wired only where a previous screen exists; on the plain main menu it does
         // nothing.
@@ -150,12 +142,11 @@ public class OptionView : GenericViews
                 GameSpeeds.Instance.GameMenuResumeGame();
         }
 
-		if (IsMainMenu) {
-			closeButton.onClick.RemoveAllListeners ();
-		}
+		closeButton.onClick.RemoveAllListeners ();
 
         if (BackButton != null)
         {
+            BackButton.onClick.RemoveAllListeners();
             BackButton.gameObject.SetActive(false);
         }
         base.OnDisable();

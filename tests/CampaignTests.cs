@@ -17,8 +17,6 @@ public class CampaignTests
     static string Text(string name) => Get<Text>(name).text;
     static JsonNode Saved(string data) => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "offlineUser.json")));
     static JsonNode Server(string data) => JsonNode.Parse(File.ReadAllText(Path.Combine(data, "parse-server.json")));
-    static int Listeners(Button button) => ((System.Collections.IList)typeof(UnityEngine.Events.UnityEventBase)
-        .GetField("m_Listeners", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(button.onClick)).Count;
 
     // Main menu → Play → mode → Continue → Skip (the first time's story).
     static void ToMap(string mode = "campaignToggle")
@@ -159,11 +157,11 @@ public class CampaignTests
         Assert.True(Showing(view));
         Assert.False(Showing("MapView"));
         var close = Get<GenericViews>(view).closeButton;
-        int listeners = Listeners(close);
+        int listeners = Game.Listeners(close.onClick);
         Driver.Click(toggle);
         Assert.True(Showing("MapView"));
         Driver.Click(toggle);
-        Assert.Equal(listeners, Listeners(close)); // reopened: its close button's handlers and sound once each
+        Assert.Equal(listeners, Game.Listeners(close.onClick)); // reopened: its close button's handlers and sound once each
     }
 
     [Fact]

@@ -435,8 +435,14 @@ public class LevelTests
         Assert.Equal(0f, Time.timeScale);
         Driver.Click("settingsButton");
         Assert.True(Showing("OptionView"));
+        var options = Get<OptionView>("OptionView");
+        var listeners = (Game.Listeners(options.closeButton.onClick), Game.Listeners(options.BackButton.onClick));
         Driver.Click("musicToggle");
         Assert.Equal("Music OFF", Text("OptionView/musicText"));
+        Driver.Click("OptionView/BackButton");
+        Assert.True(Showing("MenuGameView"));
+        Driver.Click("settingsButton");
+        Assert.Equal(listeners, (Game.Listeners(options.closeButton.onClick), Game.Listeners(options.BackButton.onClick))); // reopened: close and Back act once
         Driver.Click("OptionView/BackButton");
         Assert.True(Showing("MenuGameView"));
         Assert.Equal(0f, Time.timeScale);
