@@ -28,8 +28,8 @@ public class PoolWindowController : GenericViews
 		GUIManager.CampaignMenuWindowViewController.ActivateChains (true);
 		GUIManager.CampaignMenuWindowViewController.PlayDropDownAnimation ();
 
-		// The listeners are added on every Open and never removed in this class. Opening the
-		// window twice leaves two handlers on each button.
+		// The listeners are added on every Open and removed in OnDisable, so each button keeps
+		// one handler.
 		closeButton.onClick.AddListener (new UnityEngine.Events.UnityAction (this.ToBackButtonPressed));
 		SendPollButton.onClick.AddListener (new UnityEngine.Events.UnityAction (this.SendPoolChoose));
 
@@ -48,6 +48,8 @@ public class PoolWindowController : GenericViews
 
 	protected override void OnDisable()
 	{
+		closeButton.onClick.RemoveListener (new UnityEngine.Events.UnityAction (this.ToBackButtonPressed));
+		SendPollButton.onClick.RemoveListener (new UnityEngine.Events.UnityAction (this.SendPoolChoose));
 		this.pollImage.SetActive (false);
 		base.OnDisable ();
 	}

@@ -482,6 +482,16 @@ public class CampaignTests
     }
 
     [Fact]
+    public void PollWindowReopenedSendsOnce()
+    {
+        Play();
+        var poll = (PoolWindowController)Window.Open(14); // the campaign window's poll view
+        Window.Open((int)CampaignMenuWindows.Map);
+        Window.Open(14);
+        Assert.Equal((1, 2), (Game.Listeners(poll.SendPollButton.onClick), Game.Listeners(poll.closeButton.onClick))); // back and its exit sound
+    }
+
+    [Fact]
     public void RateAppIsAskedFromTheSeventhLevelOnce()
     {
         Play(online: true, setUp: u => u.ProgressCampain.MaxLevelUnlocked = 7);
