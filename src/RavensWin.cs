@@ -10,7 +10,7 @@ public class RavensWin : MonoBehaviour
 		base.gameObject.SetActive(true);
 		this.ShopViewPanel.gameObject.SetActive(false);
 		this.WinValue.text = WinRavens.ToString();
-		if (winText != null)
+		if (!string.IsNullOrEmpty(winText))
 		{
 			this.WinText.text = winText;
 		}

@@ -289,6 +289,16 @@ public class CampaignTests
     }
 
     [Fact]
+    public void RavenPanelWithoutATextKeepsItsThanks()
+    {
+        Play();
+        Driver.Click("shopToggle");
+        Game.Find<ShopView>().RavensWins.OpenWinPanel(3);
+        Assert.Equal("3", Text("WinValue"));
+        Assert.True(Driver.Shows("Thank you for spreading the world about the hooman invaders!"));
+    }
+
+    [Fact]
     public void ShopOfflineSaysNoInternet()
     {
         Play();
