@@ -38,11 +38,11 @@ public class DifficultyView : GenericViews
 
     protected override void Awake()
     {
-        // Each handler runs on every value change, including switching off, so clearing the
-        // toggles also sets a difficulty and reopens the game view.
-        easyDifficultyToggle.onValueChanged.AddListener((value) => OnEasyTogglePresed(value));
-        hardDifficultyToggle.onValueChanged.AddListener((value) => OnHardTogglePresed(value));
-        mediumDifficultyToggle.onValueChanged.AddListener((value) => OnMediumTogglePresed(value));
+        // Each handler acts only when its toggle turns on, so clearing the toggles sets no
+        // difficulty and does not reopen the game view.
+        easyDifficultyToggle.onValueChanged.AddListener((value) => { if (value) { OnEasyTogglePresed(value); } });
+        hardDifficultyToggle.onValueChanged.AddListener((value) => { if (value) { OnHardTogglePresed(value); } });
+        mediumDifficultyToggle.onValueChanged.AddListener((value) => { if (value) { OnMediumTogglePresed(value); } });
 
         // Click sound listeners are added after the difficulty listeners, so they run after the
         // view switch on the same change.
@@ -67,8 +67,8 @@ public class DifficultyView : GenericViews
 
     protected override void OnDisable()
     {
-        // Hiding the play button and clearing the toggles resets the menu for the next open, but
-        // the toggle reset also fires the handlers above.
+        // Hiding the play button and clearing the toggles resets the menu for the next open; the
+        // difficulty handlers above ignore the switch-off.
         playButton.gameObject.SetActive(false);
         SetToggleToFalse();
         base.OnDisable();
