@@ -15,11 +15,10 @@ public class LoseArenaView : GenericViews
     public Button campaignButton;
     public Button mainMenuButton;
     /// <summary>
-    /// Color takes 0 to 1 components, so values over 1 are clamped and both colors render as white
-    /// unless set in the Inspector.
+    /// The title tints, given as 0-255 bytes (Color32) since Color itself takes 0 to 1 components.
     /// </summary>
-    public Color LoseColor = new Color(255f, 72f, 0f, 255f);
-    public Color WinColor = new Color(255f, 151f, 28f, 255f);
+    public Color LoseColor = new Color32(255, 72, 0, 255);
+    public Color WinColor = new Color32(255, 151, 28, 255);
     public Sprite loseSprite;
 
     private Animator anim;

@@ -16,8 +16,8 @@ public class LoseCampaignView : GenericViews
     public Button restartButton;
     public Button campaignButton;
     public Button mainMenuButton;
-    public Color LoseColor = new Color(255f, 72f, 0f, 255f);
-    public Color WinColor = new Color(255f, 151f, 28f, 255f);
+    public Color LoseColor = new Color32(255, 72, 0, 255);
+    public Color WinColor = new Color32(255, 151, 28, 255);
     public Sprite loseSprite;
 
     private Animator anim;
