@@ -82,7 +82,8 @@ using UnityEngine.UI;
             {
                 onlineButton.gameObject.SetActive(false);
                 onlineUpdateButton.gameObject.SetActive(true);
-                // This adds another UpgradeApp listener each time an older version is detected.
+                // Removed first, so a repeated detection leaves one UpgradeApp listener.
+                this.onlineUpdateButton.onClick.RemoveListener(UpgradeApp);
                 this.onlineUpdateButton.onClick.AddListener(UpgradeApp);
             }
         }
