@@ -31,10 +31,9 @@ public class Story
         InitStory();
 
         storyPrefab.SetActive(true);
-        skipButton.onClick.AddListener(()=> 
-        {
-            Singleton<SoundManager>.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
-        });
+        // Removed first, so a story opened again keeps one exit sound on skip.
+        skipButton.onClick.RemoveListener(PlayExitSound);
+        skipButton.onClick.AddListener(PlayExitSound);
         // Continue is shown at open only while the campaign outro story is on screen.
         if (Singleton<StoryController>.Instance.storycampaignOutro.storyPrefab.activeInHierarchy)
         {
@@ -49,6 +48,11 @@ public class Story
         InitStory();
 
         storyPrefab.SetActive(false);
+    }
+
+    void PlayExitSound()
+    {
+        Singleton<SoundManager>.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
     }
 
     protected virtual void AddListeners()
