@@ -42,10 +42,9 @@ public class StoryAnimated
         GUIManager.MainMenuWindowViewController.gameObject.SetActive(false);
         SetAspectRatioCameraSize();
 
-        skipButton.onClick.AddListener(()=> 
-        {
-            Singleton<SoundManager>.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
-        });
+        // Removed first, so a story opened again keeps one exit sound on skip.
+        skipButton.onClick.RemoveListener(PlayExitSound);
+        skipButton.onClick.AddListener(PlayExitSound);
     }
 
     public virtual void Close()
@@ -57,6 +56,11 @@ public class StoryAnimated
 
         // Puts back the default size 5 that SetAspectRatioCameraSize may have raised to 6.5.
         Camera.main.orthographicSize = 5f;
+    }
+
+    void PlayExitSound()
+    {
+        Singleton<SoundManager>.Instance.PlayInterfaceSound(InterfaceSoundCollection.ButtonExit);
     }
 
     protected virtual void AddListeners()
