@@ -156,8 +156,12 @@ public class CampaignTests
         Driver.Click(toggle);
         Assert.True(Showing(view));
         Assert.False(Showing("MapView"));
+        var close = Get<GenericViews>(view).closeButton;
+        int listeners = Game.Listeners(close.onClick);
         Driver.Click(toggle);
         Assert.True(Showing("MapView"));
+        Driver.Click(toggle);
+        Assert.Equal(listeners, Game.Listeners(close.onClick)); // reopened: its close button's handlers and sound once each
     }
 
     [Fact]
@@ -282,6 +286,16 @@ public class CampaignTests
         Driver.Click("inviteAFriendButton", 1);
         Assert.Equal(10, User.Medallions);
         Assert.True(Driver.Shows("For more medalions invite another friend!"));
+    }
+
+    [Fact]
+    public void RavenPanelWithoutATextKeepsItsThanks()
+    {
+        Play();
+        Driver.Click("shopToggle");
+        Game.Find<ShopView>().RavensWins.OpenWinPanel(3);
+        Assert.Equal("3", Text("WinValue"));
+        Assert.True(Driver.Shows("Thank you for spreading the world about the hooman invaders!"));
     }
 
     [Fact]
@@ -475,6 +489,16 @@ public class CampaignTests
         Assert.Empty(Driver.Find("PoolNotification"));
         Driver.Click("PollShip(Clone)");
         Assert.Empty(Driver.Find("PoolNotification"));
+    }
+
+    [Fact]
+    public void PollWindowReopenedSendsOnce()
+    {
+        Play();
+        var poll = (PoolWindowController)Window.Open(14); // the campaign window's poll view
+        Window.Open((int)CampaignMenuWindows.Map);
+        Window.Open(14);
+        Assert.Equal((1, 2), (Game.Listeners(poll.SendPollButton.onClick), Game.Listeners(poll.closeButton.onClick))); // back and its exit sound
     }
 
     [Fact]

@@ -212,6 +212,24 @@ public class LevelTests
         Assert.Equal(medallions, User.Medallions);
     }
 
+    [Fact]
+    public void HordeFullDeckedNeedsEveryTileFilledWithLevelThreeTowersOfAllKinds()
+    {
+        Horde();
+        foreach (var tower in User.ProgressCampain.Towers) tower.Rank = 3;
+        ResourcesManager.Instance.AddResources(20000);
+        Driver.Click("StopToggle");
+        string[] kinds = { "BuildArrow", "BuildCannon", "BuildPoison", "BuildTesla" };
+        for (int tile = 0; tile < 10; tile++) Build(tile, kinds[tile % 4]);
+        void ToLevelThree(int tile) { Open(tile); Driver.Click("UpgradeButton"); Driver.Click("UpgradeButton"); CloseMenus(); }
+        bool FullDecked() => User.AchievementsUser.Achievements.Single(a => a.Name == AchievementName.Full_Decked).IsUnlocked;
+        for (int tile = 0; tile < 4; tile++) ToLevelThree(tile); // one of each kind first, the rest still at level 1
+        Assert.Equal(TowerLevel.Level3, TowerOn(3).Level);
+        Assert.False(FullDecked());
+        for (int tile = 4; tile < 10; tile++) ToLevelThree(tile);
+        Assert.True(FullDecked());
+    }
+
     [Theory]
     [InlineData(ArenaBundle.InvisibleHoomans)]
     [InlineData(ArenaBundle.LittleHoomans)]
@@ -420,8 +438,14 @@ public class LevelTests
         Assert.Equal(0f, Time.timeScale);
         Driver.Click("settingsButton");
         Assert.True(Showing("OptionView"));
+        var options = Get<OptionView>("OptionView");
+        var listeners = (Game.Listeners(options.closeButton.onClick), Game.Listeners(options.BackButton.onClick));
         Driver.Click("musicToggle");
         Assert.Equal("Music OFF", Text("OptionView/musicText"));
+        Driver.Click("OptionView/BackButton");
+        Assert.True(Showing("MenuGameView"));
+        Driver.Click("settingsButton");
+        Assert.Equal(listeners, (Game.Listeners(options.closeButton.onClick), Game.Listeners(options.BackButton.onClick))); // reopened: close and Back act once
         Driver.Click("OptionView/BackButton");
         Assert.True(Showing("MenuGameView"));
         Assert.Equal(0f, Time.timeScale);
