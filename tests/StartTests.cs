@@ -75,6 +75,20 @@ public class StartTests
         Assert.False(LoadingController.Instance.loadingController.activeSelf);
     }
 
+    [Fact] // J3: a malformed social value on the server keeps the default points; the log-in still ends in the main menu
+    public void LogInWithMalformedSocialValue()
+    {
+        var data = WithAlice();
+        var db = Db(data);
+        db["Social"][0]["ravens"] = "oops";
+        File.WriteAllText(Path.Combine(data, "parse-server.json"), db.ToJsonString());
+        Game.Start(data: data);
+        LogIn("alice", "secret1");
+        Assert.True(InMainMenu);
+        Assert.Equal(3, GameManager.Instance.SocialPoints.InvitePoint);
+        Assert.False(LoadingController.Instance.loadingController.activeSelf);
+    }
+
     [Theory] // J3, J4: the log-in messages
     [InlineData("", "secret1", true, "Please enter username and password!")]
     [InlineData("alice", "secret1", false, "No internet connection!")]

@@ -506,9 +506,17 @@ namespace Net
 
                     foreach (var ob in enumerable)
                     {
-                        var value = ob.Get<string>("ravens");
+                        try
+                        {
+                            var value = ob.Get<string>("ravens");
 
-                        GameManager.Instance.SocialPoints = JsonUtility.FromJson<SocialPoints>(value);
+                            GameManager.Instance.SocialPoints = JsonUtility.FromJson<SocialPoints>(value);
+                        }
+                        catch
+                        {
+                            // A missing or malformed value keeps the points already set.
+                        }
+
                         break;
                     }
                 }
