@@ -108,11 +108,15 @@ public class MainThreads : Singleton<MainThreads>
                 }
                 catch
                 {
+                    if (string.IsNullOrEmpty(rawJson))
+                    {
+                        throw;
+                    }
                 }
             }
             catch
             {
-                rawJson = currentUser.Get<string>("usergame");
+                currentUser.TryGetValue("usergame", out rawJson);
             }
             if (string.IsNullOrEmpty(rawJson))
             {

@@ -25,14 +25,14 @@ public class StartTests
     static UserGame SavedGame(string data, string name) => JsonUtility.FromJson<UserGame>(SecurityNew.DecryptText((string)UserRow(data, name)["usergame"]));
     static string Template() => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "JSON", "User", "user.json"));
 
-    // A server holding "alice" (password "secret1"), who agreed to the policy; her save is the template with these changes.
-    static string WithAlice(Action<UserGame> game = null, bool policy = true, string pendingRewards = null) => Server(db =>
+    // A server holding "alice" (password "secret1"), who agreed to the policy; her save is the template with these changes (plain: unencrypted, as the sign-up stores it).
+    static string WithAlice(Action<UserGame> game = null, bool policy = true, string pendingRewards = null, bool plain = false) => Server(db =>
     {
         var user = JsonUtility.FromJson<UserGame>(Template());
         user.Username = "alice";
         game?.Invoke(user);
         var row = new JsonObject { ["objectId"] = "0000000100", ["username"] = "alice", ["password"] = "secret1", ["email"] = "alice@example.com",
-            ["privacyPolicyAgreement"] = policy, ["usergame"] = SecurityNew.EncryptText(JsonUtility.ToJson(user)) };
+            ["privacyPolicyAgreement"] = policy, ["usergame"] = plain ? JsonUtility.ToJson(user) : SecurityNew.EncryptText(JsonUtility.ToJson(user)) };
         if (pendingRewards != null) row["pendingRewards"] = pendingRewards;
         db["_User"] = new JsonArray(row);
     });
@@ -317,6 +317,17 @@ public class StartTests
         Assert.True(InMainMenu && GameManager.Instance.UserGame.AchievementsUser.Achievements[21].IsUnlocked);
         EngineHost.Wait(20f);
         Assert.Empty(Driver.Find("PotatoObj"));
+    }
+
+    [Fact] // J16: a save kept as plain JSON, which neither cipher reads, is loaded as it is and not replaced by a fresh user
+    public void PlainSaveIsReadAtTheLogIn()
+    {
+        var data = Game.Start(data: WithAlice(g => g.Medallions = 7, plain: true));
+        LogIn("alice", "secret1");
+        Assert.True(InMainMenu);
+        Assert.Equal(7, GameManager.Instance.UserGame.Medallions);
+        EngineHost.Wait(1f);
+        Assert.Equal(7, SavedGame(data, "alice").Medallions);
     }
 
     [Fact] // J16: a user of the old sign-up, with only legacy progress, logs in to that progress converted
