@@ -114,7 +114,7 @@ public class GameManager : Singleton<GameManager>
     {
         Facebook.Unity.FB.LogOut();
         PlayerPrefs.DeleteKey("username");
-        PlayerPrefs.DeleteKey("password");
+        PlayerPrefs.DeleteKey("sessionToken");
         PlayerPrefs.Save();
         UserGame = null;
         Net.Net.Instance.userParse = null;

@@ -58,12 +58,12 @@ public class GenericViews : MonoBehaviour
 	protected virtual void Autologin()
 	{
 	string username = PlayerPrefs.GetString ("username");
-	string password = PlayerPrefs.GetString ("password");
+	string sessionToken = PlayerPrefs.GetString ("sessionToken");
 	string fbID = PlayerPrefs.GetString ("fbID");
 	string fbToken = PlayerPrefs.GetString ("fbToken");
 	
-	if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password)) {
-		GUIManager.StartWindowViewController.LoginButton (true,username, password);
+	if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(sessionToken)) {
+		GUIManager.StartWindowViewController.LoginButton (true,username, null);
 			
 	} else if(!string.IsNullOrEmpty(fbID) && !string.IsNullOrEmpty(fbToken)) {
 			

@@ -37,13 +37,13 @@ public class LoginSignupController : Singleton<LoginSignupController>
     private void Start()
     {
         var username = GetUsername();
-        var password = GetPassword();
-        if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
+        var sessionToken = GetSessionToken();
+        if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(sessionToken) && Net.Net.Instance.HasInternet)
         {
 
             usernameInputLogin.text = username;
-            passwordInputLogin.text = password;
-            LoginButton();
+            LoadingController.Instance.IsLoading(createLoading: true, activate: true);
+            Net.Net.Instance.LogIn(username, null);
 
         }
         AddDays();
@@ -270,8 +270,8 @@ public class LoginSignupController : Singleton<LoginSignupController>
         return PlayerPrefs.GetString("username");
     }
 
-    private string GetPassword()
+    private string GetSessionToken()
     {
-        return PlayerPrefs.GetString("password");
+        return PlayerPrefs.GetString("sessionToken");
     }
 }

@@ -178,7 +178,7 @@ public class MenuTests : IDisposable
         Driver.Click("confirmLogOutToggle");
         Assert.True(Game.Find<MainMenuView>() != null && Driver.Shows("You are now in Offline mode"));
         Assert.False(GameManager.Instance.LoggedIn);
-        Assert.Equal("", PlayerPrefs.GetString("password"));
+        Assert.Equal("", PlayerPrefs.GetString("sessionToken"));
     }
 
     [Theory] // J14: each rename message

@@ -61,17 +61,21 @@ public class StartTests
         Assert.False(LoadingController.Instance.loadingController.activeSelf);
     }
 
-    [Fact] // J3 + J12: log in, balancing data loaded, main menu; credentials stored
+    [Fact] // J3 + J12: log in, balancing data loaded, main menu; the name and a session stored, no password (an older install's is dropped)
     public void LogInOpensMainMenuAndStoresCredentials()
     {
-        Game.Start(data: WithAlice(g => g.Medallions = 7));
+        var data = WithAlice(g => g.Medallions = 7);
+        File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"strings\":{\"password\":\"secret1\"}}");
+        Game.Start(data: data);
         LogIn("alice", "secret1");
         Assert.True(InMainMenu);
         Assert.True(GameManager.Instance.LoggedIn);
         Assert.Equal(7, GameManager.Instance.UserGame.Medallions);
         Assert.NotNull(GameManager.Instance.Enemies);
         Assert.NotNull(GameManager.Instance.YoutubeUrls);
-        Assert.Equal(("alice", "secret1"), (PlayerPrefs.GetString("username"), PlayerPrefs.GetString("password")));
+        Assert.Equal("alice", PlayerPrefs.GetString("username"));
+        Assert.NotEqual("", PlayerPrefs.GetString("sessionToken"));
+        Assert.DoesNotContain("secret1", File.ReadAllText(Path.Combine(data, "PlayerPrefs.json")));
         Assert.False(LoadingController.Instance.loadingController.activeSelf);
     }
 

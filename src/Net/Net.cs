@@ -29,7 +29,7 @@ namespace Net
         };
 
         public States State = States.None;
-        private string passwordUser;
+        private string sessionToken;
         public string usernameUser, fbID, fbToken, title, message, versionApp;
         public ParseUser userParse;
         private readonly string baseParseURL = "https://parseapi.back4app.com";
@@ -165,7 +165,9 @@ namespace Net
         {
             var loggedIn = false;
 
-            var task = ParseUser.LogInAsync(username, password).ContinueWith(t =>
+            // Without a password (the automatic log-in) the session kept at the last log-in is resumed.
+            var logIn = password == null ? ParseUser.BecomeAsync(PlayerPrefs.GetString("sessionToken")) : ParseUser.LogInAsync(username, password);
+            var task = logIn.ContinueWith(t =>
             {
                 if (t.IsFaulted || t.IsCanceled)
                 {
@@ -175,7 +177,7 @@ namespace Net
                 else
                 {
                     usernameUser = username;
-                    passwordUser = password;
+                    sessionToken = t.Result.SessionToken;
                     loggedIn = true;
                 }
 
@@ -265,7 +267,7 @@ namespace Net
                 else
                 {
                     usernameUser = parameters["username"];
-                    passwordUser = parameters["password"];
+                    sessionToken = user.SessionToken;
                     userCreated = true;
                 }
 
@@ -769,7 +771,7 @@ namespace Net
             title = null;
 
             usernameUser = null;
-            passwordUser = null;
+            sessionToken = null;
             fbToken = null;
             fbID = null;
         }
@@ -781,7 +783,8 @@ namespace Net
         public void SaveUserCredentials()
         {
             PlayerPrefs.SetString("username", usernameUser);
-            PlayerPrefs.SetString("password", passwordUser);
+            PlayerPrefs.SetString("sessionToken", sessionToken);
+            PlayerPrefs.DeleteKey("password");
             PlayerPrefs.Save();
         }
 

@@ -114,6 +114,7 @@ namespace Parse
         public string Username { get { return Field("username"); } set { this["username"] = value; } }
         public string Email { get { return Field("email"); } set { this["email"] = value; } }
         public string Password { set { password = value; } }
+        public string SessionToken { get { return Field("sessionToken"); } }
 
         string Field(string key) { object v; return data.TryGetValue(key, out v) ? v as string : null; }
 
@@ -129,6 +130,11 @@ namespace Parse
         public static Task<ParseUser> LogInAsync(string username, string password)
         {
             return ParseServer.Run(() => ParseServer.LogIn(username, password));
+        }
+
+        public static Task<ParseUser> BecomeAsync(string sessionToken)
+        {
+            return ParseServer.Run(() => ParseServer.Become(sessionToken));
         }
 
         public static Task LogOutAsync() { return ParseServer.Run(() => { ParseServer.CurrentUser = null; }); }

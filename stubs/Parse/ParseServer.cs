@@ -2,6 +2,7 @@
 // JSON file, Application.persistentDataPath/parse-server.json ({ "ClassName": [ { "objectId": ..., fields } ] }),
 // seeded from stubs/Parse/seed.json. Work runs on EngineHost.Scheduler, i.e. on the frame thread between frames.
 // Horde leaderboard rows: class "Leaderboard", one object per user and board (see SaveHordeDetails).
+// Sessions: class "_Session" (sessionToken, userId), one per sign-up or log-in; ParseUser.BecomeAsync resumes one.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +20,7 @@ namespace Parse
 {
     internal static class ParseServer
     {
-        internal const string Users = "_User", Leaderboard = "Leaderboard";
+        internal const string Users = "_User", Sessions = "_Session", Leaderboard = "Leaderboard";
         static readonly (string position, LeaderboardType board)[] Boards =
         {
             ("HighPosition", LeaderboardType.hordeHighscore), ("WeeklyPosition", LeaderboardType.hordeHighscoreWeekly),
@@ -141,7 +142,7 @@ namespace Parse
                 throw new ParseException(Code.UsernameTaken, "Username already taken");
             var record = new Record(set) { ["objectId"] = user.ObjectId = NewId(), ["password"] = password };
             Class(Users).Add(record);
-            current = user;
+            Session(user);
             Persist();
         }
 
@@ -149,7 +150,27 @@ namespace Parse
         {
             var r = Class(Users).FirstOrDefault(u => Equals(Field(u, "username"), username) && Equals(Field(u, "password"), password))
                 ?? throw new ParseException(Code.ObjectNotFound, "Invalid username/password");
-            return current = (ParseUser)ParseObject.FromRecord(Users, r);
+            var user = Session((ParseUser)ParseObject.FromRecord(Users, r));
+            Persist();
+            return user;
+        }
+
+        // A new session for the user, who becomes the current user holding its token.
+        static ParseUser Session(ParseUser user)
+        {
+            var token = "r:" + Guid.NewGuid().ToString("N");
+            Class(Sessions).Add(new Record { ["objectId"] = NewId(), ["sessionToken"] = token, ["userId"] = user.ObjectId });
+            user.data["sessionToken"] = token;
+            return current = user;
+        }
+
+        internal static ParseUser Become(string token)
+        {
+            var s = Class(Sessions).FirstOrDefault(r => Equals(r["sessionToken"], token))
+                ?? throw new ParseException(Code.InvalidSessionToken, "Invalid session token");
+            var user = (ParseUser)ParseObject.FromRecord(Users, Find(Users, (string)s["userId"]));
+            user.data["sessionToken"] = token;
+            return current = user;
         }
 
         internal static void PasswordReset(string email)
