@@ -364,7 +364,7 @@ public class AccountView : GenericViews
         {
             var facebookDecrypted = SecurityNew.DecryptText(facebookUser.Get<string>("usergame"));
             var facebookUsergame = JsonUtility.FromJson<UserGame>(facebookDecrypted);
-            currentUser["invitedIDs"] = facebookUser.Get<string>("invitedIDs");
+            currentUser["invitedIDs"] = currentUser.Get<string>("invitedIDs") + facebookUser.Get<string>("invitedIDs");
 
             // The merge runs before the duplicate is deleted, so its progress has already been
             // read when the server removes it.

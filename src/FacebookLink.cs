@@ -92,7 +92,7 @@ public class FacebookLink : MonoBehaviour
 			string facebookDecrypted = SecurityNew.DecryptText((string)facebookUser.Get<string>("usergame"));
 			UserGame facebookUsergame = JsonUtility.FromJson<UserGame>(facebookDecrypted);
 
-			currentUser["invitedIDs"] = facebookUser.Get<string>("invitedIDs");
+			currentUser["invitedIDs"] = currentUser.Get<string>("invitedIDs") + facebookUser.Get<string>("invitedIDs");
 
 			// The duplicate's save is merged into the local one before the delete call, so its
 			// progress is read while it still exists on the server.

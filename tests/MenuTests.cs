@@ -35,6 +35,8 @@ public class MenuTests : IDisposable
         {
             var fb = User("0000000101", "fbPlayer");
             fb["authData"] = new JsonObject { ["facebook"] = new JsonObject { ["id"] = FbId, ["access_token"] = "t" } };
+            users[0]["invitedIDs"] = "10000000000002\n";
+            fb["invitedIDs"] = "10000000000003\n";
             users.Add(fb);
         }
         db["_User"] = users;
@@ -240,7 +242,7 @@ public class MenuTests : IDisposable
         Assert.True(Driver.Shows("Linked"));
     }
 
-    [Fact] // J15: a Facebook account of its own is merged into the user and deleted
+    [Fact] // J15: a Facebook account of its own is merged into the user (progress and invited friends) and deleted
     public void LinkFacebookMergesDuplicate()
     {
         var data = Alice(fbDuplicate: true);
@@ -250,5 +252,6 @@ public class MenuTests : IDisposable
         Assert.Equal("alice", (string)Assert.Single(users)["username"]);
         Assert.Equal(FbId, (string)users[0]["authData"]["facebook"]["id"]);
         Assert.Equal(50, User.Medallions);
+        Assert.Equal("10000000000002\n10000000000003\n", (string)users[0]["invitedIDs"]);
     }
 }
