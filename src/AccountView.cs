@@ -392,6 +392,12 @@ public class AccountView : GenericViews
             yield return new WaitUntil(() => task.IsCompleted);
 
             Singleton<GameManager>.Instance.UserGame.Save();
+            if (task.IsFaulted || task.IsCanceled)
+            {
+                // Logged out of Facebook again, so the view offers the link once more.
+                FB.LogOut();
+                Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+            }
             ChangeFBLinkStatus();
             Singleton<LoadingController>.Instance.IsLoading(false);
             yield break;

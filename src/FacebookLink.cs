@@ -123,7 +123,16 @@ public class FacebookLink : MonoBehaviour
 			// for the linked user.
 			Singleton<GameManager>.Instance.UserGame.Save();
 
-			GameObject.FindObjectOfType<MainMenuView>().linkAccountButton.gameObject.SetActive(false);
+			if (task.IsFaulted || task.IsCanceled)
+			{
+				// Logged out of Facebook again, so the link can be tried once more.
+				FB.LogOut();
+				Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+			}
+			else
+			{
+				GameObject.FindObjectOfType<MainMenuView>().linkAccountButton.gameObject.SetActive(false);
+			}
 			Singleton<LoadingController>.Instance.IsLoading(false);
 			yield break;
 		}
