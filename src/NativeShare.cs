@@ -25,8 +25,13 @@ public class NativeShare : Singleton<NativeShare>
         using (var www = new WWW(photoUrl))
         {
             // Yielding the WWW suspends the coroutine until the request completes; a failed
-            // request still falls through to the write below.
+            // request ends the share here, with nothing written or shared.
             yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                isProcessing = false;
+                yield break;
+            }
             dataToSave = www.bytes;
         }
 

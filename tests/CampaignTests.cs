@@ -390,6 +390,20 @@ public class CampaignTests
     }
 
     [Fact]
+    public void LeaderboardShareStopsWhenTheImageCannotBeDownloaded()
+    {
+        string data = Game.Start(false);
+        var output = new StringWriter();
+        var stdout = Console.Out;
+        Console.SetOut(output);
+        NativeShare.Instance.ShareOnMultiplePlatforms(Net.Net.Instance.amazonStorageURL + "ShareLeaderBoardImage.png"); // never uploaded
+        EngineHost.Wait(1);
+        Console.SetOut(stdout);
+        Assert.False(File.Exists(Path.Combine(data, "ShareLeaderBoardImage.png")));
+        Assert.DoesNotContain("startActivity", output.ToString());
+    }
+
+    [Fact]
     public void LeaderboardOfflineSaysNoInternet()
     {
         Play();
