@@ -303,13 +303,20 @@ public class AccountView : GenericViews
             fb_Token = result.AccessToken.TokenString;
 
             FB.API(queryFB, HttpMethod.GET, DealWithLinkResult);
-            // The loading screen turned on here is turned off only at the end of FBLink.
+            // The loading screen turned on here is turned off at the end of FBLink, or by the
+            // message when the profile request fails.
             Singleton<LoadingController>.Instance.IsLoading(true);
         }
     }
 
     private void DealWithLinkResult(IResult result)
     {
+        if (!string.IsNullOrEmpty(result.Error))
+        {
+            FB.LogOut();
+            Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+            return;
+        }
         var idText = SimpleJSON.JSON.Parse(result.RawResult);
         fb_Id = idText["id"].Value;
 

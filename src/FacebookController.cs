@@ -217,6 +217,13 @@ public class FacebookController : Singleton<FacebookController> {
 
     void DealWithResult(Facebook.Unity.IResult result)
     {
+        if (!string.IsNullOrEmpty(result.Error))
+        {
+            LoadingController.Instance.IsLoading(false, true);
+            NotificationController.Instance.MessageNotification("Please try again!");
+            return;
+        }
+
         JSONNode userDataJson = SimpleJSON.JSON.Parse(result.RawResult);
 
         JSONNode profileName = userDataJson["name"];

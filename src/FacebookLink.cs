@@ -35,13 +35,20 @@ public class FacebookLink : MonoBehaviour
 		{
 			fb_Token = result.AccessToken.TokenString;
 			FB.API(queryFB, HttpMethod.GET, DealWithLinkResult);
-			// The overlay raised here is lowered at the end of FBLink on both of its branches.
+			// The overlay raised here is lowered at the end of FBLink on both of its branches, or by
+			// the message when the profile request fails.
 			Singleton<LoadingController>.Instance.IsLoading(true);
 		}
 	}
 
 	void DealWithLinkResult(IResult result)
 	{
+		if (!string.IsNullOrEmpty(result.Error))
+		{
+			FB.LogOut();
+			Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+			return;
+		}
 		var dict = JSON.Parse(result.RawResult);
        	fb_Id = dict["id"].Value;
 		// fb_Id and fb_Token must both be set before the coroutine starts, since it reads them
