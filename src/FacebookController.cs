@@ -91,9 +91,8 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareGameCallback(Facebook.Unity.IShareResult result)
     {
-        // A non-empty PostId is handled like a cancel, and no reward is given; the reward path
-        // runs only when there is no post id.
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        // A completed share is rewarded whether or not the platform returns a post id.
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             GUIManager.CampaignMenuWindowViewController.Open(3);
         }
@@ -119,7 +118,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareCallback(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             GUIManager.CampaignMenuWindowViewController.Open(3);
         }else
@@ -145,7 +144,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareCallbackLeaderboard(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             return;
         }
@@ -171,7 +170,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareAchievementCallback(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             return;
         }
