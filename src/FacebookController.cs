@@ -49,9 +49,8 @@ public class FacebookController : Singleton<FacebookController> {
                 // Reloads the stored id list on every pass, so ids appended earlier in this loop
                 // are included in the check.
                 GameManager.Instance.UserGame.SetThisStringToDataBaseIds(ref databaseIds);
-                // A substring check, so an id contained inside a longer stored id counts as
-                // already invited.
-                if(databaseIds.Contains(holder))
+                // The stored ids are one a line, so a whole line must match.
+                if(Array.IndexOf(databaseIds.Split('\n'), holder) >= 0)
                 {
                     InvitedFriends++;
                 }else
