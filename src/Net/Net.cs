@@ -679,8 +679,9 @@ namespace Net
         {
             LoadingController.Instance.IsLoading(true, true);
             IsCompleted = false;
-            yield return ParseCloud.CallFunctionAsync<object>("savePrivacyPolicyAgreement",
+            var task = ParseCloud.CallFunctionAsync<object>("savePrivacyPolicyAgreement",
                 new Dictionary<string, object>());
+            yield return new WaitUntil(() => task.IsCompleted);
             IsCompleted = true;
             State = States.LoginUser;
         }
