@@ -303,13 +303,20 @@ public class AccountView : GenericViews
             fb_Token = result.AccessToken.TokenString;
 
             FB.API(queryFB, HttpMethod.GET, DealWithLinkResult);
-            // The loading screen turned on here is turned off only at the end of FBLink.
+            // The loading screen turned on here is turned off at the end of FBLink, or by the
+            // message when the profile request fails.
             Singleton<LoadingController>.Instance.IsLoading(true);
         }
     }
 
     private void DealWithLinkResult(IResult result)
     {
+        if (!string.IsNullOrEmpty(result.Error))
+        {
+            FB.LogOut();
+            Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+            return;
+        }
         var idText = SimpleJSON.JSON.Parse(result.RawResult);
         fb_Id = idText["id"].Value;
 
@@ -364,7 +371,7 @@ public class AccountView : GenericViews
         {
             var facebookDecrypted = SecurityNew.DecryptText(facebookUser.Get<string>("usergame"));
             var facebookUsergame = JsonUtility.FromJson<UserGame>(facebookDecrypted);
-            currentUser["invitedIDs"] = facebookUser.Get<string>("invitedIDs");
+            currentUser["invitedIDs"] = currentUser.Get<string>("invitedIDs") + facebookUser.Get<string>("invitedIDs");
 
             // The merge runs before the duplicate is deleted, so its progress has already been
             // read when the server removes it.
@@ -392,6 +399,12 @@ public class AccountView : GenericViews
             yield return new WaitUntil(() => task.IsCompleted);
 
             Singleton<GameManager>.Instance.UserGame.Save();
+            if (task.IsFaulted || task.IsCanceled)
+            {
+                // Logged out of Facebook again, so the view offers the link once more.
+                FB.LogOut();
+                Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+            }
             ChangeFBLinkStatus();
             Singleton<LoadingController>.Instance.IsLoading(false);
             yield break;

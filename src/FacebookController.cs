@@ -49,9 +49,8 @@ public class FacebookController : Singleton<FacebookController> {
                 // Reloads the stored id list on every pass, so ids appended earlier in this loop
                 // are included in the check.
                 GameManager.Instance.UserGame.SetThisStringToDataBaseIds(ref databaseIds);
-                // A substring check, so an id contained inside a longer stored id counts as
-                // already invited.
-                if(databaseIds.Contains(holder))
+                // The stored ids are one a line, so a whole line must match.
+                if(Array.IndexOf(databaseIds.Split('\n'), holder) >= 0)
                 {
                     InvitedFriends++;
                 }else
@@ -91,9 +90,8 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareGameCallback(Facebook.Unity.IShareResult result)
     {
-        // A non-empty PostId is handled like a cancel, and no reward is given; the reward path
-        // runs only when there is no post id.
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        // A completed share is rewarded whether or not the platform returns a post id.
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             GUIManager.CampaignMenuWindowViewController.Open(3);
         }
@@ -119,7 +117,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareCallback(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             GUIManager.CampaignMenuWindowViewController.Open(3);
         }else
@@ -145,7 +143,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareCallbackLeaderboard(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             return;
         }
@@ -171,7 +169,7 @@ public class FacebookController : Singleton<FacebookController> {
 
     void ShareAchievementCallback(Facebook.Unity.IShareResult result)
     {
-        if (result.Cancelled || !string.IsNullOrEmpty(result.Error) || !string.IsNullOrEmpty(result.PostId))
+        if (result.Cancelled || !string.IsNullOrEmpty(result.Error))
         {
             return;
         }
@@ -217,6 +215,13 @@ public class FacebookController : Singleton<FacebookController> {
 
     void DealWithResult(Facebook.Unity.IResult result)
     {
+        if (!string.IsNullOrEmpty(result.Error))
+        {
+            LoadingController.Instance.IsLoading(false, true);
+            NotificationController.Instance.MessageNotification("Please try again!");
+            return;
+        }
+
         JSONNode userDataJson = SimpleJSON.JSON.Parse(result.RawResult);
 
         JSONNode profileName = userDataJson["name"];

@@ -35,13 +35,20 @@ public class FacebookLink : MonoBehaviour
 		{
 			fb_Token = result.AccessToken.TokenString;
 			FB.API(queryFB, HttpMethod.GET, DealWithLinkResult);
-			// The overlay raised here is lowered at the end of FBLink on both of its branches.
+			// The overlay raised here is lowered at the end of FBLink on both of its branches, or by
+			// the message when the profile request fails.
 			Singleton<LoadingController>.Instance.IsLoading(true);
 		}
 	}
 
 	void DealWithLinkResult(IResult result)
 	{
+		if (!string.IsNullOrEmpty(result.Error))
+		{
+			FB.LogOut();
+			Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+			return;
+		}
 		var dict = JSON.Parse(result.RawResult);
        	fb_Id = dict["id"].Value;
 		// fb_Id and fb_Token must both be set before the coroutine starts, since it reads them
@@ -92,7 +99,7 @@ public class FacebookLink : MonoBehaviour
 			string facebookDecrypted = SecurityNew.DecryptText((string)facebookUser.Get<string>("usergame"));
 			UserGame facebookUsergame = JsonUtility.FromJson<UserGame>(facebookDecrypted);
 
-			currentUser["invitedIDs"] = facebookUser.Get<string>("invitedIDs");
+			currentUser["invitedIDs"] = currentUser.Get<string>("invitedIDs") + facebookUser.Get<string>("invitedIDs");
 
 			// The duplicate's save is merged into the local one before the delete call, so its
 			// progress is read while it still exists on the server.
@@ -123,7 +130,16 @@ public class FacebookLink : MonoBehaviour
 			// for the linked user.
 			Singleton<GameManager>.Instance.UserGame.Save();
 
-			GameObject.FindObjectOfType<MainMenuView>().linkAccountButton.gameObject.SetActive(false);
+			if (task.IsFaulted || task.IsCanceled)
+			{
+				// Logged out of Facebook again, so the link can be tried once more.
+				FB.LogOut();
+				Singleton<NotificationController>.Instance.MessageNotification("Please try again!");
+			}
+			else
+			{
+				GameObject.FindObjectOfType<MainMenuView>().linkAccountButton.gameObject.SetActive(false);
+			}
 			Singleton<LoadingController>.Instance.IsLoading(false);
 			yield break;
 		}

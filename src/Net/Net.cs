@@ -29,7 +29,7 @@ namespace Net
         };
 
         public States State = States.None;
-        private string passwordUser;
+        private string sessionToken;
         public string usernameUser, fbID, fbToken, title, message, versionApp;
         public ParseUser userParse;
         private readonly string baseParseURL = "https://parseapi.back4app.com";
@@ -165,7 +165,9 @@ namespace Net
         {
             var loggedIn = false;
 
-            var task = ParseUser.LogInAsync(username, password).ContinueWith(t =>
+            // Without a password (the automatic log-in) the session kept at the last log-in is resumed.
+            var logIn = password == null ? ParseUser.BecomeAsync(PlayerPrefs.GetString("sessionToken")) : ParseUser.LogInAsync(username, password);
+            var task = logIn.ContinueWith(t =>
             {
                 if (t.IsFaulted || t.IsCanceled)
                 {
@@ -175,7 +177,7 @@ namespace Net
                 else
                 {
                     usernameUser = username;
-                    passwordUser = password;
+                    sessionToken = t.Result.SessionToken;
                     loggedIn = true;
                 }
 
@@ -265,7 +267,7 @@ namespace Net
                 else
                 {
                     usernameUser = parameters["username"];
-                    passwordUser = parameters["password"];
+                    sessionToken = user.SessionToken;
                     userCreated = true;
                 }
 
@@ -506,9 +508,17 @@ namespace Net
 
                     foreach (var ob in enumerable)
                     {
-                        var value = ob.Get<string>("ravens");
+                        try
+                        {
+                            var value = ob.Get<string>("ravens");
 
-                        GameManager.Instance.SocialPoints = JsonUtility.FromJson<SocialPoints>(value);
+                            GameManager.Instance.SocialPoints = JsonUtility.FromJson<SocialPoints>(value);
+                        }
+                        catch
+                        {
+                            // A missing or malformed value keeps the points already set.
+                        }
+
                         break;
                     }
                 }
@@ -669,8 +679,9 @@ namespace Net
         {
             LoadingController.Instance.IsLoading(true, true);
             IsCompleted = false;
-            yield return ParseCloud.CallFunctionAsync<object>("savePrivacyPolicyAgreement",
+            var task = ParseCloud.CallFunctionAsync<object>("savePrivacyPolicyAgreement",
                 new Dictionary<string, object>());
+            yield return new WaitUntil(() => task.IsCompleted);
             IsCompleted = true;
             State = States.LoginUser;
         }
@@ -761,7 +772,7 @@ namespace Net
             title = null;
 
             usernameUser = null;
-            passwordUser = null;
+            sessionToken = null;
             fbToken = null;
             fbID = null;
         }
@@ -773,7 +784,8 @@ namespace Net
         public void SaveUserCredentials()
         {
             PlayerPrefs.SetString("username", usernameUser);
-            PlayerPrefs.SetString("password", passwordUser);
+            PlayerPrefs.SetString("sessionToken", sessionToken);
+            PlayerPrefs.DeleteKey("password");
             PlayerPrefs.Save();
         }
 
