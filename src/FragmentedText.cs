@@ -23,12 +23,12 @@ public class FragmentedText : TextTemplate
             var currentFragmentedPart = i > 0 ? text.text + textEvents[i].text : textEvents[i].text;
 
             length = textEvents[i].text.Length;
-            for (int credits = 0; credits <= length; credits++)
+            for (int shownChars = 0; shownChars <= length; shownChars++)
             {
                 // Start index of the new part, so with 20 shown characters and a 5-letter part,
                 // steps reveal 20 to 25 characters.
                 int currentOriginCharacter = currentFragmentedPart.Length - length;
-                currentText = currentFragmentedPart.Substring(0, currentOriginCharacter + credits);
+                currentText = currentFragmentedPart.Substring(0, currentOriginCharacter + shownChars);
                 // A skip stops typing at once; the full page is shown only on the last page, and
                 // the flag is reset for the next run.
                 if (InterruptCoroutine)

@@ -18,7 +18,7 @@ public class FullText : TextTemplate
         int length = fullText.text.Length;
         // Runs length + 1 steps so both the empty string and the whole text are shown, e.g. 0 to 5
         // characters for "Hello".
-        for (int credits = 0; credits <= length; credits++)
+        for (int shownChars = 0; shownChars <= length; shownChars++)
         {
             // Checked before each step so a skip ends typing and leaves the picture hidden.
             if (InterruptCoroutine)
@@ -31,7 +31,7 @@ public class FullText : TextTemplate
                 yield break;
             }
 
-            currentText = fullText.text.Substring(0, credits);
+            currentText = fullText.text.Substring(0, shownChars);
 
             if (text != null) text.text = currentText;
 
