@@ -298,18 +298,18 @@ public class AchievementsManager : Singleton<AchievementsManager>{
             if (!achievements[AchievementName.Archer_Master].IsUnlocked)
             {
                 // True until any tower is not an Archer; an empty tower list also keeps it true.
-                bool hasTeslaOrPoisonOrCannon = true;
+                bool onlyArchers = true;
                 TowerController[] towerControllers = TowerManager.Instance.GetComponentsInChildren<TowerController>();
                 for (int i = 0; i < towerControllers.Length; i++)
                 {
                     if (towerControllers[i].TowerType != TowerName.Arrow)
                     {
-                        hasTeslaOrPoisonOrCannon = false;
+                        onlyArchers = false;
                         break;
                     }
                 }
 
-                if (hasTeslaOrPoisonOrCannon)
+                if (onlyArchers)
                 {
                     RegisterEvent(AchievementName.Archer_Master);
                 }
