@@ -47,13 +47,13 @@ public class AchievementsManager : Singleton<AchievementsManager>{
             return;
         }
         ChangeValueOnUnlock(name);
-        ParseAchievement(name);
+        UnlockIfReached(name);
     }
 
     public void ChangeValueOnUnlock(AchievementName name){
         // Achievements needing more than one step are only registered once the caller has checked
         // the threshold, so the counter jumps straight to CountToUnlock. Single-step ones go from
-        // 0 to 1 and then meet the >= test in ParseAchievement.
+        // 0 to 1 and then meet the >= test in UnlockIfReached.
         if(achievements[name].CountToUnlock > 1){
             achievementsKeeper[name] = achievements[name].CountToUnlock;
 
@@ -63,7 +63,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
         }
     }
 
-    void ParseAchievement(AchievementName name){
+    void UnlockIfReached(AchievementName name){
         Achievement achievement = achievements[name];
         if(!achievement.IsUnlocked){
             if(name == AchievementName.brawler || name == AchievementName.warrior || name == AchievementName.champion){
@@ -513,7 +513,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
             sumLevels += LevelManager.difMedallions[(Difficulty)levels[i].Stars];
         }
 
-        // These have no IsUnlocked guard; ParseAchievement skips ones already unlocked.
+        // These have no IsUnlocked guard; UnlockIfReached skips ones already unlocked.
         if (sumLevels >= collector1Level){
             RegisterEvent(AchievementName.collector1);
         }
