@@ -506,7 +506,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
         int sumLevels = 0;
         LevelUser[] levels = GameManager.Instance.UserGame.ProgressCampain.Levels;
         byte progressCount = GameManager.Instance.UserGame.ProgressCampain.MaxLevelUnlocked;
-        for (int i = 0; i <(int) progressCount; i++)
+        for (int i = 0; i < progressCount; i++)
         {
             // Stars are cast to Difficulty to look up the medallion value per level, so star
             // counts must stay inside the Difficulty range.
