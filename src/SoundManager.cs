@@ -51,7 +51,7 @@ public class SoundManager : Singleton<SoundManager>
 	/// Index 5 of the tower pack. The method only returns the source and does not play it, so the
 	/// caller must call Play.
 	/// </summary>
-	public AudioSource PlayTowerConstructionSound()
+	public AudioSource GetTowerConstructionSound()
 	{
 		return this.towerAudio.Sounds [5];
 	}

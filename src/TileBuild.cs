@@ -74,7 +74,7 @@ public class TileBuild : MonoBehaviour
         TowerBuilt.SetActive(true);
         towerManager.SetColliderScale(tile.gameObject, true);
         ArenaSpecialItems.contorTenTowers++;
-        SoundManager.Instance.PlayTowerConstructionSound().Play();
+        SoundManager.Instance.GetTowerConstructionSound().Play();
 
         BuildPanel.SetActive(false);
         ModifyPanel.SetActive(true);
