@@ -27,7 +27,7 @@ public class OverrideTextBoxes : MonoBehaviour
         AmmoText.color = AmmoTextColor;
     }
 
-    public void Attack(float damage, float range, float speed, int ammo)
+    public void SetStats(float damage, float range, float speed, int ammo)
     {
         // Uses the current culture's default float format, so decimals may appear.
         RangeText.text = range.ToString() + " Range";
