@@ -209,13 +209,13 @@ public class AchievementsView : GenericViews {
             Image image = leftButtons[i];
             // Each tab's first child holds an Image that is shown when the tab is inactive and
             // hidden when it is active.
-            Image text = leftButtons[i].gameObject.transform.GetChild(0).GetComponent<Image>();
+            Image inactiveImage = leftButtons[i].gameObject.transform.GetChild(0).GetComponent<Image>();
             if (i == index) {
                 image.enabled = true;
-                text.enabled = false;
+                inactiveImage.enabled = false;
             } else {
                 image.enabled = false;
-                text.enabled = true;
+                inactiveImage.enabled = true;
             }
         }
     }
