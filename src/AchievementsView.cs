@@ -129,7 +129,7 @@ public class AchievementsView : GenericViews {
 
         for (int i = 0; i < size; i++)
         {
-            GameObject achievementGO = Instantiate(achivementPrefab) as GameObject;
+            GameObject achievementGO = Instantiate(achivementPrefab);
             achievementGO.transform.SetParent(containtScrollViewgameObj.transform, false);
             achievementGO.gameObject.SetActive(true);
             AchievementGUI achievementGUI = achievementGO.GetComponent<AchievementGUI>();
