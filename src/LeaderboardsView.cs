@@ -313,7 +313,7 @@ public class LeaderboardsView : Singleton<LeaderboardsView>
                 texts[t].text = string.Empty;   
             }
             texts[2].text = "Press Refresh to get top 10 users and your score.";
-            SetStartNumber(50, leaderboardLine);
+            SetStarImage(50, leaderboardLine);
         }
 
         for (int i = 0; i < leaderboardUsers[LeaderboardController.Instance.leaderboardType].Count; i++)
@@ -336,7 +336,7 @@ public class LeaderboardsView : Singleton<LeaderboardsView>
             if(texts.Length == 5)
             {
                 UpdateTexts(texts, i);
-                SetStartNumber(i, leaderboardLineUsers);
+                SetStarImage(i, leaderboardLineUsers);
             }
             
         }
@@ -360,7 +360,7 @@ public class LeaderboardsView : Singleton<LeaderboardsView>
     /// Index 0 to 2 shows gold, silver and bronze from starsImages[2..0]; other indices hide the
     /// star. Odd rows turn off the background so rows alternate.
     /// </summary>
-    private void SetStartNumber(int indexCurrent, GameObject prefabLeaderboardLine)
+    private void SetStarImage(int indexCurrent, GameObject prefabLeaderboardLine)
     {
         Image[] images = prefabLeaderboardLine.GetComponentsInChildren<Image>();
 
