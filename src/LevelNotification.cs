@@ -3,7 +3,7 @@ using UnityEngine.UI;
 [System.Serializable]
 public class LevelNotification : Notification {
 
-    int contorLevelNotification;
+    int levelNotificationCounter;
     /// <summary>
     /// One flag per CampaignLevel value, indexed by the enum's integer value. This assumes the
     /// values run from 0 with no gaps. It is kept in memory only.
