@@ -22,12 +22,9 @@ public class StoryTypeWriting
 
         Queue<IEnumerator> storyTextsQueue = new Queue<IEnumerator>(numberOfTexts);
 
-        IEnumerator[] itt = new IEnumerator[numberOfTexts];
-
         for (int i = 0; i < numberOfTexts; i++)
         {
-            itt[i] = textEventsAndTriggerStory[i].ExecuteText(text,i,typingSpeed);
-            storyTextsQueue.Enqueue(itt[i]);
+            storyTextsQueue.Enqueue(textEventsAndTriggerStory[i].ExecuteText(text,i,typingSpeed));
         }
         return storyTextsQueue;
     }
