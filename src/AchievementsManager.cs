@@ -47,13 +47,13 @@ public class AchievementsManager : Singleton<AchievementsManager>{
             return;
         }
         ChangeValueOnUnlock(name);
-        ParseAchievement(name);
+        UnlockIfReached(name);
     }
 
     public void ChangeValueOnUnlock(AchievementName name){
         // Achievements needing more than one step are only registered once the caller has checked
         // the threshold, so the counter jumps straight to CountToUnlock. Single-step ones go from
-        // 0 to 1 and then meet the >= test in ParseAchievement.
+        // 0 to 1 and then meet the >= test in UnlockIfReached.
         if(achievements[name].CountToUnlock > 1){
             achievementsKeeper[name] = achievements[name].CountToUnlock;
 
@@ -63,7 +63,7 @@ public class AchievementsManager : Singleton<AchievementsManager>{
         }
     }
 
-    void ParseAchievement(AchievementName name){
+    void UnlockIfReached(AchievementName name){
         Achievement achievement = achievements[name];
         if(!achievement.IsUnlocked){
             if(name == AchievementName.brawler || name == AchievementName.warrior || name == AchievementName.champion){
@@ -298,18 +298,18 @@ public class AchievementsManager : Singleton<AchievementsManager>{
             if (!achievements[AchievementName.Archer_Master].IsUnlocked)
             {
                 // True until any tower is not an Archer; an empty tower list also keeps it true.
-                bool hasTeslaOrPoisonOrCannon = true;
+                bool onlyArchers = true;
                 TowerController[] towerControllers = TowerManager.Instance.GetComponentsInChildren<TowerController>();
                 for (int i = 0; i < towerControllers.Length; i++)
                 {
                     if (towerControllers[i].TowerType != TowerName.Arrow)
                     {
-                        hasTeslaOrPoisonOrCannon = false;
+                        onlyArchers = false;
                         break;
                     }
                 }
 
-                if (hasTeslaOrPoisonOrCannon)
+                if (onlyArchers)
                 {
                     RegisterEvent(AchievementName.Archer_Master);
                 }
@@ -506,14 +506,14 @@ public class AchievementsManager : Singleton<AchievementsManager>{
         int sumLevels = 0;
         LevelUser[] levels = GameManager.Instance.UserGame.ProgressCampain.Levels;
         byte progressCount = GameManager.Instance.UserGame.ProgressCampain.MaxLevelUnlocked;
-        for (int i = 0; i <(int) progressCount; i++)
+        for (int i = 0; i < progressCount; i++)
         {
             // Stars are cast to Difficulty to look up the medallion value per level, so star
             // counts must stay inside the Difficulty range.
             sumLevels += LevelManager.difMedallions[(Difficulty)levels[i].Stars];
         }
 
-        // These have no IsUnlocked guard; ParseAchievement skips ones already unlocked.
+        // These have no IsUnlocked guard; UnlockIfReached skips ones already unlocked.
         if (sumLevels >= collector1Level){
             RegisterEvent(AchievementName.collector1);
         }

@@ -129,7 +129,7 @@ public class AchievementsView : GenericViews {
 
         for (int i = 0; i < size; i++)
         {
-            GameObject achievementGO = Instantiate(achivementPrefab) as GameObject;
+            GameObject achievementGO = Instantiate(achivementPrefab);
             achievementGO.transform.SetParent(containtScrollViewgameObj.transform, false);
             achievementGO.gameObject.SetActive(true);
             AchievementGUI achievementGUI = achievementGO.GetComponent<AchievementGUI>();
@@ -209,13 +209,13 @@ public class AchievementsView : GenericViews {
             Image image = leftButtons[i];
             // Each tab's first child holds an Image that is shown when the tab is inactive and
             // hidden when it is active.
-            Image text = leftButtons[i].gameObject.transform.GetChild(0).GetComponent<Image>();
+            Image inactiveImage = leftButtons[i].gameObject.transform.GetChild(0).GetComponent<Image>();
             if (i == index) {
                 image.enabled = true;
-                text.enabled = false;
+                inactiveImage.enabled = false;
             } else {
                 image.enabled = false;
-                text.enabled = true;
+                inactiveImage.enabled = true;
             }
         }
     }
