@@ -81,7 +81,7 @@ public class CampainSelectView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(0);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
         }
     }
 

@@ -88,7 +88,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(0);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
         }
         Singleton<GameManager>.Instance.UserGame.Save();
     }
@@ -101,7 +101,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(1);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
         }
     }
 
@@ -113,7 +113,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(2);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
         }
     }
 

@@ -203,13 +203,13 @@ public class LoreView : GenericViews {
 			case GameMode.CampaignMode:
 				// The index passed to Open follows the game mode: campaign 0, horde 1, arena 2.
 				// Any other mode opens nothing but still resets the toggle and chains.
-				GUIManager.CampaignMenuWindowViewController.Open(0);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
 				break;
 			case GameMode.HordeMode:
-				GUIManager.CampaignMenuWindowViewController.Open(1);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
 				break;
 			case GameMode.ArenaMode:
-				GUIManager.CampaignMenuWindowViewController.Open(2);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
 				break;
 			}
 			GUIManager.CampaignMenuWindowViewController.SetToggleToFalse();

@@ -57,7 +57,7 @@ public class LoseArenaView : GenericViews
     private void ToArenaView()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.CampaignMenuWindowViewController.Open(2);
+        GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
     }
 
     /// <summary>

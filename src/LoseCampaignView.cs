@@ -99,7 +99,7 @@ public class LoseCampaignView : GenericViews
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
         // Opens page 0, where the arena lose screen opens page 2.
-        GUIManager.CampaignMenuWindowViewController.Open(0);
+        GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
     }
 
     /// <summary>

@@ -50,7 +50,7 @@ public class SelectSpellsView : GenericViews
 
 		standardViewPrefab.SetActive (false);
 		// Always returns to campaign menu 0, whatever the current game mode.
-		GUIManager.CampaignMenuWindowViewController.Open (0);
+		GUIManager.CampaignMenuWindowViewController.Open ((int)CampaignViewsEnum.MapView);
         
     }
 	

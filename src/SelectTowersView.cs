@@ -55,7 +55,7 @@ public class SelectTowersView : GenericViews
 	{
 
 		standardViewPrefab.SetActive (false);
-		GUIManager.CampaignMenuWindowViewController.Open (0);
+		GUIManager.CampaignMenuWindowViewController.Open ((int)CampaignViewsEnum.MapView);
         
     }
 

@@ -84,10 +84,10 @@ public class ShopView : GenericViews
 		switch (Singleton<GameManager>.Instance.gameMode)
 		{
 			case GameMode.CampaignMode:
-				GUIManager.CampaignMenuWindowViewController.Open (0);
+				GUIManager.CampaignMenuWindowViewController.Open ((int)CampaignViewsEnum.MapView);
 				break;
 			case GameMode.HordeMode:
-				GUIManager.CampaignMenuWindowViewController.Open (1);
+				GUIManager.CampaignMenuWindowViewController.Open ((int)CampaignViewsEnum.MapHordeMode);
 				break;
 		}
 	}

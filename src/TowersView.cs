@@ -125,13 +125,13 @@ public class TowersView : GenericViews
 		switch (GameManager.Instance.gameMode) 
 		{
 		case(GameMode.CampaignMode):
-			GUIManager.CampaignMenuWindowViewController.Open(0);
+			GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
 			break;
 		case (GameMode.HordeMode):
-			GUIManager.CampaignMenuWindowViewController.Open(1);
+			GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
 			break;
 		case (GameMode.ArenaMode):
-			GUIManager.CampaignMenuWindowViewController.Open(2);
+			GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
 			break;
 		}
 	}

@@ -92,7 +92,7 @@ public class WinArenaView : GenericViews
 		// The level is torn down (its GameSpeeds restores the time scale) before the arena menu opens.
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.CampaignMenuWindowViewController.Open(2);
+		GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
 	}
 
 	void ToMainMenu()

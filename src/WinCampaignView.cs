@@ -93,7 +93,7 @@ public class WinCampaignView : GenericViews
 		// The level is torn down before the campaign map opens, view 0.
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.CampaignMenuWindowViewController.Open(0);
+		GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
 	}
 
 	void ToMainMenu()
