@@ -39,7 +39,7 @@ public class MainMenuView : GenericViews {
 	protected override void Awake()
 	{
 		playButton.onClick.AddListener(GoToPlayView);
-		loreButton.onClick.AddListener(GotoLoreView);
+		loreButton.onClick.AddListener(GoToAccountView);
 		optionButton.onClick.AddListener(GoOptionsView);
 		// The confirmation panel closes before the link request starts, so a second press cannot
 		// start another request.
@@ -92,14 +92,12 @@ public class MainMenuView : GenericViews {
 	}
 	
 	/// <summary>
-	/// Raises the go to lore view event.
+	/// Raises the go to account view event.
 	/// </summary>
-	private void GotoLoreView()
+	private void GoToAccountView()
 	{
 		ChangeTopBackground (false);
-		// Window index for MainMenuWindowViewController.Open: 1 options, 2 play, 3 lore; the lore
-		// view's back button uses 0 to return here.
-		GUIManager.MainMenuWindowViewController.Open(3);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.AccountView);
 	}
 	
 	/// <summary>
@@ -108,7 +106,7 @@ public class MainMenuView : GenericViews {
 	private void GoToPlayView()
 	{
 		ChangeTopBackground (false);
-		GUIManager.MainMenuWindowViewController.Open(2);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.GameModeView);
 	}
 	
 	/// <summary>
@@ -117,6 +115,6 @@ public class MainMenuView : GenericViews {
 	private void GoOptionsView()
 	{
 		ChangeTopBackground (false);
-		GUIManager.MainMenuWindowViewController.Open(1);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.OptionView);
 	}
 }
