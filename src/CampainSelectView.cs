@@ -58,7 +58,7 @@ public class CampainSelectView : GenericViews
 
     private void OnCloseButtonPressed()
     {
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");
@@ -91,6 +91,6 @@ public class CampainSelectView : GenericViews
 
     private void OnBackButtonPresses()
     {
-        GUIManager.MainMenuWindowViewController.Open(2);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.GameModeView);
     }
 }

@@ -94,7 +94,7 @@ public class GUIManager : MonoBehaviour
 	{
 		Singleton<GameManager>.Instance.LoggedIn = false;			
 		Singleton<GameManager>.Instance.SetUser(null,true);
-		MainMenuWindowViewController.Open(0);
+		MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 		Singleton<Net.CheckInternet>.Instance.PlayingOffline(forceOfflineMessage);
 	}
 

@@ -70,7 +70,7 @@ public class GameModeView : GenericViews
 
     private void ToBackButtonPressed()
     {
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");

@@ -216,7 +216,7 @@ public class LoreView : GenericViews {
 			GUIManager.CampaignMenuWindowViewController.ActivateChains(false);
 			return;
 		}
-		else GUIManager.MainMenuWindowViewController.Open(0);
+		else GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 	}
 
 

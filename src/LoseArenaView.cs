@@ -66,7 +66,7 @@ public class LoseArenaView : GenericViews
     private void ToMainMenu()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         // Switches the background back to its menu animation only when it is still in the parallax
         // state.
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))

@@ -108,7 +108,7 @@ public class LoseCampaignView : GenericViews
     private void ToMainMenu()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");

@@ -99,7 +99,7 @@ public class WinArenaView : GenericViews
 	{
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.MainMenuWindowViewController.Open(0);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 
 		//Main Menu cloud parallax 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))

@@ -100,7 +100,7 @@ public class WinCampaignView : GenericViews
 	{
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.MainMenuWindowViewController.Open(0);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 
 		//Main Menu cloud parallax 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
