@@ -67,6 +67,6 @@ public class DifficultyHordeModeView : GenericViews {
     }
 
     void GoToGameHordeModeView(){
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 }

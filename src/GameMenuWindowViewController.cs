@@ -114,8 +114,8 @@ public class GameMenuWindowViewController : GenericViewController {
 	private void OnOpenMenuView() {
 		// Skips reopening when the menu view is already shown, so the toggle firing again does not
 		// restart it.
-		if (GUIManager.GameMenuWindowViewController.curreViewID != 1) {
-			GUIManager.GameMenuWindowViewController.Open (1);
+		if (GUIManager.GameMenuWindowViewController.curreViewID != (int)GameViewsEnums.MenuGameView) {
+			GUIManager.GameMenuWindowViewController.Open ((int)GameViewsEnums.MenuGameView);
 		}
 	}
 

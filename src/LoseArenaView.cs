@@ -48,7 +48,7 @@ public class LoseArenaView : GenericViews
         // Resume before restarting so the new level does not start paused.
         Singleton<GameSpeeds>.Instance.GameMenuResumeGame();
         Singleton<GameManager>.Instance.RestartCurrentLevel();
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 
     /// <summary>

@@ -89,7 +89,7 @@ public class LoseCampaignView : GenericViews
     {
         Singleton<GameSpeeds>.Instance.GameMenuResumeGame();
         Singleton<GameManager>.Instance.RestartCurrentLevel();
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 
     /// <summary>

@@ -119,7 +119,7 @@ public class SelectArenaModeView : GenericViews
 		// enum order.
 		Singleton<GameManager>.Instance.SetArenaLevel((ArenaBundle)currentIndexArenaMission);
 		
-		GUIManager.GameMenuWindowViewController.Open(0);
+		GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
 	}
 	
 	void SelectArenaMission(byte indexMission)

@@ -84,7 +84,7 @@ public class WinArenaView : GenericViews
 
 		GameManager.Instance.RestartCurrentLevel();
 
-		GUIManager.GameMenuWindowViewController.Open(0);
+		GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
 	}
 
 	void ToArenaMenu()

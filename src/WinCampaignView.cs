@@ -85,7 +85,7 @@ public class WinCampaignView : GenericViews
 
 		GameManager.Instance.RestartCurrentLevel();
 
-		GUIManager.GameMenuWindowViewController.Open(0);
+		GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
 	}
 
 	void ToContinue()
