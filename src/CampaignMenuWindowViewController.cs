@@ -128,12 +128,12 @@ public class CampaignMenuWindowViewController : GenericViewController
 		if(value)
         {
             GUIManager.Instance.LeaderboardsView.gameObject.SetActive(false);
-			if(GUIManager.CampaignMenuWindowViewController.curreViewID != 4)
-				GUIManager.CampaignMenuWindowViewController.Open(4);
+			if(GUIManager.CampaignMenuWindowViewController.curreViewID != (int)CampaignMenuWindows.Orcopedia)
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignMenuWindows.Orcopedia);
 		}
 		else
 		{
-			if(GUIManager.CampaignMenuWindowViewController.curreViewID == 4 && !IsToggleOn())
+			if(GUIManager.CampaignMenuWindowViewController.curreViewID == (int)CampaignMenuWindows.Orcopedia && !IsToggleOn())
 			{
 				CampaignViewsEnum campaignMenuCurrent = GetMap();
 				GUIManager.CampaignMenuWindowViewController.Open((int)campaignMenuCurrent);
@@ -183,8 +183,8 @@ public class CampaignMenuWindowViewController : GenericViewController
 		// so that second call returns here too.
 		if(!Singleton<Net.Net>.Instance.HasInternet)
 		{
-			var code = Messages.errorMessages[EnumType.ErrorMessages.NotInternet];
-			Singleton<NotificationController>.Instance.MessageNotification(code, string.Empty);
+			var message = Messages.errorMessages[EnumType.ErrorMessages.NotInternet];
+			Singleton<NotificationController>.Instance.MessageNotification(message, string.Empty);
 			leaderboardsViewToggle.isOn = false;
 			return;
 		}
