@@ -103,7 +103,7 @@ public class MapView : GenericViews {
             byte level = levels[i].Level;
             byte stars = levels[i].Stars;
 
-            GameObject button = (GameObject)Instantiate(mapButtonPrefab);
+            GameObject button = Instantiate(mapButtonPrefab);
             button.transform.SetParent(levelPositionGO[i].transform, false);
 
             button.GetComponentInChildren<Text>().text = level.ToString();
@@ -145,7 +145,7 @@ public class MapView : GenericViews {
 
         if (Singleton<Net.Net>.Instance.HasInternet) {
 
-            refPoolObj = (GameObject)Instantiate(PoolObj);
+            refPoolObj = Instantiate(PoolObj);
             // The pool button goes on the last level position.
             refPoolObj.transform.SetParent(levelPositionGO[levelPositionGO.Length - 1].transform, false);
 
@@ -176,7 +176,7 @@ public class MapView : GenericViews {
             
             Button levelButtonTouch = mapButtonsPrefabs[i].GetComponent<Button>();
 
-            levelButtonTouch.onClick.AddListener(() => OnButtonLevelPressed((int)levelIndex));
+            levelButtonTouch.onClick.AddListener(() => OnButtonLevelPressed(levelIndex));
         }
     }
 
