@@ -44,7 +44,7 @@ public class SpellPrefab : MonoBehaviour {
 		SpellInfoObject.SetActive(true);
 
 		// Appends the rank, for example "Fireball II" when Rank is 2.
-		Title.text = NameText + " " + GetRankWithRomanLetters(); ;
+		Title.text = NameText + " " + GetRankWithRomanLetters();
 	}
 
 	protected string GetRankWithRomanLetters()
@@ -87,7 +87,7 @@ public class SpellPrefab : MonoBehaviour {
 		Cost cost = SpellView.Cost.Spells[(int)Name];
 		// levels is indexed by the current rank, so at rank r it holds the cost to reach r+1; the
 		// max rank costs 0.
-		int mycost = this.Spell.Rank < maxRank ? mycost = cost.levels[this.Spell.Rank] : 0;
+		int mycost = this.Spell.Rank < maxRank ? cost.levels[this.Spell.Rank] : 0;
 		
 		int medallions = Singleton<GameManager>.Instance.UserGame.Medallions;
 
@@ -162,7 +162,7 @@ public class SpellPrefab : MonoBehaviour {
 		Singleton<AchievementsManager>.Instance.RegisterEvent(AchievementName.apprentice);
 
 		ActivateSpellUpgrade(false);
-		Title.text = NameText + " " + GetRankWithRomanLetters(); ;
+		Title.text = NameText + " " + GetRankWithRomanLetters();
 	}
 	
 	void AddListener()
@@ -204,7 +204,7 @@ public class SpellPrefab : MonoBehaviour {
 		
 		int maxRank = Enum.GetNames(typeof(SpellRank)).Length - 1;
 		Cost cost = SpellView.Cost.Spells[(int)Name];
-		int mycost = this.Spell.Rank < maxRank ? mycost = cost.levels[this.Spell.Rank] : 0;
+		int mycost = this.Spell.Rank < maxRank ? cost.levels[this.Spell.Rank] : 0;
 		
 		
 		int medallions = Singleton<GameManager>.Instance.UserGame.Medallions;
