@@ -62,10 +62,10 @@ public class TowersView : GenericViews
 	void ActivateNextPreviousButtons()
 	{
 		// This is the highest enum index, not the count, so Index never passes the last tower.
-		int EnumLength = System.Enum.GetNames(typeof(TowerName)).Length - 1;
+		int maxTowerIndex = System.Enum.GetNames(typeof(TowerName)).Length - 1;
 		int NextIndex = System.Convert.ToInt32(CurrentTower) + 1;
 
-		int Index = Mathf.Clamp(NextIndex, 0, EnumLength);
+		int Index = Mathf.Clamp(NextIndex, 0, maxTowerIndex);
 
 		var Towers = GameManager.Instance.UserGame.ProgressCampain.Towers;
 		var tower = Towers[Index];
