@@ -68,8 +68,8 @@ public class TowerViewPrefab : MonoBehaviour
 
 	void TowerViewRef()
 	{
-		CampaignMenuWindowViewController towerController = GUIManager.CampaignMenuWindowViewController;
-		var gameObj = towerController.views[towerController.curreViewID].gameObject;
+		CampaignMenuWindowViewController viewController = GUIManager.CampaignMenuWindowViewController;
+		var gameObj = viewController.views[viewController.curreViewID].gameObject;
 		this.TowerView = gameObj.GetComponent<TowersView>();
 	}
 
