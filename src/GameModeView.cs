@@ -133,7 +133,7 @@ public class GameModeView : GenericViews
             campaignToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.CampaignMode;
 
         if (continueButton != null)
@@ -155,7 +155,7 @@ public class GameModeView : GenericViews
             hordeModeToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.HordeMode;
 
         if (continueButton != null)
@@ -177,7 +177,7 @@ public class GameModeView : GenericViews
             arenaToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.ArenaMode;
 
         if (continueButton != null)
@@ -188,7 +188,7 @@ public class GameModeView : GenericViews
         }
     }
 
-    private void SetPlayToogleInteractible(bool value)
+    private void SetContinueButtonInteractable(bool value)
     {
         continueButton.interactable = value;
         continueButton.gameObject.SetActive(value);
