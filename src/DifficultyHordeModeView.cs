@@ -55,18 +55,18 @@ public class DifficultyHordeModeView : GenericViews {
         switch (Singleton<GameManager>.Instance.gameMode)
         {
             case GameMode.CampaignMode:
-            GUIManager.CampaignMenuWindowViewController.Open(0);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
             break;
             case GameMode.HordeMode:
-            GUIManager.CampaignMenuWindowViewController.Open(1);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
             break;
             case GameMode.ArenaMode:
-            GUIManager.CampaignMenuWindowViewController.Open(2);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
             break;
         }        
     }
 
     void GoToGameHordeModeView(){
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 }

@@ -70,7 +70,7 @@ public class GameModeView : GenericViews
 
     private void ToBackButtonPressed()
     {
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");
@@ -88,7 +88,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(0);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
         }
         Singleton<GameManager>.Instance.UserGame.Save();
     }
@@ -101,7 +101,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(1);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
         }
     }
 
@@ -113,7 +113,7 @@ public class GameModeView : GenericViews
         }
         else
         {
-            GUIManager.CampaignMenuWindowViewController.Open(2);
+            GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
         }
     }
 
@@ -133,7 +133,7 @@ public class GameModeView : GenericViews
             campaignToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.CampaignMode;
 
         if (continueButton != null)
@@ -155,7 +155,7 @@ public class GameModeView : GenericViews
             hordeModeToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.HordeMode;
 
         if (continueButton != null)
@@ -177,7 +177,7 @@ public class GameModeView : GenericViews
             arenaToggle.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
-        SetPlayToogleInteractible(value);
+        SetContinueButtonInteractable(value);
         Singleton<GameManager>.Instance.gameMode = GameMode.ArenaMode;
 
         if (continueButton != null)
@@ -188,7 +188,7 @@ public class GameModeView : GenericViews
         }
     }
 
-    private void SetPlayToogleInteractible(bool value)
+    private void SetContinueButtonInteractable(bool value)
     {
         continueButton.interactable = value;
         continueButton.gameObject.SetActive(value);

@@ -203,20 +203,20 @@ public class LoreView : GenericViews {
 			case GameMode.CampaignMode:
 				// The index passed to Open follows the game mode: campaign 0, horde 1, arena 2.
 				// Any other mode opens nothing but still resets the toggle and chains.
-				GUIManager.CampaignMenuWindowViewController.Open(0);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
 				break;
 			case GameMode.HordeMode:
-				GUIManager.CampaignMenuWindowViewController.Open(1);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapHordeMode);
 				break;
 			case GameMode.ArenaMode:
-				GUIManager.CampaignMenuWindowViewController.Open(2);
+				GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
 				break;
 			}
 			GUIManager.CampaignMenuWindowViewController.SetToggleToFalse();
 			GUIManager.CampaignMenuWindowViewController.ActivateChains(false);
 			return;
 		}
-		else GUIManager.MainMenuWindowViewController.Open(0);
+		else GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 	}
 
 

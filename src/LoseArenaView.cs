@@ -48,7 +48,7 @@ public class LoseArenaView : GenericViews
         // Resume before restarting so the new level does not start paused.
         Singleton<GameSpeeds>.Instance.GameMenuResumeGame();
         Singleton<GameManager>.Instance.RestartCurrentLevel();
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ public class LoseArenaView : GenericViews
     private void ToArenaView()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.CampaignMenuWindowViewController.Open(2);
+        GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class LoseArenaView : GenericViews
     private void ToMainMenu()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         // Switches the background back to its menu animation only when it is still in the parallax
         // state.
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))

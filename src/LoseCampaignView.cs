@@ -89,7 +89,7 @@ public class LoseCampaignView : GenericViews
     {
         Singleton<GameSpeeds>.Instance.GameMenuResumeGame();
         Singleton<GameManager>.Instance.RestartCurrentLevel();
-        GUIManager.GameMenuWindowViewController.Open(0);
+        GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
     }
 
     /// <summary>
@@ -99,7 +99,7 @@ public class LoseCampaignView : GenericViews
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
         // Opens page 0, where the arena lose screen opens page 2.
-        GUIManager.CampaignMenuWindowViewController.Open(0);
+        GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ public class LoseCampaignView : GenericViews
     private void ToMainMenu()
     {
         Singleton<GameManager>.Instance.DestroyCurrentLevel();
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");

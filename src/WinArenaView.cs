@@ -84,7 +84,7 @@ public class WinArenaView : GenericViews
 
 		GameManager.Instance.RestartCurrentLevel();
 
-		GUIManager.GameMenuWindowViewController.Open(0);
+		GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
 	}
 
 	void ToArenaMenu()
@@ -92,14 +92,14 @@ public class WinArenaView : GenericViews
 		// The level is torn down (its GameSpeeds restores the time scale) before the arena menu opens.
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.CampaignMenuWindowViewController.Open(2);
+		GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapArenaView);
 	}
 
 	void ToMainMenu()
 	{
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.MainMenuWindowViewController.Open(0);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 
 		//Main Menu cloud parallax 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))

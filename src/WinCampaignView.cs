@@ -85,7 +85,7 @@ public class WinCampaignView : GenericViews
 
 		GameManager.Instance.RestartCurrentLevel();
 
-		GUIManager.GameMenuWindowViewController.Open(0);
+		GUIManager.GameMenuWindowViewController.Open((int)GameViewsEnums.GameView);
 	}
 
 	void ToContinue()
@@ -93,14 +93,14 @@ public class WinCampaignView : GenericViews
 		// The level is torn down before the campaign map opens, view 0.
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.CampaignMenuWindowViewController.Open(0);
+		GUIManager.CampaignMenuWindowViewController.Open((int)CampaignViewsEnum.MapView);
 	}
 
 	void ToMainMenu()
 	{
 		GameManager.Instance.DestroyCurrentLevel();
 
-		GUIManager.MainMenuWindowViewController.Open(0);
+		GUIManager.MainMenuWindowViewController.Open((int)MainMenuViewsEnum.MainMenuView);
 
 		//Main Menu cloud parallax 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
