@@ -223,7 +223,7 @@ public class AccountView : GenericViews
     private void ToClosePressed()
     {
         standardViewPrefab.SetActive(false);
-        GUIManager.MainMenuWindowViewController.Open(0);
+        GUIManager.MainMenuWindowViewController.Open((int) MainMenuScreenIndex.MainMenuView);
         if (anim.GetCurrentAnimatorStateInfo(0).IsName("parallax"))
         {
             anim.Play("ParallaxBackground");
@@ -284,7 +284,7 @@ public class AccountView : GenericViews
         }
         else
         {
-            GUIManager.StartWindowViewController.Open(0);
+            GUIManager.StartWindowViewController.Open((int)StartViewsEnum.LogInView);
             GUIManager.StartWindowViewController.Anim.Play(LogInViewAnimation);
         }
     }

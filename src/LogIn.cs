@@ -173,12 +173,12 @@ public class LogIn : GenericViews
 
     private void OnSignupButtonPressed()
     {
-        GUIManager.StartWindowViewController.Open(1);
+        GUIManager.StartWindowViewController.Open((int)StartViewsEnum.RegistrationPanelView);
     }
 
     private void OnResetButtonPressed()
     {
-        GUIManager.StartWindowViewController.Open(2);
+        GUIManager.StartWindowViewController.Open((int)StartViewsEnum.ResetPasswordView);
     }
 
     protected override void Autologin()

@@ -51,7 +51,7 @@ using UnityEngine.UI;
 
         private void OnOnlineButtonPressed()
         {
-            GUIManager.StartWindowViewController.Open(0);
+            GUIManager.StartWindowViewController.Open((int)StartViewsEnum.LogInView);
             
         }
 

@@ -50,7 +50,7 @@ public class MainThreads : Singleton<MainThreads>
 
         if (Net.Net.Instance.HasInternet)
         {
-            GUIManager.MainMenuWindowViewController.Open(0);
+            GUIManager.MainMenuWindowViewController.Open((int) MainMenuScreenIndex.MainMenuView);
         }
         else
         {

@@ -47,7 +47,7 @@ public class PolicyNotification : Notification
             GUIManager.Instance.GoToOfflineMode(true);
         else
         {
-            GUIManager.StartWindowViewController.Open(0);
+            GUIManager.StartWindowViewController.Open((int)StartViewsEnum.LogInView);
             GUIManager.StartWindowViewController.Anim.Play("LogInViewAnimation");
         }
     }

@@ -138,7 +138,7 @@ using System.Text.RegularExpressions;
 
         private void OnLoginButtonPressed()
         {
-            GUIManager.StartWindowViewController.Open(0);
+            GUIManager.StartWindowViewController.Open((int)StartViewsEnum.LogInView);
             logInButton.gameObject.SetActive(false);
         }
 

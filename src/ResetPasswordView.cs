@@ -54,6 +54,6 @@ public class ResetPasswordView : GenericViews
 
     private void OnLoginButtonPressed()
     {
-        GUIManager.StartWindowViewController.Open(0);
+        GUIManager.StartWindowViewController.Open((int)StartViewsEnum.LogInView);
     }
 }
