@@ -13,7 +13,7 @@ public class Controller9GAG : Singleton< Controller9GAG >
 	public void DestroyPotato()
 	{
         // Saved right away, so the unlock survives even if the level is left at once.
-        GameManager.Instance.UserGame.AchievementsUser.Achievements[21].IsUnlocked = true;
+        GameManager.Instance.UserGame.AchievementsUser.Achievements[(int)AchievementName.gag9].IsUnlocked = true;
 		PotatoObj.SetActive(false);
 		DeathPotatoObj.SetActive(true);
 		GameManager.Instance.UserGame.Save();
@@ -23,7 +23,7 @@ public class Controller9GAG : Singleton< Controller9GAG >
 	void Start () 
 	{
         List<AchievementUser> Achievements = GameManager.Instance.UserGame.AchievementsUser.Achievements;
-        // Older saves may lack the newest achievement, so one entry is appended and index 21 then
+        // Older saves may lack the newest achievement, so one entry is appended and gag9's index then
         // exists.
         if (Achievements.Count < System.Enum.GetNames(typeof(AchievementName)).Length)
         {
@@ -34,7 +34,7 @@ public class Controller9GAG : Singleton< Controller9GAG >
         }
         // Once the achievement is unlocked, this object removes itself and the target never shows
         // again.
-        if (Achievements[21].IsUnlocked)
+        if (Achievements[(int)AchievementName.gag9].IsUnlocked)
         {
             Destroy(gameObject);
             return;

@@ -73,7 +73,7 @@ public class MainThreads : Singleton<MainThreads>
         if (Net.Net.Instance.IsFBLogin)
         {
             Net.Net.Instance.SaveFBToken();
-            GameManager.Instance.UserGame.AchievementsUser.Achievements[0].IsUnlocked = true;
+            GameManager.Instance.UserGame.AchievementsUser.Achievements[(int)AchievementName.social].IsUnlocked = true;
 
         }
         Net.Net.Instance.ResetResponses();
