@@ -255,8 +255,7 @@ public class GameManager : Singleton<GameManager>
         Net.Net.Instance.GetOnlineCampaignLevel(currentCampaignLevel);
         yield return new WaitUntil(() =>
         {
-            bool condition = true;
-            return Net.Net.Instance.IsCompleted == condition;
+            return Net.Net.Instance.IsCompleted;
         });
         if (Net.Net.Instance.IsErrorGettingBalacing)
         {
@@ -289,8 +288,7 @@ public class GameManager : Singleton<GameManager>
         Net.Net.Instance.GetOnlineHordeLevel();
         yield return new WaitUntil(() =>
         {
-            bool condition = true;
-            return Net.Net.Instance.IsCompleted == condition;
+            return Net.Net.Instance.IsCompleted;
         });
         if (Net.Net.Instance.IsErrorGettingBalacing)
         {
@@ -323,8 +321,7 @@ public class GameManager : Singleton<GameManager>
         Net.Net.Instance.GetOnlineArenaLevel(CurrentArenaLevel);
         yield return new WaitUntil(() =>
         {
-            bool condition = true;
-            return Net.Net.Instance.IsCompleted == condition;
+            return Net.Net.Instance.IsCompleted;
         });
         if (Net.Net.Instance.IsErrorGettingBalacing)
         {
@@ -342,8 +339,7 @@ public class GameManager : Singleton<GameManager>
 
     private void SelectLevel(ArenaBundle arena)
     {
-        CampaignLevel campaignTempValue = CampaignLevel.None;
-        ChangeLevelSelected(campaign: campaignTempValue, arena: arena);
+        ChangeLevelSelected(campaign: CampaignLevel.None, arena: arena);
     }
 
     private void ChangeLevelSelected(CampaignLevel campaign = CampaignLevel.None, ArenaBundle arena = ArenaBundle.None)
@@ -382,8 +378,7 @@ public class GameManager : Singleton<GameManager>
         StartCoroutine(Net.Net.Instance.GetOnlineGameValues());
         yield return new WaitUntil(() =>
         {
-            bool condition = true;
-            return Net.Net.Instance.IsCompleted == condition;
+            return Net.Net.Instance.IsCompleted;
         });
         LoadingController.Instance.IsLoading(createLoading: false, activate: true);
     }
@@ -409,8 +404,7 @@ public class GameManager : Singleton<GameManager>
         Net.Net.Instance.GetYoutubeLinksValue();
         yield return new WaitUntil(() =>
         {
-            bool condition = true;
-            return Net.Net.Instance.IsCompleted == condition;
+            return Net.Net.Instance.IsCompleted;
         });
         LoadingController.Instance.IsLoading(createLoading: false, activate: true);
         Net.Net.Instance.ResetResponses();

@@ -61,8 +61,7 @@ public class LogIn : GenericViews
         // Waits for the request to finish; if IsCompleted never turns true the overlay stays up.
         yield return new WaitUntil(() =>
         {
-            bool value = true;
-            return Net.Net.Instance.IsCompleted == value;
+            return Net.Net.Instance.IsCompleted;
         });
         SetOnlineButton();
     }

@@ -62,8 +62,7 @@ using UnityEngine.UI;
             Net.Net.Instance.GetVersion();
             yield return new WaitUntil(() =>
             {
-                bool value = true;
-                return Net.Net.Instance.IsCompleted == value;
+                return Net.Net.Instance.IsCompleted;
             });
             LoadingController.Instance.IsLoading(false, true);
             Net.Net.Instance.ResetResponses();

@@ -63,8 +63,7 @@ public class UserGame {
 
     public void UpdateDatabase(string id) {
         ParseUser currentUser = ParseUser.CurrentUser;
-        string ids = id;
-        currentUser["invitedIDs"] = ids;
+        currentUser["invitedIDs"] = id;
         Save();
     }
 

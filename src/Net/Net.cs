@@ -445,8 +445,7 @@ namespace Net
             GetEnemiesValue();
             yield return new WaitUntil(() =>
             {
-                var condition = true;
-                return IsEnemiesCompleted == condition;
+                return IsEnemiesCompleted;
             });
 
             if (IsErrorGettingBalacing)
@@ -455,8 +454,7 @@ namespace Net
             GetTowersValue();
             yield return new WaitUntil(() =>
             {
-                var condition = true;
-                return IsTowersCompleted == condition;
+                return IsTowersCompleted;
             });
             if (IsErrorGettingBalacing)
                 GameManager.Instance.TowersValueDefault();
@@ -464,8 +462,7 @@ namespace Net
             GetSpellsValue();
             yield return new WaitUntil(() =>
             {
-                var condition = true;
-                return IsSpellsCompleted == condition;
+                return IsSpellsCompleted;
             });
             if (IsErrorGettingBalacing)
                 GameManager.Instance.SpellsValueDefault();
@@ -473,15 +470,13 @@ namespace Net
             GetSocialValue();
             yield return new WaitUntil(() =>
             {
-                var condition = true;
-                return IsSocialCompleted == condition;
+                return IsSocialCompleted;
             });
 
             GetYoutubeLinksValue();
             yield return new WaitUntil(() =>
             {
-                var condition = true;
-                return IsYoutubeUrlsCompleted == condition;
+                return IsYoutubeUrlsCompleted;
             });
             
             if (IsErrorGettingBalacing)
