@@ -55,8 +55,8 @@ public class FacebookController : Singleton<FacebookController> {
                     InvitedFriends++;
                 }else
                 {
-                    databaseIds = databaseIds + holder.ToString() + "\n";
-                    GameManager.Instance.UserGame.UpdateDatabase(databaseIds.ToString());
+                    databaseIds = databaseIds + holder + "\n";
+                    GameManager.Instance.UserGame.UpdateDatabase(databaseIds);
                     UninvitedFriends++;
                 }
             }

@@ -86,7 +86,7 @@ public class FacebookLink : MonoBehaviour
 			else
 			{
 				duplicateUserFound = true;
-				facebookUser = t.Result as ParseUser;
+				facebookUser = t.Result;
 			}
 		});
 
@@ -96,7 +96,7 @@ public class FacebookLink : MonoBehaviour
 
 		if (duplicateUserFound)
 		{
-			string facebookDecrypted = SecurityNew.DecryptText((string)facebookUser.Get<string>("usergame"));
+			string facebookDecrypted = SecurityNew.DecryptText(facebookUser.Get<string>("usergame"));
 			UserGame facebookUsergame = JsonUtility.FromJson<UserGame>(facebookDecrypted);
 
 			currentUser["invitedIDs"] = currentUser.Get<string>("invitedIDs") + facebookUser.Get<string>("invitedIDs");

@@ -119,7 +119,7 @@ public static class ParseErrorHandler {
 	/// holds. At most one flag is true because the code sets compared against do not overlap.
 	/// </summary>
 	private static void HandleError (ParseException.ErrorCode code, out bool errorInvalidSession, out bool errorServerResponse) {
-		errorInvalidSession = code == ParseException.ErrorCode.InvalidSessionToken ? true : false;
-		errorServerResponse = code == ParseException.ErrorCode.InternalServerError || code == ParseException.ErrorCode.OtherCause ? true : false;
+		errorInvalidSession = code == ParseException.ErrorCode.InvalidSessionToken;
+		errorServerResponse = code == ParseException.ErrorCode.InternalServerError || code == ParseException.ErrorCode.OtherCause;
 	}
 }
