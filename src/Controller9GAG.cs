@@ -51,14 +51,14 @@ public class Controller9GAG : Singleton< Controller9GAG >
 
 		// The appear timer counts down first; only after it runs out does the disappear timer
 		// start, and the target hides once that timer runs out too.
-		if(TimeRemaining(ref TimeToAppear)) 
+		if(TimeIsUp(ref TimeToAppear)) 
 		{
-			bool isOver = TimeRemaining(ref TimeToDissapear);
+			bool isOver = TimeIsUp(ref TimeToDissapear);
 			PotatoObj.SetActive(!isOver);
 		}
 	}
 
-	bool TimeRemaining(ref float time)
+	bool TimeIsUp(ref float time)
 	{
 		// The field itself counts down, so the inspector values are used up during play.
 		time = time - Time.deltaTime;

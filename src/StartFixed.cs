@@ -11,11 +11,11 @@ public class StartFixed : MonoBehaviour
 
     public void OnEnable()
     {
-        StartCoroutine("SetToZero");
+        StartCoroutine("SetToOne");
     }
 
 
-    public IEnumerator SetToZero()
+    public IEnumerator SetToOne()
     {
         // The short delay lets layout finish; a value set in the same frame can be overwritten.
         yield return new WaitForSeconds(0.1f);

@@ -20,7 +20,7 @@ namespace Net
             {
                 checkInternetRunning = true;
                 internetLost = false;
-                InvokeRepeating("HasInternet", internetVerificationTimer, internetVerificationTimer);
+                InvokeRepeating("VerifyInternet", internetVerificationTimer, internetVerificationTimer);
             }
         }
         public void StopVerifyingInternet()
@@ -28,12 +28,12 @@ namespace Net
             if (checkInternetRunning)
             {
                 checkInternetRunning = false;
-                CancelInvoke("HasInternet");
+                CancelInvoke("VerifyInternet");
             }
         }
         public void PingVerifyInternet()
         {
-            HasInternet();
+            VerifyInternet();
         }
 
         public void PlayingOffline(bool forceShowMessage = false)
@@ -45,7 +45,7 @@ namespace Net
             }
         }
 
-        private void HasInternet()
+        private void VerifyInternet()
         {
             bool isConnected = (Application.internetReachability != NetworkReachability.NotReachable);
             // internetLost holds the last reported state, so a message appears only when the state
