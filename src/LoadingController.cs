@@ -8,7 +8,7 @@ public class LoadingController : Singleton<LoadingController>
     public GameObject loadingController;
 	public GameObject imageBlack;
 	public GameObject imageMap;
-	private bool localCanvas = false;
+	private bool canvasesRecorded = false;
 	private List<Canvas> canvases = new List<Canvas>();
 	
 	/// <summary>
@@ -37,10 +37,10 @@ public class LoadingController : Singleton<LoadingController>
 	/// </summary>
 	private void SetCanvasOnOff(GameMenuWindowViewController gameWindow,bool setOn )
 	{
-        if(!localCanvas)
+        if(!canvasesRecorded)
         {
             LoseHordeView loseView = FindObjectOfType<LoseHordeView>();
-            // While the lose view is showing, nothing is recorded and localCanvas stays false.
+            // While the lose view is showing, nothing is recorded and canvasesRecorded stays false.
             if(loseView != null && loseView.isActiveAndEnabled)
             {
                 return;
@@ -51,7 +51,7 @@ public class LoadingController : Singleton<LoadingController>
                 canvs[i].enabled = setOn;
                 canvases.Add(canvs[i]);
             }
-            localCanvas = true;
+            canvasesRecorded = true;
         }
         else
         {
@@ -62,11 +62,11 @@ public class LoadingController : Singleton<LoadingController>
                     canvases[i].enabled = setOn;
                 }
                 canvases.Clear();
-                localCanvas = false;
+                canvasesRecorded = false;
             }
             catch (Exception )
             {
-                // On failure the list is cleared but localCanvas stays true, so the next call
+                // On failure the list is cleared but canvasesRecorded stays true, so the next call
                 // takes the restore branch with an empty list.
                 canvases.Clear();
             }
