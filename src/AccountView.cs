@@ -259,18 +259,18 @@ public class AccountView : GenericViews
         Singleton<Net.Net>.Instance.DeleteUserCredentials();
 
         //Clean Leaderboards
-        var _ld = GUIManager.Instance.GetComponentInChildren<LeaderboardsView>(true).transform;
-        for (int i = 0; i < _ld.childCount; i++)
+        var leaderboards = GUIManager.Instance.GetComponentInChildren<LeaderboardsView>(true).transform;
+        for (int i = 0; i < leaderboards.childCount; i++)
         {
-            _ld.GetChild(i).gameObject.SetActive(false);
+            leaderboards.GetChild(i).gameObject.SetActive(false);
         }
-        _ld.gameObject.SetActive(true);
+        leaderboards.gameObject.SetActive(true);
         Singleton<LeaderboardsView>.Instance.UserLogoutCleanUp();
-        _ld.gameObject.SetActive(false);
+        leaderboards.gameObject.SetActive(false);
 
-        for (int i = 0; i < _ld.childCount; i++)
+        for (int i = 0; i < leaderboards.childCount; i++)
         {
-            _ld.GetChild(i).gameObject.SetActive(true);
+            leaderboards.GetChild(i).gameObject.SetActive(true);
         }
 
         Singleton<GameManager>.Instance.LogOutUser();

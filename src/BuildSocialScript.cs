@@ -11,11 +11,11 @@ public class BuildSocialScript : MonoBehaviour
 				string json = JsonUtility.ToJson (mySpells);
 		    
 				string path = 	Application.dataPath + "/Resources/JSON/Social/";
-				string fileSpell = "ravens";
+				string fileName = "ravens";
 		
 				// Overwrites the same file on every call; the field name aside, this writes social
 				// points, not spells.
-				File.WriteAllText (path + fileSpell + ".json", json);
+				File.WriteAllText (path + fileName + ".json", json);
 					
 		
 		}

@@ -11,11 +11,11 @@ public class BuildYoutubeUrlsScript : MonoBehaviour
 		string json = JsonUtility.ToJson (myUrls);
 	    
 		string path = 	Application.dataPath + "/Resources/JSON/Social/";
-		string fileSpell = "youtubeUrls";
+		string fileName = "youtubeUrls";
 	
 		// The file sits beside the social rewards, under the same Resources folder, and is
 		// replaced whole on each call.
-		File.WriteAllText (path + fileSpell + ".json", json);
+		File.WriteAllText (path + fileName + ".json", json);
 				
 	
 	}

@@ -42,20 +42,20 @@ public class FacebookController : Singleton<FacebookController> {
         {
             var dict = JSON.Parse(result.RawResult);
             // The "to" field holds a comma-separated list of recipient ids.
-            string[] tempTo = dict["to"].Value.Split(',');
-           foreach(string holder in tempTo)
+            string[] recipientIds = dict["to"].Value.Split(',');
+           foreach(string friendId in recipientIds)
             {
-                Debug.Log("This is the current firend : " + holder);
+                Debug.Log("This is the current firend : " + friendId);
                 // Reloads the stored id list on every pass, so ids appended earlier in this loop
                 // are included in the check.
                 GameManager.Instance.UserGame.SetThisStringToDataBaseIds(ref databaseIds);
                 // The stored ids are one a line, so a whole line must match.
-                if(Array.IndexOf(databaseIds.Split('\n'), holder) >= 0)
+                if(Array.IndexOf(databaseIds.Split('\n'), friendId) >= 0)
                 {
                     InvitedFriends++;
                 }else
                 {
-                    databaseIds = databaseIds + holder + "\n";
+                    databaseIds = databaseIds + friendId + "\n";
                     GameManager.Instance.UserGame.UpdateDatabase(databaseIds);
                     UninvitedFriends++;
                 }

@@ -196,8 +196,8 @@ public class GameManager : Singleton<GameManager>
 
     public void YoutubeUrlsDefault()
     {
-        var tempLevelJson = Resources.Load<TextAsset>("JSON/Social/youtubeUrls");
-        YoutubeUrls = JsonUtility.FromJson<YoutubeUrlAddresses>(tempLevelJson.text);
+        var tempUrlsJson = Resources.Load<TextAsset>("JSON/Social/youtubeUrls");
+        YoutubeUrls = JsonUtility.FromJson<YoutubeUrlAddresses>(tempUrlsJson.text);
     }
 
     public string GetYoutubeLevelUrl()
@@ -228,8 +228,8 @@ public class GameManager : Singleton<GameManager>
     }
     public void ArenaSkillsValueDefault()
     {
-        var tempSpellsJson = Resources.Load<TextAsset>("JSON/Arena/arenaSkills");
-        currentArenaSkills = JsonUtility.FromJson<ArenaSkills>(tempSpellsJson.text);
+        var tempSkillsJson = Resources.Load<TextAsset>("JSON/Arena/arenaSkills");
+        currentArenaSkills = JsonUtility.FromJson<ArenaSkills>(tempSkillsJson.text);
     }
 
     #endregion DEFAULT

@@ -240,7 +240,7 @@ public class LoginSignupController : Singleton<LoginSignupController>
         yearDropDown.ClearOptions();
         var minYear = 1900;
         var maxYear = DateTime.Now.Year;
-        var CurrentYear = 1994;
+        var defaultYear = 1994;
 
         var temp = new List<string>();
         for (int i = minYear; i <= maxYear; i++)
@@ -248,7 +248,7 @@ public class LoginSignupController : Singleton<LoginSignupController>
             temp.Add(i.ToString());
         }
         yearDropDown.AddOptions(temp);
-        yearDropDown.value = CurrentYear - minYear;
+        yearDropDown.value = defaultYear - minYear;
     }
 
     private static bool IsValidEmail(string InputEmail)

@@ -20,18 +20,18 @@ public class SelectOnInput : MonoBehaviour {
         if (selectedObject == null) {
 			Button[] buttons = gameObject.GetComponentsInChildren<Button>();
 
-			Button[] buttonsTransform = gameObject.GetComponentsInChildren<Button>();
+			Button[] preferredButtons = gameObject.GetComponentsInChildren<Button>();
 
 			// If any button is tagged "GUI_button", the array is replaced by that button's
 			// components, so the last tagged one wins; otherwise it still holds every child
 			// button.
-			foreach (Button item in buttonsTransform) {
+			foreach (Button item in preferredButtons) {
 
 				if (item.transform.tag == "GUI_button") {
-					buttonsTransform = item.GetComponents<Button> ();
+					preferredButtons = item.GetComponents<Button> ();
 				}
 			}
-			if (buttonsTransform.Length > 0) { selectedObject = buttonsTransform[0].gameObject; }	
+			if (preferredButtons.Length > 0) { selectedObject = preferredButtons[0].gameObject; }	
 
 			else if (buttons.Length > 0) { selectedObject = buttons[0].gameObject; }
         }

@@ -47,8 +47,8 @@ public class TransferUsers : MonoBehaviour {
             int currAchievements = Enum.GetNames(typeof(AchievementName)).Length;
             for (int a = 0; a < currAchievements; a++) {
                 //Get the achievement saved in the old file
-                string nameSpell = ((AchievementName)a).ToString();
-                newUserGame.AchievementsUser.Achievements[a].IsUnlocked = achievements[nameSpell].AsBool;
+                string achievementName = ((AchievementName)a).ToString();
+                newUserGame.AchievementsUser.Achievements[a].IsUnlocked = achievements[achievementName].AsBool;
             }
         } catch (Exception) {
         }
