@@ -97,7 +97,7 @@ public class LogIn : GenericViews
     {
         loginWithFaceBookButton.onClick.AddListener(() =>
         {
-            OnLoginWIthFacebockButtonPressed();
+            OnLoginWithFacebookButtonPressed();
         });
         loginWithMailButton.onClick.AddListener(() =>
         {
@@ -138,7 +138,7 @@ public class LogIn : GenericViews
             !string.IsNullOrEmpty(passwordInputField.text));
     }
 
-    private void OnLoginWIthFacebockButtonPressed()
+    private void OnLoginWithFacebookButtonPressed()
     {
 
 

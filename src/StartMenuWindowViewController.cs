@@ -62,13 +62,13 @@ public class StartMenuWindowViewController : GenericViewController {
 	/// Unlike LoginButton, the connection is checked first, and invalid input returns without any
 	/// message.
 	/// </summary>
-	public void SignUpButton(bool validInputLogin, string usernameInput, string passwordInput, string emailInput) {
+	public void SignUpButton(bool validInputRegister, string usernameInput, string passwordInput, string emailInput) {
 		if (!Singleton<Net.Net>.Instance.HasInternet) {
 			Singleton<NotificationController>.Instance.MessageNotification(Messages.errorMessages[EnumType.ErrorMessages.NotInternet], string.Empty);
 			return;
 		}
 
-		if (!validInputLogin) {
+		if (!validInputRegister) {
 			return;
 		}
         // The new user's game data starts from the bundled JSON template, with only the username
