@@ -61,8 +61,7 @@ public class LogIn : GenericViews
         // Waits for the request to finish; if IsCompleted never turns true the overlay stays up.
         yield return new WaitUntil(() =>
         {
-            bool value = true;
-            return Net.Net.Instance.IsCompleted == value;
+            return Net.Net.Instance.IsCompleted;
         });
         SetOnlineButton();
     }
@@ -98,7 +97,7 @@ public class LogIn : GenericViews
     {
         loginWithFaceBookButton.onClick.AddListener(() =>
         {
-            OnLoginWIthFacebockButtonPressed();
+            OnLoginWithFacebookButtonPressed();
         });
         loginWithMailButton.onClick.AddListener(() =>
         {
@@ -139,7 +138,7 @@ public class LogIn : GenericViews
             !string.IsNullOrEmpty(passwordInputField.text));
     }
 
-    private void OnLoginWIthFacebockButtonPressed()
+    private void OnLoginWithFacebookButtonPressed()
     {
 
 
@@ -173,12 +172,12 @@ public class LogIn : GenericViews
 
     private void OnSignupButtonPressed()
     {
-        GUIManager.StartWindowViewController.Open(1);
+        GUIManager.StartWindowViewController.Open((int)StartViewsEnum.RegistrationPanelView);
     }
 
     private void OnResetButtonPressed()
     {
-        GUIManager.StartWindowViewController.Open(2);
+        GUIManager.StartWindowViewController.Open((int)StartViewsEnum.ResetPasswordView);
     }
 
     protected override void Autologin()
