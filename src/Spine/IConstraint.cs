@@ -1,6 +1,4 @@
 using UnityEngine;
-using Attachment = Spine.Attachment;
-using VertexAttachment = Spine.VertexAttachment;
 
 namespace Spine {
 	public interface IConstraint: IUpdatable {

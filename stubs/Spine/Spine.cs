@@ -33,8 +33,6 @@ namespace Spine
 
     public class AnimationState { }
     public class AtlasPage { }
-    public class Attachment { }
-    public class VertexAttachment : Attachment { }
 }
 
 namespace Spine.Unity
