@@ -431,11 +431,11 @@ public abstract class TowerController : MonoBehaviour
     private void SetTalentBonus()
     {
         DefenseSkill defense = GameManager.Instance.UserGame.ArenaSkills.defenseSkill;
-        TowerSkills arrowSkills = TowerType == TowerName.Cannon ? defense.CannonSkill : TowerType == TowerName.Poison ? defense.PoisonSkill : TowerType == TowerName.Tesla ? defense.TeslaSkill : defense.ArrowSkill;
-        List<TowerSkill> ammoSkill = arrowSkills.AmmoSkill;
-        List<TowerSkill> damageSkill = arrowSkills.DamageSkill;
-        List<TowerSkill> rangeSkill = arrowSkills.RangeSkill;
-        List<TowerSkill> speedkill = arrowSkills.SpeedSkill;
+        TowerSkills towerSkills = TowerType == TowerName.Cannon ? defense.CannonSkill : TowerType == TowerName.Poison ? defense.PoisonSkill : TowerType == TowerName.Tesla ? defense.TeslaSkill : defense.ArrowSkill;
+        List<TowerSkill> ammoSkill = towerSkills.AmmoSkill;
+        List<TowerSkill> damageSkill = towerSkills.DamageSkill;
+        List<TowerSkill> rangeSkill = towerSkills.RangeSkill;
+        List<TowerSkill> speedSkill = towerSkills.SpeedSkill;
         
         // All four skill lists are indexed by the count of ammoSkill, so each of them must be at
         // least that long.
@@ -456,11 +456,11 @@ public abstract class TowerController : MonoBehaviour
             {
                 CurrentLevel.Range += CurrentLevel.Range * rangeSkill[i].Percentage / 100f;
             }
-            if (speedkill[i].IsUnlocked)
+            if (speedSkill[i].IsUnlocked)
             {
                 // A speed skill shortens the cooldown by its percentage. For example, 20 lowers a
                 // cooldown of 1.0 to 0.8.
-                CurrentLevel.AttackCoolDown -= CurrentLevel.AttackCoolDown * speedkill[i].Percentage / 100f;
+                CurrentLevel.AttackCoolDown -= CurrentLevel.AttackCoolDown * speedSkill[i].Percentage / 100f;
             }
         }
     }
