@@ -221,9 +221,6 @@ public abstract class TowerController : MonoBehaviour
         TowerView.CurrentProjectile.transform.position = enemy == null ? gameObject.transform.position : enemy.transform.position;
         TowerView.CurrentProjectile.transform.SetParent(thisLevel, true);
 
-        float xOffset = -(transform.position.x - xEnemy);
-        float yOffset = -(transform.position.y - yEnemy);
-
         FirePosition(TowerView.CurrentFireEffect, xEnemy, yEnemy);
     }
 
