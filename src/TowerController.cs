@@ -231,10 +231,10 @@ public abstract class TowerController : MonoBehaviour
 
         // Each child shows one quadrant toward the enemy: 3 is up-right, 1 is down-right, 2 is
         // up-left and 0 is down-left. When an offset is exactly zero, no child is active.
-        particles.transform.GetChild(3).gameObject.SetActive(xOffset > 0 && yOffset > 0);
-        particles.transform.GetChild(1).gameObject.SetActive(xOffset > 0 && yOffset < 0);
-        particles.transform.GetChild(2).gameObject.SetActive(xOffset < 0 && yOffset > 0);
-        particles.transform.GetChild(0).gameObject.SetActive(xOffset < 0 && yOffset < 0);
+        particles.transform.GetChild((int)FiringDirections.TopRight).gameObject.SetActive(xOffset > 0 && yOffset > 0);
+        particles.transform.GetChild((int)FiringDirections.BottomRight).gameObject.SetActive(xOffset > 0 && yOffset < 0);
+        particles.transform.GetChild((int)FiringDirections.TopLeft).gameObject.SetActive(xOffset < 0 && yOffset > 0);
+        particles.transform.GetChild((int)FiringDirections.BottomLeft).gameObject.SetActive(xOffset < 0 && yOffset < 0);
     }
 
     protected void AddFireSound()
