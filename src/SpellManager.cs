@@ -60,19 +60,19 @@ public class SpellManager : Singleton<SpellManager>
 
         // Only one spell is cast per release; the order of the checks decides which wins when more
         // than one is armed.
-        if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[0])
+        if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[(int)SpellName.HailOfArrows])
         {
             ActivateSpell(SpellName.HailOfArrows);
         }
         else
         {
-            if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[1])
+            if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[(int)SpellName.Fireball])
             {
                 ActivateSpell(SpellName.Fireball);
             }
             else
             {
-                if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[2])
+                if (screenTouched && !EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId) && casting[(int)SpellName.PoisonBottles])
                 {
                     ActivateSpell(SpellName.PoisonBottles);
                 }
@@ -176,9 +176,9 @@ public class SpellManager : Singleton<SpellManager>
         Camera mainCam = Camera.main;
         
         // The prefab array is indexed by the SpellName value, so its order must follow the enum.
-        GameObject prefab = Instantiate(spellPrefabs[spellIndex]);
-        prefab.transform.SetParent(thisLevel, false);
-        prefab.transform.localPosition = Camera.main.ScreenToWorldPoint(new Vector3(mousePoint.x, mousePoint.y, mainCam.nearClipPlane));
+        GameObject spellInstance = Instantiate(spellPrefabs[spellIndex]);
+        spellInstance.transform.SetParent(thisLevel, false);
+        spellInstance.transform.localPosition = Camera.main.ScreenToWorldPoint(new Vector3(mousePoint.x, mousePoint.y, mainCam.nearClipPlane));
 
         // Restarts the cooldown from its full length; a cooldown of zero leaves the spell ready at
         // once.
@@ -206,7 +206,7 @@ public class SpellManager : Singleton<SpellManager>
         {
             for (byte i = 0; i < spellsLength; i++)
             {
-                casting[(int)i] = false;
+                casting[i] = false;
 
                 Toggle spellToggle = GetSpellToggle((SpellName)i);
 
@@ -228,7 +228,7 @@ public class SpellManager : Singleton<SpellManager>
         // default, is kept.
         for (byte i = 0; i < spellsLength; i++) {
 			if(i != exception) {
-				casting[(int)i] = false;
+				casting[i] = false;
 			}
 		}
 	}
