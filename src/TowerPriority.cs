@@ -95,16 +95,15 @@ public class TowerPriority {
 
     //finds the minimum health on a list and removes nulls
     EnemyController GetMinHealth(List<EnemyController> enemies) {
-        // Despite its name, maxHealth holds the lowest Health seen so far here.
         EnemyController currentEnemy = enemies[enemies.Count - 1];
-        float maxHealth = enemies[enemies.Count - 1].Enemy.Health;
+        float minHealth = enemies[enemies.Count - 1].Enemy.Health;
         for (int i = 0; i < enemies.Count; i++) {
             if (enemies[i] == null) {
                 enemies.RemoveAt(i);
                 i--;
             } else {
-                if (maxHealth > enemies[i].Enemy.Health) {
-                    maxHealth = enemies[i].Enemy.Health;
+                if (minHealth > enemies[i].Enemy.Health) {
+                    minHealth = enemies[i].Enemy.Health;
                     currentEnemy = enemies[i];
                 }
             }
