@@ -111,13 +111,13 @@ public class TowerView : MonoBehaviour {
 	}
 
 	//updates ammo gui
-	public void UpdateAmmoGUI(int fillMissingAmmo, float ammoMax) {
-		// fillMissingAmmo holds the ammo remaining, so the difference is what a reload would add.
+	public void UpdateAmmoGUI(int ammo, float ammoMax) {
+		// ammo is what is left, so the difference is what a reload would add.
 		// For example, 30 max and 6 left gives 24 missing.
-		AmmoMissing = (int)ammoMax - fillMissingAmmo;
+		AmmoMissing = (int)ammoMax - ammo;
 		SetReloadButton(AmmoMissing > 0);
 		// Float division; the low-ammo marker shows below a quarter, so 6 of 30 (0.2) turns it on.
-		float fillAmount = fillMissingAmmo / ammoMax;
+		float fillAmount = ammo / ammoMax;
 		TowerLowAmmo.gameObject.SetActive(fillAmount < 0.25f);
 	}
 
