@@ -71,7 +71,6 @@ public class DefenseSkill
     /// </summary>
     public int GetMedallionsDefenseSkills(TowerSkills tower)
     {
-        int totalPercentage = tower.ResetTowersSkills();
-        return totalPercentage;
+        return tower.ResetTowersSkills();
     }
 }

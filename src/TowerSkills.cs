@@ -155,13 +155,13 @@ public class TowerSkills
 
     private int GetCostSkills(List<TowerSkill> skill)
     {
-        int percentage = 0;
+        int cost = 0;
         for (int i = 0; i < skill.Count; i++)
         {
             if (skill[i].IsUnlocked)
             {
-                percentage += skill[i].Cost;
-                percentage += skill[i].ActualLevel * 2;
+                cost += skill[i].Cost;
+                cost += skill[i].ActualLevel * 2;
                 skill[i].ActualLevel = 0;
                 for(int j=0; j< skill[i].LevelBought.Length; j++)
                 {
@@ -171,7 +171,7 @@ public class TowerSkills
             // Every skill ends locked, unlocked or not.
             skill[i].IsUnlocked = false;
         }
-        return percentage;
+        return cost;
     }
     #endregion
 
