@@ -83,7 +83,7 @@ public class TileTriggerEvent :  TriggerEventBase
 		// If reload is not interactable, the step completes at once instead of waiting for a
 		// click.
 		if (!reload.interactable) 
-			this.AddButtonListener ();
+			this.CompleteEvent ();
 		else 
 			this.AddButtonEvent (reload);
 	}
@@ -97,15 +97,15 @@ public class TileTriggerEvent :  TriggerEventBase
 		this.highlightInstance.transform.SetAsFirstSibling ();
 
 		this.eventButton = towerButton;
-		towerButton.onClick.AddListener (AddButtonListener);
+		towerButton.onClick.AddListener (CompleteEvent);
 	}
 
-	private void AddButtonListener()
+	private void CompleteEvent()
 	{
 		// The step ends once: its listener comes off the button and the step is destroyed.
 		if(this != null)
 		{
-			eventButton.onClick.RemoveListener (AddButtonListener);
+			eventButton.onClick.RemoveListener (CompleteEvent);
 			this.parentTutorial.NextEvent ();
 			SetTowerAmmoTutorial ();
 
@@ -117,10 +117,10 @@ public class TileTriggerEvent :  TriggerEventBase
 	private void SetTowerAmmoTutorial()
 	{
 		if (tileTriggerType == ButtonTrigger.BuildButton) {
-			TowerController tile = this.tile.transform.parent.GetComponentInChildren<TowerController> ();
+			TowerController tower = this.tile.transform.parent.GetComponentInChildren<TowerController> ();
 			// Only after the build step, the new tower gets 6 rounds of ammo for the tutorial.
-			if (tile != null)
-				tile.SetCustomAmmo (6);
+			if (tower != null)
+				tower.SetCustomAmmo (6);
 		}
 	}
 }
