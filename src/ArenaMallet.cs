@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class ArenaMallet : ArenaSpellModel
 {
     private const string enemyTag = "enemy";
-    private const string enemyShield = "enemy_shield";
+    private const string enemyShieldTag = "enemy_shield";
 
     public GameObject Mallet;
     public GameObject ChargesPrefab;
@@ -79,7 +79,7 @@ public class ArenaMallet : ArenaSpellModel
     {
         if (this.gameObject.activeInHierarchy)
         {
-            if (collision.tag.Equals(enemyShield) || collision.tag.Equals(enemyTag))
+            if (collision.tag.Equals(enemyShieldTag) || collision.tag.Equals(enemyTag))
             {
                 // Every collider tagged enemy or enemy_shield must carry ArenaEnemyModifications,
                 // or this throws.

@@ -12,16 +12,16 @@ public class ArenaWatcherVision : MonoBehaviour
 
     public GameObject WatcherBubble;
 
-    private const string enemy = "enemy";
-    private const string enemyInvisible = "enemy_invisible";
+    private const string enemyTag = "enemy";
+    private const string enemyInvisibleTag = "enemy_invisible";
 
     private void Start()
     {
         RadiusObject.SetActive(false);
-        var _Radius = Radius.radius;
+        var radius = Radius.radius;
         // Scales the radius sprite from the collider radius by a fixed factor; radius 3 gives
         // scale about 1.01.
-        RadiusObject.transform.localScale = new Vector2(_Radius * 0.33784f, _Radius * 0.33784f);
+        RadiusObject.transform.localScale = new Vector2(radius * 0.33784f, radius * 0.33784f);
 
         WatcherBubble.transform.localPosition = new Vector2(WatcherBubble.transform.localPosition.x, tower.TowerSleeping.transform.localPosition.y);
     }
@@ -41,7 +41,7 @@ public class ArenaWatcherVision : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.tag.Equals(enemyInvisible) || collider.tag.Equals(enemy))
+        if (collider.tag.Equals(enemyInvisibleTag) || collider.tag.Equals(enemyTag))
         {
             ArenaEnemyModifications.EnemyInvisible enemyInvisible = collider.GetComponent<ArenaEnemyModifications>().invisible;
         }
@@ -49,7 +49,7 @@ public class ArenaWatcherVision : MonoBehaviour
 
     private void OnTriggerStay2D(Collider2D collider)
     {
-        if (collider.tag.Equals(enemyInvisible) || collider.tag.Equals(enemy))
+        if (collider.tag.Equals(enemyInvisibleTag) || collider.tag.Equals(enemyTag))
         {
             ArenaEnemyModifications.EnemyInvisible enemyInvisible = collider.GetComponent<ArenaEnemyModifications>().invisible;
             // Checked each physics step so an enemy that turns invisible inside the radius is
@@ -63,7 +63,7 @@ public class ArenaWatcherVision : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collider)
     {
-        if (collider.tag.Equals(enemyInvisible) || collider.tag.Equals(enemy))
+        if (collider.tag.Equals(enemyInvisibleTag) || collider.tag.Equals(enemyTag))
         {
             ArenaEnemyModifications.EnemyInvisible enemyInvisible = collider.GetComponent<ArenaEnemyModifications>().invisible;
             if (enemyInvisible.IsVisible)
