@@ -47,16 +47,16 @@ public class ResourcesManager : Singleton<ResourcesManager>
                 break;
             case GameMode.HordeMode:
                 LevelHordeController level = Singleton<HordeManager>.Instance.levelHorde;
-                HordeModeRanking first = FindObjectOfType<HordeModeRanking>();
+                HordeModeRanking hordeModeRanking = FindObjectOfType<HordeModeRanking>();
                 // Only Horde mode passes points of zero or more, and that is what turns the points
                 // display on.
-                SetResourcesManager(level.Gold, level.Ammo, level.VillageHealth, first, 0);
+                SetResourcesManager(level.Gold, level.Ammo, level.VillageHealth, hordeModeRanking, 0);
                 UpdateView(Singleton<HordeManager>.Instance.Wave);
                 break;
             case GameMode.ArenaMode:
-                LevelMapArena level2 = Singleton<ArenaManager>.Instance.Level;
-                SetResourcesManager(level2.Gold, level2.Ammo, level2.VillageHealth);
-                UpdateView(Singleton<ArenaManager>.Instance.Wave, level2.Waves.Count);
+                LevelMapArena arenaLevel = Singleton<ArenaManager>.Instance.Level;
+                SetResourcesManager(arenaLevel.Gold, arenaLevel.Ammo, arenaLevel.VillageHealth);
+                UpdateView(Singleton<ArenaManager>.Instance.Wave, arenaLevel.Waves.Count);
                 break;
         }
 
