@@ -19,7 +19,6 @@ public class ArenaSpecialItems : MonoBehaviour {
     {
         // The cast goes by numeric value, so ArenaBundle and ArenaSpecials must keep matching
         // order.
-        int temp = (int)Singleton<GameManager>.Instance.CurrentArenaLevel;
-        return this.SelectedSpecial = (ArenaSpecials)temp;
+        return this.SelectedSpecial = (ArenaSpecials)Singleton<GameManager>.Instance.CurrentArenaLevel;
     }
 }

@@ -35,9 +35,8 @@ public class SpellRandomizer : MonoBehaviour
 
     void CastRandomRank(SpellName spell)
     {
-        var spellNum = (int)spell;
         // The enum's integer value is used as the index into spellRanks.
-        Singleton<SpellManager>.Instance.spellRanks[spellNum] = GetRandomRank();
+        Singleton<SpellManager>.Instance.spellRanks[(int)spell] = GetRandomRank();
     }
 
     SpellRank GetRandomRank()
