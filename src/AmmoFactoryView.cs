@@ -35,10 +35,10 @@ public class AmmoFactoryView : MonoBehaviour
 
     void Init()
     {
-        ButtonPushed();
+        AddButtonListeners();
     }
 
-    void ButtonPushed()
+    void AddButtonListeners()
     {
         UpgradeButton.onClick.AddListener(() =>
         {

@@ -13,17 +13,17 @@ public class DefenseTalendsPanel : MonoBehaviour
 	{
 		// One listener per button with its own index, so leftButtons needs at least four entries
 		// and backgroundsSpites at least four sprites.
-		leftButtons[0].onClick.AddListener(()=>{OpenFirstPanel(0);});
-		leftButtons[1].onClick.AddListener(()=>{OpenFirstPanel(1);});
-		leftButtons[2].onClick.AddListener(()=>{OpenFirstPanel(2);});
-		leftButtons[3].onClick.AddListener(()=>{OpenFirstPanel(3);});
+		leftButtons[0].onClick.AddListener(()=>{OpenPanel(0);});
+		leftButtons[1].onClick.AddListener(()=>{OpenPanel(1);});
+		leftButtons[2].onClick.AddListener(()=>{OpenPanel(2);});
+		leftButtons[3].onClick.AddListener(()=>{OpenPanel(3);});
 	}
 
 	public void OnEnable()
 	{
 	}
 
-	private void OpenFirstPanel(byte index)
+	private void OpenPanel(byte index)
 	{
 		backGroundImage.sprite = backgroundsSpites[index];
 	}
