@@ -66,9 +66,9 @@ public class AmmoFactoryView : MonoBehaviour
     void UpdateView()
     {
         FactoryLevel currentLevel = AmmoFactory.Instance.level;
-        // Reads the next level's cost, or the current one once at level index 2, so the array
+        // Reads the next level's cost, or the current one once at level3, so the array
         // index never goes past the top level.
-        int cost = AmmoFactory.Instance.AmmoUpgradeCost[(int)currentLevel < 2 ? (int)currentLevel + 1 : (int)currentLevel];
+        int cost = AmmoFactory.Instance.AmmoUpgradeCost[currentLevel < FactoryLevel.level3 ? (int)currentLevel + 1 : (int)currentLevel];
         int healthCost = AmmoFactory.Instance.HealthUpgradeCost;
         float gold = 0;
         float currentHealtLost = 0;
@@ -80,7 +80,7 @@ public class AmmoFactoryView : MonoBehaviour
             
         }
         UpgradeButton.interactable =  currentLevel!=FactoryLevel.level3 && UpgradeButton.enabled && gold >= cost;
-        UpgradeText.text = (int)currentLevel < 2 ? AmmoFactory.Instance.AmmoUpgradeCost[(int)currentLevel + 1].ToString() : "Max";
+        UpgradeText.text = currentLevel < FactoryLevel.level3 ? AmmoFactory.Instance.AmmoUpgradeCost[(int)currentLevel + 1].ToString() : "Max";
         try{
             UpgradeText.color = ResourcesManager.Instance.GetGold() >= cost ? originalColor : Color.red;
         }catch{
