@@ -92,7 +92,6 @@ public class ArenaPortals : MonoBehaviour
 
     void HidePortal(int portal)
     {
-        int remainingEnemies = Singleton<ArenaManager>.Instance.enemiesRemaining;
         // Closes that portal (the previous one when a wave starts, the last one at Finish) while its sprite is shown.
         if (portal >= 0 && portalInstancesSprites[portal].enabled)
         {
