@@ -221,9 +221,6 @@ public abstract class TowerController : MonoBehaviour
         TowerView.CurrentProjectile.transform.position = enemy == null ? gameObject.transform.position : enemy.transform.position;
         TowerView.CurrentProjectile.transform.SetParent(thisLevel, true);
 
-        float xOffset = -(transform.position.x - xEnemy);
-        float yOffset = -(transform.position.y - yEnemy);
-
         FirePosition(TowerView.CurrentFireEffect, xEnemy, yEnemy);
     }
 
@@ -234,10 +231,10 @@ public abstract class TowerController : MonoBehaviour
 
         // Each child shows one quadrant toward the enemy: 3 is up-right, 1 is down-right, 2 is
         // up-left and 0 is down-left. When an offset is exactly zero, no child is active.
-        particles.transform.GetChild(3).gameObject.SetActive(xOffset > 0 && yOffset > 0);
-        particles.transform.GetChild(1).gameObject.SetActive(xOffset > 0 && yOffset < 0);
-        particles.transform.GetChild(2).gameObject.SetActive(xOffset < 0 && yOffset > 0);
-        particles.transform.GetChild(0).gameObject.SetActive(xOffset < 0 && yOffset < 0);
+        particles.transform.GetChild((int)FiringDirections.TopRight).gameObject.SetActive(xOffset > 0 && yOffset > 0);
+        particles.transform.GetChild((int)FiringDirections.BottomRight).gameObject.SetActive(xOffset > 0 && yOffset < 0);
+        particles.transform.GetChild((int)FiringDirections.TopLeft).gameObject.SetActive(xOffset < 0 && yOffset > 0);
+        particles.transform.GetChild((int)FiringDirections.BottomLeft).gameObject.SetActive(xOffset < 0 && yOffset < 0);
     }
 
     protected void AddFireSound()
@@ -431,11 +428,11 @@ public abstract class TowerController : MonoBehaviour
     private void SetTalentBonus()
     {
         DefenseSkill defense = GameManager.Instance.UserGame.ArenaSkills.defenseSkill;
-        TowerSkills arrowSkills = TowerType == TowerName.Cannon ? defense.CannonSkill : TowerType == TowerName.Poison ? defense.PoisonSkill : TowerType == TowerName.Tesla ? defense.TeslaSkill : defense.ArrowSkill;
-        List<TowerSkill> ammoSkill = arrowSkills.AmmoSkill;
-        List<TowerSkill> damageSkill = arrowSkills.DamageSkill;
-        List<TowerSkill> rangeSkill = arrowSkills.RangeSkill;
-        List<TowerSkill> speedkill = arrowSkills.SpeedSkill;
+        TowerSkills towerSkills = TowerType == TowerName.Cannon ? defense.CannonSkill : TowerType == TowerName.Poison ? defense.PoisonSkill : TowerType == TowerName.Tesla ? defense.TeslaSkill : defense.ArrowSkill;
+        List<TowerSkill> ammoSkill = towerSkills.AmmoSkill;
+        List<TowerSkill> damageSkill = towerSkills.DamageSkill;
+        List<TowerSkill> rangeSkill = towerSkills.RangeSkill;
+        List<TowerSkill> speedSkill = towerSkills.SpeedSkill;
         
         // All four skill lists are indexed by the count of ammoSkill, so each of them must be at
         // least that long.
@@ -456,11 +453,11 @@ public abstract class TowerController : MonoBehaviour
             {
                 CurrentLevel.Range += CurrentLevel.Range * rangeSkill[i].Percentage / 100f;
             }
-            if (speedkill[i].IsUnlocked)
+            if (speedSkill[i].IsUnlocked)
             {
                 // A speed skill shortens the cooldown by its percentage. For example, 20 lowers a
                 // cooldown of 1.0 to 0.8.
-                CurrentLevel.AttackCoolDown -= CurrentLevel.AttackCoolDown * speedkill[i].Percentage / 100f;
+                CurrentLevel.AttackCoolDown -= CurrentLevel.AttackCoolDown * speedSkill[i].Percentage / 100f;
             }
         }
     }
