@@ -1,4 +1,6 @@
 using UnityEngine;
+using Attachment = Spine.Attachment;
+using VertexAttachment = Spine.VertexAttachment;
 
 namespace Spine {
 	public interface IConstraint: IUpdatable {

@@ -33,6 +33,8 @@ namespace Spine
 
     public class AnimationState { }
     public class AtlasPage { }
+    public class Attachment { }
+    public class VertexAttachment : Attachment { }
 }
 
 namespace Spine.Unity
