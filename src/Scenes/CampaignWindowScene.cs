@@ -158,7 +158,6 @@ public static class CampaignWindowScene
 		return lore;
 	}
 
-	/// <summary>Music and sound toggles, on with their ON labels: opening changes them only when the user's setting differs.</summary>
 	/// <summary>Sets c's engine-object fields to new children of parent named after them (Selectables get an Image).</summary>
 	static void Put(Component c, Transform parent, params string[] fields)
 	{
